@@ -1,0 +1,202 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.IO.Ports;
+using Microsoft.Win32;
+using SelneTra.DataViewModel;
+
+namespace SelneTra
+{
+    /// <summary>
+    /// Interaction logic for MainTab.xaml
+    /// </summary>
+    public partial class MainTab : Window
+    {
+        private int i = 0;
+
+        public VoltagePointCollection voltagePointCollection4;
+
+        /// <summary>
+        /// The trailing digit is the channel, and it matches the index read from the measurement
+        /// arrays. For example, collection 4 takes slot [4].
+        /// </summary>
+        public CurrentPointCollection currentPointCollection3;
+        public CurrentPointCollection currentPointCollection4;
+
+        public PowerPointCollection powerPointCollection3;
+        public PowerPointCollection powerPointCollection4;
+
+        public VaPointCollection vaPointCollection3;
+        public VaPointCollection vaPointCollection4;
+
+        /// <summary>
+        /// Adds one channel 3 current sample per tick. The timestamp is the tick time, not the time
+        /// the instrument took the reading.
+        /// </summary>
+        private void updateCurrCollectionTimer3_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                // A positive bus value means a live instrument is connected, so the point comes
+                // from the latest measured reading. Otherwise the simulated reading is used.
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    // The text is parsed with the current culture, so its decimal separator must
+                    // match the one the reading was stored with. Any exception on this tick is
+                    // caught below and shown to the operator.
+                    currentPointCollection3.Add(new CurrentPoint(double.Parse(globalVar.sMeasCurr[3]), DateTime.Now));
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    currentPointCollection3.Add(new CurrentPoint(double.Parse(globalVar.sSimMeasCurr[3]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                // The catch covers both live and demo modes. Bad or missing text shows a warning
+                // box instead of stopping the timer handler.
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+
+        private void updateVaCollectionTimer3_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    // An unset VA reading adds no point on this tick, so the chart gets a gap
+                    // instead of an error box.
+                    if (globalVar.sMeasVA[3] != null)
+                    {
+                        vaPointCollection3.Add(new VaPoint(double.Parse(globalVar.sMeasVA[3]), DateTime.Now));
+                    }
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    vaPointCollection3.Add(new VaPoint(double.Parse(globalVar.sSimMeasVA[3]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+
+        private void updatePowerCollectionTimer3_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    // Same rule as the VA tick: a null power reading skips this tick.
+                    if (globalVar.sMeasPower[3] != null)
+                    {
+                        powerPointCollection3.Add(new PowerPoint(double.Parse(globalVar.sMeasPower[3]), DateTime.Now));
+                    }
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    powerPointCollection3.Add(new PowerPoint(double.Parse(globalVar.sSimMeasPower[3]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+
+        /// <summary>
+        /// Adds one channel 4 voltage sample per tick. It reads slot [4] of the voltage arrays.
+        /// </summary>
+        private void updateVoltCollectionTimer4_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    voltagePointCollection4.Add(new VoltagePoint(double.Parse(globalVar.sMeasVolt[4]), DateTime.Now));
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    voltagePointCollection4.Add(new VoltagePoint(double.Parse(globalVar.sSimMeasVolt[4]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+
+        private void updateCurrCollectionTimer4_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    currentPointCollection4.Add(new CurrentPoint(double.Parse(globalVar.sMeasCurr[4]), DateTime.Now));
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    currentPointCollection4.Add(new CurrentPoint(double.Parse(globalVar.sSimMeasCurr[4]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+
+        private void updateVaCollectionTimer4_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    if (globalVar.sMeasVA[4] != null)
+                    {
+                        vaPointCollection4.Add(new VaPoint(double.Parse(globalVar.sMeasVA[4]), DateTime.Now));
+                    }
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    vaPointCollection4.Add(new VaPoint(double.Parse(globalVar.sSimMeasVA[4]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+
+        private void updatePowerCollectionTimer4_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    if (globalVar.sMeasPower[4] != null)
+                    {
+                        powerPointCollection4.Add(new PowerPoint(double.Parse(globalVar.sMeasPower[4]), DateTime.Now));
+                    }
+                }
+                else  // ran from demo program
+                {
+                    i++;
+                    powerPointCollection4.Add(new PowerPoint(double.Parse(globalVar.sSimMeasPower[4]), DateTime.Now));
+                }
+            }
+            catch (Exception r)
+            {
+                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
+    }
+}
