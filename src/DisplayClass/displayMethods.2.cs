@@ -7,6 +7,7 @@ using System.Threading;
 using DisplayClass;
 using System.Timers;
 using NationalInstruments.NI4882;
+using SelneTra;
 
 namespace DisplayClass
 {
@@ -22,6 +23,34 @@ namespace DisplayClass
         /// Dispatcher.Invoke.
         /// </summary>
         public delegate void dGPIBWriteDelegate(int i, string s);
+        #endregion
+
+        #region Sessions opened by procCommands
+
+        private Device[] device = CommClass.procCommands.device;
+        private static Semaphore moduleRWSemaphore = new Semaphore(1, 1);
+
+        private SerialPort serialPort
+        {
+            get { return CommClass.procCommands.serialPort[globalVar.iDeviceComm]; }
+        }
+
+        // Simulated modules are known by their number
+        private const int Module1 = 1, Module2 = 2, Module3 = 3, Module4 = 4;
+
+        /// <summary>
+        /// Simulation has no instrument: the module's write goes to the simulated bus, which does
+        /// no I/O.
+        /// </summary>
+        private void QueryCommand(int iModule, int indx)
+        {
+            globalVar.sIoStatus = new CommClass.procCommands().WriteData(iModule, "");
+        }
+
+        private void WriteGPIBSync(int indx, string cmdStr)
+        {
+            GPIBWrite(indx, cmdStr);
+        }
         #endregion
 
 		/*-----------------------------------------------------------
@@ -238,6 +267,40 @@ namespace DisplayClass
         #endregion
         #endregion
     }
+    /// <summary>
+    /// Wraps the session numbered by a globalVar.vhandle entry (the device index procCommands
+    /// opened) and writes through that open connection.
+    /// </summary>
+    public class nVISA
+    {
+        private int viSession;
+
+        public nVISA(int session)
+        {
+            viSession = session;
+        }
+
+        public void Write(string cmdStr)
+        {
+            new CommClass.procCommands().WriteData(viSession, cmdStr);
+        }
+    }
+
+    /// <summary>
+    /// The program's windows as GPIBWriteMemo names them.
+    /// </summary>
+    internal static class my
+    {
+        internal static class MainWindow
+        {
+            // The first window the program opened; its dispatcher runs the memo writes
+            internal static Window MainPopup
+            {
+                get { return Application.Current.MainWindow; }
+            }
+        }
+    }
+
     #region ***** Exception Class *****
     /// <summary>
     /// Holds a set-command failure message; the two-argument form keeps the cause as

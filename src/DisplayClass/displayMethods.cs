@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace DisplayClass
 {
-    class displayMethods 
+    public partial class displayMethods
     {
         /// <summary>
         /// Modes not listed here get an empty unit.
@@ -78,7 +78,7 @@ namespace DisplayClass
         /// width. For example, "3.14159" gives "0.000", and "-12.3" drops its sign and gives
         /// "00.00". Integer parts of six or more digits keep "0.0000".
         /// </summary>
-        public void QueryNumberFormat(string input, out string digitFormat)
+        public void QueryNumberWidthFormat(string input, out string digitFormat)
         {
             digitFormat = "0.0000";
             try

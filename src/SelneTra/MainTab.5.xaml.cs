@@ -3,28 +3,16 @@
   using System.Windows.Controls;
   using System.Windows.Media;
   using NationalInstruments.NI4882;
-  using Testexpress;
-  using NationalInstruments;
 
   using DisplayClass;
-  using SaveSetClass;
-  using GetOSVersion;
   using System.Management;
   using Microsoft.Win32;
   using System.Windows.Markup;
-  using XMLfunctionsClass;
-  using UserAppClass;
   using System.Diagnostics;
-  using Dimmer;
-  using ConfigurationClass;
 
   using DataTable = System.Data.DataTable;
-  using SwitchAction = NationalInstruments.InstrumentProgrammability.EnumValues.SwitchAction;
   using DataColumn = System.Data.DataColumn;
-  using SwitchResult = NationalInstruments.InstrumentProgrammability.EnumValues.SwitchResult;
-  using NationalInstruments.InstrumentProgrammability;
   using System.Data;
-  using NationalInstruments.SwitchExecutive;
 
   namespace SelneTra
   {

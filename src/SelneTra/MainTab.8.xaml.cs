@@ -8,18 +8,10 @@ using System.Windows.Media.Animation;
 using Microsoft.Win32;
 using System.Management;
 using NationalInstruments.NI4882;
-using MeasClass;
 using BusClass;
-using MsgBox;
 using RegClass;
 using CommClass;
-using GlobalVariables;
-using Animations;
-using AnimationClass;
 using DisplayClass;
-using DataAcqLib;
-using GetOutput;
-using Thermometer;
 
 // $Rev$ - Revision of last commit 
 // $Date$ - Date of last commit

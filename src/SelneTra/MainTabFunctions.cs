@@ -10,17 +10,9 @@ using System.Diagnostics;
 using System.Resources;
 using NationalInstruments.NI4882;
 using BusClass;
-using AnimationClass;
 using CommClass;
 using DisplayClass;
-using GlobalVariables;
-using MsgBox;
-using SetCmdFormat;
-using DataAcqLib;
 using RegClass;
-using MeasClass;
-using GetOutput;
-using DataAcquisition;
 
 // $Rev$ - Revision of last commit 
 // $Date$ - Date of last commit

@@ -177,6 +177,7 @@ namespace SelneTra
         private void InitializeArrayVar()
         {
             globalVar.sModelStr = new String[10];
+            globalVar.vhandle = new int[5];
 
             globalVar.sMode = new String[5];
             globalVar.sModeA = new String[5];
