@@ -97,7 +97,7 @@ namespace BusClass
                 // A = 25, which gives format "00.00" and "25.00".
                 string strNumberFormat;
                 double dVoltAmps = double.Parse(SelneTra.globalVar.sMeasVolt[int.Parse(module)]) * double.Parse(SelneTra.globalVar.sMeasCurr[int.Parse(module)]);
-                dmCmd.QueryNumberFormat(dVoltAmps.ToString(), out strNumberFormat);
+                dmCmd.QueryNumberWidthFormat(dVoltAmps.ToString(), out strNumberFormat);
                 SelneTra.globalVar.sMeasVA[int.Parse(module)] = dVoltAmps.ToString(strNumberFormat);
 
                 // The wait cursor is restored only when every parse above succeeds.
@@ -155,7 +155,7 @@ namespace BusClass
                         }
                         else
                         {
-                            if (double.Parse(SelneTra.globalVar.sSimCCSetCurrLr[index]) > SelneTra.globalVar.dCurrMaxLimit[index])
+                            if (value > SelneTra.globalVar.dCurrMaxLimit[index])
                             {
                                 SelneTra.globalVar.sSimCCSetCurrLr[index] = SelneTra.globalVar.dCurrMaxLimit[index].ToString();
                             }
@@ -186,7 +186,7 @@ namespace BusClass
                         }
                         else
                         {
-                            if (double.Parse(SelneTra.globalVar.sSimCCSetCurrHr[index]) > SelneTra.globalVar.dCurrMaxLimit[index])
+                            if (value > SelneTra.globalVar.dCurrMaxLimit[index])
                             {
                                 SelneTra.globalVar.sSimCCSetCurrHr[index] = SelneTra.globalVar.dCurrMaxLimit[index].ToString();
                             }
@@ -227,7 +227,7 @@ namespace BusClass
                         }
                         else
                         {
-                            if (double.Parse(SelneTra.globalVar.sSimCCSetCurrLr[index]) > SelneTra.globalVar.dCurrMaxLimit[index])
+                            if (value > SelneTra.globalVar.dCurrMaxLimit[index])
                             {
                                 SelneTra.globalVar.sSimCCSetCurrLr[index] = SelneTra.globalVar.dCurrMaxLimit[index].ToString();
                             }
@@ -258,7 +258,7 @@ namespace BusClass
                         }
                         else
                         {
-                            if (double.Parse(SelneTra.globalVar.sSimCCSetCurrHr[index]) > SelneTra.globalVar.dCurrMaxLimit[index])
+                            if (value > SelneTra.globalVar.dCurrMaxLimit[index])
                             {
                                 SelneTra.globalVar.sSimCCSetCurrHr[index] = SelneTra.globalVar.dCurrMaxLimit[index].ToString();
                             }
@@ -423,7 +423,7 @@ namespace BusClass
             // becomes "120.0".
             if (strReadCmd != "")
             {
-                dmCmd.QueryNumberFormat(strReadCmd.ToString(), out strNumberFormat);
+                dmCmd.QueryNumberWidthFormat(strReadCmd.ToString(), out strNumberFormat);
                 strReadCmd = double.Parse(strReadCmd).ToString(strNumberFormat);
 
             }

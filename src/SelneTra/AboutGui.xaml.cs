@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -12,6 +14,16 @@ namespace SelneTra
         public AboutGui()
         {
             InitializeComponent();
+
+            // The labels come from the program's own assembly attributes
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            string title = assembly.GetCustomAttribute<AssemblyTitleAttribute>().Title;
+            lblTitle.Content = "About " + title;
+            lblAPSACLoadGui.Content = title;
+            lblAPSACLoadGuiPn.Content = assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
+            lblAPSACLoadGuiVersion.Content = "Version " + FileVersionInfo.GetVersionInfo(assembly.Location).FileVersion;
+            lblAPSACLoadGuiCopy.Content = assembly.GetCustomAttribute<AssemblyCopyrightAttribute>().Copyright;
+            lblAPSACLoadGuiHttp.Content = "http://www.vendor.example";
         }
 
         private void btnCloseAbout_Click(object sender, RoutedEventArgs e )

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -273,6 +274,11 @@ namespace SelneTra
         /// 1 to 4. SelectionChanged is subscribed only after every field has been assigned, so its
         /// handler never runs against a half-built window.
         /// </summary>
+        public MainTab()
+        {
+            InitializeComponent();
+        }
+
         public void InitializeComponent()
         {
             MouseLeftButtonDown += Window_MouseLeftButtonDown;
@@ -291,6 +297,7 @@ namespace SelneTra
             BuildPowerSourceTab();
             BuildModuleTabs();
             BuildBottomPane();
+            RegisterControlNames();
 
             MainTabControl.SelectionChanged += MainTabControl_SelectionChanged;
         }
@@ -577,8 +584,10 @@ namespace SelneTra
             txtInterface = NewTextBox(bar);
             lblBank = Place(bar, new Label { Content = "Bank" });
             txtBank = NewTextBox(bar);
+            txtBank.Text = "01";
             lblState = Place(bar, new Label { Content = "State" });
             txtState = NewTextBox(bar);
+            txtState.Text = "01";
             btnBankInc = NewButton(bar, "Bank +", btnBankInc_Click);
             btnBankDec = NewButton(bar, "Bank -", btnBankDec_Click);
             btnStateInc = NewButton(bar, "State +", btnStateInc_Click);
@@ -605,6 +614,24 @@ namespace SelneTra
         }
 
         #region LAYOUT_HELPERS
+        /// <summary>
+        /// Gives each control field its field's name and registers it, as x:Name does, so the
+        /// handlers read the module from sender's Name and FindName finds the control.
+        /// </summary>
+        private void RegisterControlNames()
+        {
+            NameScope.SetNameScope(this, new NameScope());
+            foreach (FieldInfo field in typeof(MainTab).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                FrameworkElement element = field.GetValue(this) as FrameworkElement;
+                if (element != null && !(element is Window))
+                {
+                    element.Name = field.Name;
+                    RegisterName(field.Name, element);
+                }
+            }
+        }
+
         /// <summary>
         /// Creates a tab whose content is a DockPanel with the WrapPanel body as its only child, so
         /// the body fills the tab. The tab is appended to MainTabControl, so call order sets tab

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
+using System.IO;
 using System.IO.Ports;
 using Microsoft.Win32;
 using SelneTra.DataViewModel;
@@ -14,6 +16,30 @@ namespace SelneTra
     public partial class MainTab : Window
     {
         private int i = 0;
+
+        #region Timers, log writers and chart data
+        private DispatcherTimer measurementTimer, blinkSimLabel,
+            blinkingDisplay1, blinkingDisplay2, blinkingDisplay3, blinkingDisplay4,
+            logToFile1, logToFile2, logToFile3, logToFile4,
+            logToFile1A, logToFile2A, logToFile3A, logToFile4A,
+            logToFile1B, logToFile2B, logToFile3B, logToFile4B,
+            loopCommandMacroTimer1, loopCommandMacroTimer2, loopCommandMacroTimer3, loopCommandMacroTimer4,
+            updateVoltCollectionTimer1, updateVoltCollectionTimer2, updateVoltCollectionTimer3, updateVoltCollectionTimer4,
+            updateCurrCollectionTimer1, updateCurrCollectionTimer2, updateCurrCollectionTimer3, updateCurrCollectionTimer4,
+            updateVaCollectionTimer1, updateVaCollectionTimer2, updateVaCollectionTimer3, updateVaCollectionTimer4,
+            updatePowerCollectionTimer1, updatePowerCollectionTimer2, updatePowerCollectionTimer3, updatePowerCollectionTimer4;
+
+        private StreamWriter fileWriteObj1, fileWriteObj2, fileWriteObj3, fileWriteObj4,
+            fileWriteObj1A, fileWriteObj2A, fileWriteObj3A, fileWriteObj4A,
+            fileWriteObj1B, fileWriteObj2B, fileWriteObj3B, fileWriteObj4B;
+
+        private int _maxVoltage, _minVoltage, _maxCurrent, _minCurrent;
+
+        public VoltagePointCollection voltagePointCollection1, voltagePointCollection2, voltagePointCollection3;
+        public CurrentPointCollection currentPointCollection1, currentPointCollection2;
+        public PowerPointCollection powerPointCollection1, powerPointCollection2;
+        public VaPointCollection vaPointCollection1, vaPointCollection2;
+        #endregion
 
         public VoltagePointCollection voltagePointCollection4;
 

@@ -1,6 +1,9 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Shapes;
 namespace SelneTra
 {
     /// <summary>
@@ -31,6 +34,171 @@ namespace SelneTra
             }
          
         }
+        #region Module state
+
+        // sMode holds the codes "0" CC, "1" CR and "2" LIN
+        private static readonly string[] sModeNames = { "CC", "CR", "LIN" };
+
+        /// <summary>
+        /// Brings slot chan in line with the instrument, or with the simulation state restored
+        /// from the registry, and loads its step sizes. Runs from LoadModules before the chart
+        /// timers and the simulated set values exist.
+        /// </summary>
+        private void QueryInitState(int chan)
+        {
+            wrCommand = new CommClass.procCommands();
+            if (globalVar.iInterfaceBus > 0)
+            {
+                SetProperChan(chan.ToString());
+                // No reply leaves "NULL", which SaveInitialSetup stores as "0"
+                string sReply = wrCommand.QueryData(globalVar.iDeviceComm, "MODE?\n");
+                int iCode = Array.IndexOf(sModeNames, sReply.ToUpper());
+                globalVar.sMode[chan] = (sReply == "") ? "NULL" : (iCode >= 0 ? iCode.ToString() : sReply);
+                globalVar.bLdIsButtonPressed[chan] = wrCommand.QueryData(globalVar.iDeviceComm, "LOAD?\n") == "1";
+                globalVar.bLVLIsButtonPressed[chan] = wrCommand.QueryData(globalVar.iDeviceComm, "LEV?\n") == "1";
+                globalVar.bSenseIsButtonPressed[chan] = wrCommand.QueryData(globalVar.iDeviceComm, "SENS?\n") == "1";
+            }
+            new RegClass.registryCall().getRegResolution(chan.ToString());
+            UpdateMainFrame(chan);
+        }
+
+        /// <summary>
+        /// Shows module num's mode with its set value and unit, and paints its LOAD button and
+        /// LEDs. num outside 1 to 4 is ignored.
+        /// </summary>
+        private void UpdateMainFrame(int num)
+        {
+            if (num < 1 || num > 4)
+                return;
+            bmCmd = new BusClass.busMethods();
+            dmCmd = new DisplayClass.displayMethods();
+            string sModeName = ModeName(num);
+            string sValue;
+            try
+            {
+                sValue = bmCmd.GetCurrentState(num.ToString(), sModeName);
+            }
+            catch (Exception)
+            {
+                // The simulated set values are not loaded yet, or the reply is no number
+                sValue = "";
+            }
+            string sText = sModeName + "  " + sValue + " " + dmCmd.GetModeUnit(sModeName);
+            SetLabel("lblModeS" + num, sText);
+            SetLabel("SlblModeS" + num, sText);
+            SetLabel("wLblModeS" + num, sText);
+
+            Brush lvlFill = HexBrush(globalVar.bLVLIsButtonPressed[num] ? "#00b400" : "#c3c3c3");
+            SetFill("ledLVL" + num, lvlFill);
+            SetFill("SledLVL" + num, lvlFill);
+            SetFill("wledLVL" + num, lvlFill);
+            SetFill("ledSense" + num, HexBrush(globalVar.bSenseIsButtonPressed[num] ? "#00b400" : "#c3c3c3"));
+            // Yellow marks a load that is on, as in UpdateLoadOp
+            Button load = (Button)FindName("btnLOAD" + num);
+            load.Background = HexBrush(globalVar.bLdIsButtonPressed[num] ? "#ffff00" : "#727272");
+            load.Foreground = HexBrush(globalVar.bLdIsButtonPressed[num] ? "#a2a2a2" : "#ffffff");
+        }
+
+        /// <summary>
+        /// busMethods calls this on a new MainTab, so the REM labels are set on the main window the
+        /// user sees.
+        /// </summary>
+        public void SetRemoteDisplay()
+        {
+            foreach (Window window in Application.Current.Windows)
+            {
+                MainTab mainTab = window as MainTab;
+                if (mainTab != null && mainTab.IsVisible)
+                    mainTab.ShowRemote(globalVar.bRemoteState);
+            }
+        }
+
+        private void ShowRemote(bool bRemote)
+        {
+            for (int num = 1; num < 5; num++)
+            {
+                string sText = (bRemote && IsInstalled(num)) ? "REM" : "";
+                SetLabel("lblREMs" + num, sText);
+                SetLabel("SlblREMs" + num, sText);
+                SetLabel("wLblREMs" + num, sText);
+            }
+        }
+
+        /// <summary>
+        /// Runs a module action as btnDecrement_Click does: on modules 1 to 3 together when they
+        /// are coupled, otherwise on module num alone.
+        /// </summary>
+        private void ApplyToModules(int num, Action<int> moduleAction)
+        {
+            if (globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && num != 4 ||
+                globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1)
+            {
+                moduleAction(1);
+                moduleAction(2);
+                moduleAction(3);
+            }
+            else
+            {
+                moduleAction(num);
+            }
+        }
+
+        /// <summary>
+        /// The module is the last digit of the control's name, or of its panel's name for the
+        /// chassis buttons kept in no numbered field.
+        /// </summary>
+        private int ModuleOfSender(object sender)
+        {
+            FrameworkElement element = (FrameworkElement)sender;
+            string sName = element.Name;
+            if (sName == "" || !char.IsDigit(sName[sName.Length - 1]))
+                sName = ((FrameworkElement)element.Parent).Name;
+            return int.Parse(sName.Substring(sName.Length - 1));
+        }
+
+        // Any code other than "0", "1" or "2" counts as CC
+        private string ModeName(int num)
+        {
+            int iCode;
+            if (!int.TryParse(globalVar.sMode[num], out iCode) || iCode < 0 || iCode > 2)
+                iCode = 0;
+            return sModeNames[iCode];
+        }
+
+        private bool IsInstalled(int num)
+        {
+            string model = globalVar.sModelStr[num];
+            return !(string.IsNullOrEmpty(model) || model == "NULL" || model == "NONE");
+        }
+
+        private static SolidColorBrush HexBrush(string sHex)
+        {
+            return new SolidColorBrush((Color)ColorConverter.ConvertFromString(sHex));
+        }
+
+        private void SetLabel(string sName, string sContent)
+        {
+            Label label = FindName(sName) as Label;
+            if (label != null)
+                label.Content = sContent;
+        }
+
+        private void SetText(string sName, string sText)
+        {
+            TextBox box = FindName(sName) as TextBox;
+            if (box != null)
+                box.Text = sText;
+        }
+
+        private void SetFill(string sName, Brush fill)
+        {
+            Shape led = FindName(sName) as Shape;
+            if (led != null)
+                led.Fill = fill;
+        }
+
+        #endregion
+
         #region Online mode
 
         #region Main Tab Events

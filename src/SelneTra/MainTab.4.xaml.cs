@@ -503,6 +503,81 @@ namespace SelneTra
 		}
 
 		/// <summary>
+		/// The power boxes take a CP set point for the active level. Return stores it capped at
+		/// the module's power limit, as the volt and current set-point boxes do.
+		/// </summary>
+		private void txtPowerS_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+		{
+			int num = ModuleOfSender(sender);
+			SetPowerEntry(sender as TextBox, e, num, globalVar.bLVLIsButtonPressed[num] ? globalVar.sSimCPSetPowerHr : globalVar.sSimCPSetPowerLr, globalVar.dPowerMaxLimit[num]);
+		}
+
+		// The A and B boxes end in the module digit plus the letter, e.g. "PstxtPowerD1A"
+		private void txtPowerDA_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+		{
+			string strBox = (sender as TextBox).Name;
+			int num = int.Parse(strBox.Substring(strBox.Length - 2, 1));
+			SetPowerEntry(sender as TextBox, e, num, globalVar.bLVLIsButtonPressedA[num] ? globalVar.sSimCPSetPowerHrA : globalVar.sSimCPSetPowerLrA, globalVar.dPowerMaxLimitA[num]);
+		}
+
+		private void txtPowerDB_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+		{
+			string strBox = (sender as TextBox).Name;
+			int num = int.Parse(strBox.Substring(strBox.Length - 2, 1));
+			SetPowerEntry(sender as TextBox, e, num, globalVar.bLVLIsButtonPressedB[num] ? globalVar.sSimCPSetPowerHrB : globalVar.sSimCPSetPowerLrB, globalVar.dPowerMaxLimitB[num]);
+		}
+
+		private void SetPowerEntry(TextBox box, System.Windows.Input.KeyEventArgs e, int num, string[] sSetPower, double dLimit)
+		{
+			if (e.Key != System.Windows.Input.Key.Return)
+				return;
+			e.Handled = true;
+			dmCmd = new DisplayClass.displayMethods();
+			try
+			{
+				string formatForLen;
+				if (double.Parse(box.Text) > dLimit)
+				{
+					box.Text = dLimit.ToString();
+					MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+				}
+				sSetPower[num] = box.Text;
+				dmCmd.QueryNumberFormat(box.Text, out formatForLen);
+				box.Text = double.Parse(box.Text).ToString(formatForLen);
+			}
+			catch (FormatException frmtEx)
+			{
+				MessageBox.Show(frmtEx.Message, "Format Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+			}
+		}
+
+		// A double click clears the clicked box for a new entry; many boxes share these handlers
+		private void txtPowerS_PreviewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			(sender as TextBox).Clear();
+		}
+
+		private void txtPowerDA_PreviewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			(sender as TextBox).Clear();
+		}
+
+		private void txtPowerDB_PreviewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			(sender as TextBox).Clear();
+		}
+
+		private void txtSimPsVoltClear_PreviewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			(sender as TextBox).Clear();
+		}
+
+		private void txtSimPsCurrClear_PreviewMouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			(sender as TextBox).Clear();
+		}
+
+		/// <summary>
 		/// Preset button handling procedure to show prog preset parameters for PRESet entry
 		/// If GPIB then the results are queried and displayed, otherwise the user chosen results saved to the GUI vars
 		/// </summary>

@@ -746,6 +746,12 @@ namespace SelneTra
             if (globalVar.iInterfaceBus == 0)
             {
                 LoadSimModSettings();
+                // QueryInitState ran before the simulated set values were loaded
+                for (int chan = 1; chan < 5; chan++)
+                {
+                    if (IsInstalled(chan))
+                        UpdateMainFrame(chan);
+                }
             }
             else
             {

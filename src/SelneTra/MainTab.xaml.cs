@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Threading;
 using SelneTra.DataViewModel;
 namespace SelneTra
@@ -11,6 +12,147 @@ namespace SelneTra
     /// </summary>
     public partial class MainTab : Window
     {
+        #region Measurement
+
+        /// <summary>
+        /// Reads every installed module, on a bus through busMethods.MeasureData and in simulation
+        /// from the set values, and shows the readings. A bus error stops polling; LOAD ON or
+        /// ResumeCommunication starts it again.
+        /// </summary>
+        private void measurementTimer_Tick(object sender, EventArgs e)
+        {
+            bmCmd = new BusClass.busMethods();
+            for (int num = 1; num < 5; num++)
+            {
+                if (!IsInstalled(num))
+                    continue;
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    try
+                    {
+                        bmCmd.MeasureData(num.ToString());
+                    }
+                    catch (Exception error)
+                    {
+                        measurementTimer.Stop();
+                        Mouse.OverrideCursor = Cursors.Arrow;
+                        MessageBox.Show(error.Message, "Measurement Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                        return;
+                    }
+                    ShowReadings(num, globalVar.sMeasVolt[num], globalVar.sMeasCurr[num], globalVar.sMeasVA[num], globalVar.sMeasPower[num]);
+                }
+                else
+                {
+                    SimulateReadings(num);
+                    ShowReadings(num, globalVar.sSimMeasVolt[num], globalVar.sSimMeasCurr[num], globalVar.sSimMeasVA[num], globalVar.sSimMeasPower[num]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The simulated load draws its set current (CC, LIN) or V/R (CR) at the active level from
+        /// the simulated source, at most the source's current, and nothing while LOAD is off.
+        /// Polarity signs the readings, and power is VA times the power factor.
+        /// </summary>
+        private void SimulateReadings(int num)
+        {
+            double dVolt = ParseOrZero(globalVar.sSimSetPsVolt[num]);
+            double dCurr = 0;
+            if (globalVar.bLdIsButtonPressed[num])
+            {
+                bool bHigh = globalVar.bLVLIsButtonPressed[num];
+                if (ModeName(num) == "CR")
+                {
+                    double dOhms = ParseOrZero(bHigh ? globalVar.sSimCRSetOhmsHr[num] : globalVar.sSimCRSetOhmsLr[num]);
+                    dCurr = (dOhms > 0) ? dVolt / dOhms : 0;
+                }
+                else
+                {
+                    dCurr = ParseOrZero(bHigh ? globalVar.sSimCCSetCurrHr[num] : globalVar.sSimCCSetCurrLr[num]);
+                }
+                dCurr = Math.Min(dCurr, ParseOrZero(globalVar.sSimSetPsCurr[num]));
+            }
+            double dVoltAmps = dVolt * dCurr;
+            globalVar.sSimMeasVolt[num] = (dVolt * globalVar.dSimPolarity[num]).ToString("0.000");
+            globalVar.sSimMeasCurr[num] = (dCurr * globalVar.dSimPolarity[num]).ToString("0.000");
+            globalVar.sSimMeasVA[num] = dVoltAmps.ToString("0.000");
+            globalVar.sSimMeasPower[num] = (dVoltAmps * globalVar.dPowerFactor[num]).ToString("0.000");
+        }
+
+        private static double ParseOrZero(string sValue)
+        {
+            double dValue;
+            double.TryParse(sValue, out dValue);
+            return dValue;
+        }
+
+        /// <summary>
+        /// Fills the Main Frame, Module, Chassis and Power Source boxes of module num. On a
+        /// coupled 3B chassis, modules 2 and 3 are phases 2 and 3 of chassis 1.
+        /// </summary>
+        private void ShowReadings(int num, string sVolt, string sCurr, string sVA, string sPower)
+        {
+            foreach (string sPrefix in new string[] { "txt", "Stxt", "wTxt", "Pstxt" })
+            {
+                SetText(sPrefix + "VoltS" + num, sVolt);
+                SetText(sPrefix + "CurrS" + num, sCurr);
+                SetText(sPrefix + "VAS" + num, sVA);
+                SetText(sPrefix + "PowerS" + num, sPower);
+            }
+            if (globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1 && (num == 2 || num == 3))
+            {
+                string[] sPhaseBoxes = (num == 2) ? new string[] { "xTxtVoltTwoV2", "xTxtCurrI2", "wTxtVAP2", "xTxtPowerS1" }
+                    : new string[] { "yTxtVoltThreeV3", "ytxtCurrThreeI3", "wTxtVAP3", "yTxtPowerP1" };
+                SetText(sPhaseBoxes[0], sVolt);
+                SetText(sPhaseBoxes[1], sCurr);
+                SetText(sPhaseBoxes[2], sVA);
+                SetText(sPhaseBoxes[3], sPower);
+            }
+        }
+
+        // Blinks the "Simulation Mode" label
+        private void blinkSimLabel_Tick(object sender, EventArgs e)
+        {
+            txtInterface.Visibility = (txtInterface.Visibility == Visibility.Visible) ? Visibility.Hidden : Visibility.Visible;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Same open-once-then-append cycle as channel 2, for channel 1.
+        /// </summary>
+        private void logToFile1_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!globalVar.bFileNameCreated[1])
+                {
+                    globalVar.sPathFileName[1] = txtPathFileName1.Text;
+                    FileStream fileLogObj = new FileStream(globalVar.sPathFileName[1], FileMode.Create, FileAccess.Write);
+                    fileWriteObj1 = new System.IO.StreamWriter(fileLogObj);
+                    fileWriteObj1.BaseStream.Seek(0, System.IO.SeekOrigin.End);
+                    fileWriteObj1.Write("Time\tDate\tVOLTAGE(RMS)\tCURRENT(RMS)\tAPP POWER(VA)\tPOWER(W)\n", DateTime.Now.ToLongTimeString(), DateTime.Now.ToLongDateString());
+                    globalVar.bFileNameCreated[1] = true;
+                }
+
+                if (globalVar.iInterfaceBus > 0)
+                {
+                    fileWriteObj1.Write("{0}\t{1}\t" + globalVar.sMeasVolt[1] + "\t" + globalVar.sMeasCurr[1] + "\t" + globalVar.sMeasVA[1] + "\t" + globalVar.sMeasPower[1] + "\n", DateTime.Now.ToLongTimeString(), DateTime.Now.ToLongDateString());
+                    fileWriteObj1.Flush();
+                }
+                else    // log simulated data to file
+                {
+                    fileWriteObj1.Write("{0}\t{1}\t" + globalVar.sSimMeasVolt[1] + "\t" + globalVar.sSimMeasCurr[1] + "\t" + globalVar.sSimMeasVA[1] + "\t" + globalVar.sSimMeasPower[1] + "\n", DateTime.Now.ToLongTimeString(), DateTime.Now.ToLongDateString());
+                    fileWriteObj1.Flush();
+                }
+            }
+            catch (Exception error)
+            {
+                logToFile1.Stop();
+                chkLogDataFile1.IsChecked = false;
+                MessageBox.Show(error.Message, "Logging Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+        }
         
         /// <summary>
         /// Writes one row per tick for channel 2 and opens the file on the first tick after

@@ -100,6 +100,17 @@ namespace SelneTra {
             ResumeCommunication ( );
         } // End ResumeCommunication_Click
 
+        /// <summary>
+        /// Resumes measurement polling after a stopped macro or sequence. What the instrument sent
+        /// in the meantime is dropped first.
+        /// </summary>
+        private void ResumeCommunication ( ) {
+            wrCommand = new procCommands ( );
+            wrCommand.ClearBuffer ( globalVar.iDeviceComm );
+            Mouse.OverrideCursor = Cursors.Arrow;
+            measurementTimer.Start ( );
+        }
+
 
         /// <summary>
         /// Fills the load settings dialog for one channel. Values come from the instrument when a

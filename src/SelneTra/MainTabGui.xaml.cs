@@ -552,6 +552,44 @@ namespace SelneTra
         }
 
 
+        // Each module's LOOP macro runs its command macro again on every tick
+        private void loopCommandMacroTimer1_Tick(object sender, EventArgs e)
+        {
+            RunLoopMacro(1, loopCommandMacroTimer1);
+        }
+
+        private void loopCommandMacroTimer2_Tick(object sender, EventArgs e)
+        {
+            RunLoopMacro(2, loopCommandMacroTimer2);
+        }
+
+        private void loopCommandMacroTimer3_Tick(object sender, EventArgs e)
+        {
+            RunLoopMacro(3, loopCommandMacroTimer3);
+        }
+
+        private void loopCommandMacroTimer4_Tick(object sender, EventArgs e)
+        {
+            RunLoopMacro(4, loopCommandMacroTimer4);
+        }
+
+        /// <summary>
+        /// As RunCommandMacro_Click, without the progress window. A failed run stops the loop, so
+        /// its error is not shown again on every tick.
+        /// </summary>
+        private void RunLoopMacro(int num, DispatcherTimer loopTimer)
+        {
+            wrCommand = new CommClass.procCommands();
+            if (RunCommandMacro(num) == 0)
+            {
+                measurementTimer.Start();
+            }
+            else
+            {
+                loopTimer.Stop();
+            }
+        }
+
         private void OpenTestFile_Click(object sender, RoutedEventArgs e)
         {
         }

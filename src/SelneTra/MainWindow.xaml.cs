@@ -174,6 +174,16 @@ namespace SelneTra
             this.DragMove();
         }
 
+        /// <summary>
+        /// Opens the main window once the bus, models and module count are set.
+        /// </summary>
+        private void OpenMainTab()
+        {
+            MainTab mainTab = new MainTab();
+            mainTab.LoadModules();
+            mainTab.Show();
+        }
+
         private void InitializeArrayVar()
         {
             globalVar.sModelStr = new String[10];
@@ -694,7 +704,7 @@ namespace SelneTra
 
                 this.Hide();
                 globalVar.iInterfaceBus = 0;
-                new ProgressBar();
+                OpenMainTab();
             }
             else if (interface1.IsChecked == true)
             {
@@ -806,7 +816,7 @@ namespace SelneTra
                             globalVar.iModuleCount++;
                     }
 
-                    new ProgressBar();
+                    OpenMainTab();
                 }
                 else
                 {

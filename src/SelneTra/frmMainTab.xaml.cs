@@ -48,6 +48,142 @@ namespace SelneTra
             }
         }
 
+        private void btnIncrement_Click(object sender, RoutedEventArgs e)
+        {
+            // Same channel and coupling rules as btnDecrement_Click.
+            string tempName = (sender as Button).Name.ToString();
+            string sNum = tempName.Substring(tempName.Length - 1);
+            int iNum = Int32.Parse(sNum);
+
+            if (globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && iNum != 4 ||
+                globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1)
+            {
+                IncrementSetting(1);
+                IncrementSetting(2);
+                IncrementSetting(3);
+            }
+            else
+            {
+                IncrementSetting(iNum);
+            }
+        }
+
+        private void DecrementSetting(int num)
+        {
+            StepSetting(num, -1);
+        }
+
+        private void IncrementSetting(int num)
+        {
+            StepSetting(num, 1);
+        }
+
+        /// <summary>
+        /// Moves the set value of the active level by one step of the mode's resolution.
+        /// SetCurrentState clamps negatives to 0 and, in simulation, caps the current.
+        /// </summary>
+        private void StepSetting(int num, int iDirection)
+        {
+            bmCmd = new BusClass.busMethods();
+            string sModeName = ModeName(num);
+            double dStep = globalVar.dCCresolution[num];
+            if (sModeName == "CR")
+                dStep = globalVar.dCRresolution[num];
+            else if (sModeName == "LIN")
+                dStep = globalVar.dLINresolution[num];
+
+            double dValue;
+            if (!double.TryParse(bmCmd.GetCurrentState(num.ToString(), sModeName), out dValue))
+                return;
+            int iLevel = globalVar.bLVLIsButtonPressed[num] ? 1 : 0;
+            bmCmd.SetCurrentState(num.ToString(), sModeName, iLevel, (float)(dValue + iDirection * dStep));
+            UpdateMainFrame(num);
+        }
+
+        /// <summary>
+        /// Steps the mode code "0" CC, "1" CR, "2" LIN and back to CC, and sends the mode's name.
+        /// </summary>
+        private void btnMODE_Click(object sender, RoutedEventArgs e)
+        {
+            wrCommand = new CommClass.procCommands();
+            ApplyToModules(ModuleOfSender(sender), num =>
+            {
+                int iCode;
+                int.TryParse(globalVar.sMode[num], out iCode);
+                globalVar.sMode[num] = ((iCode + 1) % sModeNames.Length).ToString();
+                SetProperChan(num.ToString());
+                wrCommand.WriteData(globalVar.iDeviceComm, "MODE " + ModeName(num) + "\n");
+                UpdateMainFrame(num);
+            });
+        }
+
+        /// <summary>
+        /// Toggles between level A (LOW) and B (HIGH); a pressed LVL button stands for HIGH.
+        /// </summary>
+        private void btnLEVEL_Click(object sender, RoutedEventArgs e)
+        {
+            wrCommand = new CommClass.procCommands();
+            ApplyToModules(ModuleOfSender(sender), num =>
+            {
+                globalVar.bLVLIsButtonPressed[num] = !globalVar.bLVLIsButtonPressed[num];
+                SetProperChan(num.ToString());
+                wrCommand.WriteData(globalVar.iDeviceComm, globalVar.bLVLIsButtonPressed[num] ? "LEV HIGH\n" : "LEV LOW\n");
+                UpdateMainFrame(num);
+            });
+        }
+
+        // Only 3B models change SENS, so on 3A the button does nothing
+        private void btnSense_Click(object sender, RoutedEventArgs e)
+        {
+            if (globalVar.sModelSeries == "3B")
+            {
+                ApplyToModules(ModuleOfSender(sender), num => setSenseState(num, !globalVar.bSenseIsButtonPressed[num]));
+            }
+        }
+
+        /// <summary>
+        /// Switches every installed module's LOAD to the same state; loadIsOn is that state.
+        /// </summary>
+        private void btnAllLOAD_Click(object sender, RoutedEventArgs e)
+        {
+            wrCommand = new CommClass.procCommands();
+            bmCmd = new BusClass.busMethods();
+            bmCmd.SetRemote();
+
+            globalVar.loadIsOn = !globalVar.loadIsOn;
+            for (int num = 1; num < 5; num++)
+            {
+                if (IsInstalled(num))
+                {
+                    // UpdateLoadOp switches the flag, so it is set to the opposite first
+                    globalVar.bLdIsButtonPressed[num] = !globalVar.loadIsOn;
+                    UpdateLoadOp(num);
+                }
+            }
+        }
+
+        private void LOCAL_Click(object sender, RoutedEventArgs e)
+        {
+            bmCmd = new BusClass.busMethods();
+            bmCmd.SetLocal();
+            ShowRemote(false);
+        }
+
+        // INIT (3A only) reads each installed module's starting state again
+        private void INIT_Click(object sender, RoutedEventArgs e)
+        {
+            for (int num = 1; num < 5; num++)
+            {
+                if (IsInstalled(num))
+                    QueryInitState(num);
+            }
+        }
+
+        // The code gives SYSTEM no action, like CONFIG and DYN
+        private void btnSystem_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
         public void btnStartStop_Click(object sender, RoutedEventArgs e)
         {
         }
