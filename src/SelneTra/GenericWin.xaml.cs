@@ -1064,30 +1064,9 @@ namespace SelneTra
             rrMethod = new RegClass.registryCall();
 
 
-            //If USB Interface, get the DUT setting from the DUT instead of GUI
-            if (globalVar.iInterfaceBus > 0)
-            {
-                if (globalVar.sModelSeries == "3A")
-                {
-                    wrCommand.WriteData(globalVar.iDeviceComm, "CHAN " + module + "\n");
-                    // On the "3A" series the slot string is the instrument's own answer after
-                    // selecting the module, not the module string passed in. Its format decides
-                    // the index parsed below.
-                    slotStr = wrCommand.QueryData(globalVar.iDeviceComm, "CHAN?\n");
-                }
-                else
-                {
-                    // Single-module series always use slot "1".
-                    slotStr = "1";
-                }
-
-            }
-            else
-            {
-                // Without a bus the module string is used as the slot directly, so it must reduce
-                // to a number once "A" and "B" are removed.
-                slotStr = module;
-            }
+            // The step sizes are read under the module the user clicked, which is where
+            // UpdateResSettings_Click saves them. They are kept by the program, not the instrument.
+            slotStr = module;
 
             //Read the Backup values
             rrMethod.getRegResolution(slotStr);
@@ -1097,9 +1076,7 @@ namespace SelneTra
             // string makes Int32.Parse throw.
             lcKeyStr = slotStr.Replace("A", "").Replace("B", "");
 
-            // Int32.Parse accepts leading and trailing white space by default, so a reply ending
-            // in a line feed still parses. The result indexes the resolution arrays and picks the
-            // dialog position below.
+            // The result indexes the resolution arrays and picks the dialog position below.
             matchCnt = Int32.Parse(lcKeyStr);
 
             //Window layout parameters

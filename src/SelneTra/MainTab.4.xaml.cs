@@ -276,9 +276,9 @@ namespace SelneTra
 						tmpVal = int.Parse(strTmp);
 						boxForAB = "pStxtVoltS" + strTmp.ToString();
 						TextBox XtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(XtmpTextBox.Text) > (globalVar.dVoltMaxLimit[tmpVal] * 1.1))
+						if (double.Parse(XtmpTextBox.Text) > globalVar.dVoltMaxLimit[tmpVal])
 						{
-							XtmpTextBox.Text = (globalVar.dVoltMaxLimit[tmpVal] * 1.1).ToString();
+							XtmpTextBox.Text = globalVar.dVoltMaxLimit[tmpVal].ToString();
 							MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
 						globalVar.sSimSetPsVolt[tmpVal] = XtmpTextBox.Text;
@@ -418,9 +418,9 @@ namespace SelneTra
 					tmpVal = int.Parse(strTmp);
 					string boxForAB = "pStxtVoltS" + strTmp;
 					TextBox XtmpTextBox = (TextBox)FindName(boxForAB);
-					if (double.Parse(XtmpTextBox.Text) > (globalVar.dVoltMaxLimit[tmpVal] * 1.1))
+					if (double.Parse(XtmpTextBox.Text) > globalVar.dVoltMaxLimit[tmpVal])
 					{
-						XtmpTextBox.Text = (globalVar.dVoltMaxLimit[tmpVal] * 1.1).ToString();
+						XtmpTextBox.Text = globalVar.dVoltMaxLimit[tmpVal].ToString();
 						MessageBox.Show("Entered voltage value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 					}
 					globalVar.sSimSetPsVolt[tmpVal] = XtmpTextBox.Text;

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -447,6 +448,7 @@ namespace SelneTra
                 tabMeasData1.Visibility = Visibility.Visible;
                 tabMeasData2.Visibility = Visibility.Collapsed;
                 tabMeasData3.Visibility = Visibility.Collapsed;
+                UseMeasurementTab("o");
                 for (int i = 1; i < 5; i++)
                 {
                     if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE") continue;
@@ -478,6 +480,7 @@ namespace SelneTra
                 tabMeasData2.Visibility = Visibility.Visible;
                 tabMeasData1.Visibility = Visibility.Collapsed;
                 tabMeasData3.Visibility = Visibility.Collapsed;
+                UseMeasurementTab("t");
                 for (int i = 1; i < 5; i++)
                 {
                     if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE") continue;
@@ -760,6 +763,22 @@ namespace SelneTra
             // Started last, once all point collections and plot lines exist. The early return
             // above leaves it stopped.
             measurementTimer.Start();
+        }
+
+        /// <summary>
+        /// The logging and chart colour handlers use the Measurement 3 fields. With one or two
+        /// modules Measurement 1 ("o") or 2 ("t") is the tab shown, so those fields are pointed at
+        /// its controls and the handlers act on the tab the user sees.
+        /// </summary>
+        private void UseMeasurementTab(string sPrefix)
+        {
+            string[] sNames = { "chkLogDataFile", "txtInterval", "txtPathFileName", "plotter", "headerTitile",
+                "voltageLegend", "currentLegend", "vaLegend", "powerLegend", "hAxisContent" };
+            foreach (FieldInfo field in typeof(MainTab).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (Array.Exists(sNames, sName => field.Name.StartsWith(sName)))
+                    field.SetValue(this, FindName(sPrefix + field.Name));
+            }
         }
 
         //--- Add a line graph to the plotter of the visible measurement tab

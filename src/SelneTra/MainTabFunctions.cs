@@ -38,7 +38,8 @@ namespace SelneTra {
             #endregion CreateObject
 
             dmCmd.QueryChannel ( sButtonName, out _chan, out sName );
-            WriteReadCommands ( _chan, sName );
+            // The chassis tabs' controls start with "s"
+            WriteReadCommands ( _chan, sName, sButtonName.StartsWith ( "s" ) ? "s" : "" );
         } // End of WriteReadCommands_Click
 
 
@@ -59,7 +60,7 @@ namespace SelneTra {
             dmCmd.QueryChannel ( sName, out _chan, out sComboName );
             try {
                 if ( e.Key == Key.Return ) {
-                    WriteReadCommands ( _chan, sComboName );
+                    WriteReadCommands ( _chan, sComboName, sName.StartsWith ( "s" ) ? "s" : "" );
                 }
             } catch ( Exception ex ) {
                 MessageBox.Show ( ex.Message, "Command Error", MessageBoxButton.OK, MessageBoxImage.Exclamation );

@@ -598,7 +598,11 @@ namespace SelneTra
 
         #region Read Write Commands
 
-        private void WriteReadCommands(int num, string module)
+        /// <summary>
+        /// sPrefix is "s" for the chassis tabs' command line and "" for the Module tabs', so the
+        /// command is read from and the reply shown on the tab the user sent from.
+        /// </summary>
+        private void WriteReadCommands(int num, string module, string sPrefix)
         {
             int queryPos;
 
@@ -606,6 +610,8 @@ namespace SelneTra
             string readData = "";
             string returnString;
             string readCommand = "";
+            ComboBox cmdLine = (ComboBox)FindName(sPrefix + "comboCmdLine" + num);
+            TextBlock blockReceive = (TextBlock)FindName(sPrefix + "txtBlockReceive" + num);
 
             bmCmd = new BusClass.busMethods();
             
@@ -616,23 +622,7 @@ namespace SelneTra
                 wrCommand.WriteData(globalVar.iDeviceComm, "CHAN " + module + "\n");
             }
 
-            // With num outside 1 to 4, readCommand stays empty and a bare newline is sent.
-            if (num == 1)
-            {
-                readCommand = comboCmdLine1.Text + "\n";
-            }
-            else if (num == 2)
-            {
-                readCommand = comboCmdLine2.Text + "\n";
-            }
-            else if (num == 3)
-            {
-                readCommand = comboCmdLine3.Text + "\n";
-            }
-            else if (num == 4)
-            {
-                readCommand = comboCmdLine4.Text + "\n";
-            }
+            readCommand = cmdLine.Text + "\n";
 
             queryPos = readCommand.IndexOf("?");
 
@@ -647,22 +637,7 @@ namespace SelneTra
                 readData = wrCommand.QueryData(globalVar.iDeviceComm, "ERR?\n");
                 returnString = bmCmd.ReportError(readData);
 
-                if (num == 1)
-                {
-                    txtBlockReceive1.Text = queryData + "\n" + readData + ", " + '"' + returnString + '"' + "\n";
-                }
-                else if (num == 2)
-                {
-                    txtBlockReceive2.Text = queryData + "\n" + readData + ", " + '"' + returnString + '"' + "\n";
-                }
-                else if (num == 3)
-                {
-                    txtBlockReceive3.Text = queryData + "\n" + readData + ", " + '"' + returnString + '"' + "\n";
-                }
-                else if (num == 4)
-                {
-                    txtBlockReceive4.Text = queryData + "\n" + readData + ", " + '"' + returnString + '"' + "\n";
-                }
+                blockReceive.Text = queryData + "\n" + readData + ", " + '"' + returnString + '"' + "\n";
             }
             else
             {
@@ -670,22 +645,7 @@ namespace SelneTra
                 readData = wrCommand.QueryData(globalVar.iDeviceComm, "ERR?\n");
                 returnString = bmCmd.ReportError(readData);
 
-                if (num == 1)
-                {
-                    txtBlockReceive1.Text = readData + ", " + '"' + returnString + '"' + "\n";
-                }
-                else if (num == 2)
-                {
-                    txtBlockReceive2.Text = readData + ", " + '"' + returnString + '"' + "\n";
-                }
-                else if (num == 3)
-                {
-                    txtBlockReceive3.Text = readData + ", " + '"' + returnString + '"' + "\n";
-                }
-                else if (num == 4)
-                {
-                    txtBlockReceive4.Text = readData + ", " + '"' + returnString + '"' + "\n";
-                }
+                blockReceive.Text = readData + ", " + '"' + returnString + '"' + "\n";
             }
 
             // CLEAR is checked only after it has been sent and the error reply read, so it still
@@ -694,22 +654,7 @@ namespace SelneTra
             readCommand = readCommand.Replace("\n", "");
             if (readCommand.ToUpper() == "CLEAR")
             {
-                if (num == 1)
-                {
-                    txtBlockReceive1.Text = "";
-                }
-                else if (num == 2)
-                {
-                    txtBlockReceive2.Text = "";
-                }
-                else if (num == 3)
-                {
-                    txtBlockReceive3.Text = "";
-                }
-                else if (num == 4)
-                {
-                    txtBlockReceive4.Text = "";
-                }
+                blockReceive.Text = "";
             }
         }
         #endregion Read Write Commands

@@ -360,8 +360,7 @@ namespace SelneTra
         }
         private void rBtnState_Click(object sender, RoutedEventArgs e)
         {
-            // A new command object is created on each click and kept in wrCommand, which the STORE
-            // handler also writes through.
+            // A new command object is created on each click and kept in wrCommand.
             wrCommand = new CommClass.procCommands();
             string tcmd, tempName, sNum;
             int k;
@@ -414,6 +413,7 @@ namespace SelneTra
 
         private void btnStoreBankState_Click(object sender, RoutedEventArgs e)
         {
+            wrCommand = new CommClass.procCommands();
             string tempBank = txtBank.Text;
             string tempState = txtState.Text;
             // This uses the same state-then-bank order as RECALL, but both fields are sent as
