@@ -749,11 +749,15 @@ namespace SelneTra
             if (globalVar.iInterfaceBus == 0)
             {
                 LoadSimModSettings();
-                // QueryInitState ran before the simulated set values were loaded
+                // QueryInitState ran before the simulated set values were loaded, and the charts
+                // read the simulated readings from the first LOAD ON
                 for (int chan = 1; chan < 5; chan++)
                 {
                     if (IsInstalled(chan))
+                    {
                         UpdateMainFrame(chan);
+                        SimulateReadings(chan);
+                    }
                 }
             }
             else

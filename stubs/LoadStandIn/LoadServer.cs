@@ -314,9 +314,9 @@ namespace LoadStandIn
                     ServeLine(sLine, fnWrite);
                 }
             }
-            catch (Exception ex) when (ex is IOException || ex is ObjectDisposedException || ex is SocketException)
+            catch (Exception)
             {
-                // client went away or Stop() closed it
+                // client went away or Stop() closed it, possibly before its stream was read
             }
             finally
             {
