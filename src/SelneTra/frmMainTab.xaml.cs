@@ -48,24 +48,10 @@ namespace SelneTra
             }
         }
 
+        // Same channel and coupling rules as btnDecrement_Click
         private void btnIncrement_Click(object sender, RoutedEventArgs e)
         {
-            // Same channel and coupling rules as btnDecrement_Click.
-            string tempName = (sender as Button).Name.ToString();
-            string sNum = tempName.Substring(tempName.Length - 1);
-            int iNum = Int32.Parse(sNum);
-
-            if (globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && iNum != 4 ||
-                globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1)
-            {
-                IncrementSetting(1);
-                IncrementSetting(2);
-                IncrementSetting(3);
-            }
-            else
-            {
-                IncrementSetting(iNum);
-            }
+            ApplyToModules(ModuleOfSender(sender), IncrementSetting);
         }
 
         private void DecrementSetting(int num)

@@ -3,8 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Specialized;
-using System.Windows;
 
 namespace Microsoft.Research.DynamicDataDisplay.DataSources
 {
@@ -15,8 +13,6 @@ namespace Microsoft.Research.DynamicDataDisplay.DataSources
     /// </summary>
     public interface IPointDataSource
     {
-        // Raised when the underlying data changes
-        event EventHandler DataChanged;
     }
 
     /// <summary>
@@ -30,54 +26,17 @@ namespace Microsoft.Research.DynamicDataDisplay.DataSources
 
         public EnumerableDataSource(IEnumerable<T> data)
         {
-            if (data == null)
-            {
-                throw new ArgumentNullException("data");
-            }
             this.data = data;
-
-            // Pass the collection's changes on, so a renderer would redraw
-            INotifyCollectionChanged observable = data as INotifyCollectionChanged;
-            if (observable != null)
-            {
-                observable.CollectionChanged += (sender, e) => RaiseDataChanged();
-            }
         }
-
-        public event EventHandler DataChanged;
 
         public void SetXMapping(Func<T, double> mapping)
         {
             xMapping = mapping;
-            RaiseDataChanged();
         }
 
         public void SetYMapping(Func<T, double> mapping)
         {
             yMapping = mapping;
-            RaiseDataChanged();
-        }
-
-        // The mapped points in source order; fails until both mappings are set
-        public IEnumerable<Point> GetPoints()
-        {
-            if (xMapping == null || yMapping == null)
-            {
-                throw new InvalidOperationException("Both the X and the Y mapping must be set.");
-            }
-            foreach (T item in data)
-            {
-                yield return new Point(xMapping(item), yMapping(item));
-            }
-        }
-
-        private void RaiseDataChanged()
-        {
-            EventHandler handler = DataChanged;
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
         }
     }
 
@@ -90,9 +49,9 @@ namespace Microsoft.Research.DynamicDataDisplay.Common
 
     /// <summary>
     /// Fixed-capacity ring. Add appends; once full the oldest item is dropped, so only the newest
-    /// Capacity items remain. Enumerates oldest to newest and raises a Reset on every Add.
+    /// capacity items remain. Enumerates oldest to newest.
     /// </summary>
-    public class RingArray<T> : IEnumerable<T>, INotifyCollectionChanged
+    public class RingArray<T> : IEnumerable<T>
     {
         private readonly T[] items;
         private int start;   // index of the oldest item
@@ -100,23 +59,7 @@ namespace Microsoft.Research.DynamicDataDisplay.Common
 
         public RingArray(int capacity)
         {
-            if (capacity <= 0)
-            {
-                throw new ArgumentOutOfRangeException("capacity");
-            }
             items = new T[capacity];
-        }
-
-        public event NotifyCollectionChangedEventHandler CollectionChanged;
-
-        public int Capacity
-        {
-            get { return items.Length; }
-        }
-
-        public int Count
-        {
-            get { return count; }
         }
 
         public void Add(T item)
@@ -131,12 +74,6 @@ namespace Microsoft.Research.DynamicDataDisplay.Common
                 // Full: overwrite the oldest and move the start on
                 items[start] = item;
                 start = (start + 1) % items.Length;
-            }
-
-            NotifyCollectionChangedEventHandler handler = CollectionChanged;
-            if (handler != null)
-            {
-                handler(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             }
         }
 

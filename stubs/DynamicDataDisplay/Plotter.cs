@@ -1,6 +1,5 @@
 // Stand-in for the DynamicDataDisplay chart library (a renderer we do not rebuild).
-// It has only the plotter, axis and title members the program calls, and it does not draw:
-// lines given to AddLineGraph are only kept in a list on the plotter.
+// It has only the plotter, axis and title members the program calls, and it does not draw.
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -17,18 +16,11 @@ namespace Microsoft.Research.DynamicDataDisplay
     public class Plotter2D : Control
     {
         private readonly List<object> children = new List<object>();
-        private readonly List<LineGraph> lines = new List<LineGraph>();
 
         // Axes, headers and axis titles attached to the plotter
         public List<object> Children
         {
             get { return children; }
-        }
-
-        // Line graphs added through AddLineGraph, oldest first
-        public List<LineGraph> Lines
-        {
-            get { return lines; }
         }
     }
 
@@ -59,41 +51,15 @@ namespace Microsoft.Research.DynamicDataDisplay
 
     #region Line graphs
 
-    /// <summary>
-    /// A record of one added line: its source, colour, width and description.
-    /// </summary>
-    public class LineGraph
-    {
-        public LineGraph(IPointDataSource dataSource, Color color, double thickness, string description)
-        {
-            DataSource = dataSource;
-            Color = color;
-            Thickness = thickness;
-            Description = description;
-        }
-
-        public IPointDataSource DataSource { get; private set; }
-
-        public Color Color { get; private set; }
-
-        public double Thickness { get; private set; }
-
-        // null when the 3-argument form was used
-        public string Description { get; private set; }
-    }
-
+    // Nothing is drawn, so a line graph is not kept
     public static class Plotter2DExtensions
     {
-        public static LineGraph AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness)
+        public static void AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness)
         {
-            return AddLineGraph(plotter, pointSource, color, thickness, null);
         }
 
-        public static LineGraph AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness, string description)
+        public static void AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness, string description)
         {
-            LineGraph line = new LineGraph(pointSource, color, thickness, description);
-            plotter.Lines.Add(line);
-            return line;
         }
     }
 
