@@ -68,6 +68,7 @@ namespace LoadStandIn
         private TcpListener tcpListener;
         private SerialPort serialPort;
         private volatile bool bStopped;
+        private int iPassSent;
         #endregion
 
         #region Class Constructors
@@ -237,6 +238,14 @@ namespace LoadStandIn
         #endregion
 
         #region Transports
+        /// <summary>
+        /// How many unsolicited PASS lines have been written to a transport.
+        /// </summary>
+        public int PassSent
+        {
+            get { return Volatile.Read(ref iPassSent); }
+        }
+
         public int StartTcp(int port)
         {
             tcpListener = new TcpListener(IPAddress.Loopback, port);
@@ -380,7 +389,12 @@ namespace LoadStandIn
                 {
                     Task.Delay(iPassDelay).ContinueWith(t =>
                     {
-                        try { fnWrite("PASS"); } catch (Exception) { }
+                        try
+                        {
+                            fnWrite("PASS");
+                            Interlocked.Increment(ref iPassSent);
+                        }
+                        catch (Exception) { }
                     });
                 }
             }

@@ -180,7 +180,7 @@ namespace SelneTra.Tests
                 wrCommand.OpenConnection(DEV, "127.0.0.1", iPort, 0);
                 // The PASS of the run is waiting unread when the query goes out
                 wrCommand.WriteData(DEV, "RUN F1\n");
-                Thread.Sleep(500);
+                Assert.True(SpinWait.SpinUntil(() => loadServer.PassSent > 0, 10000));
                 Assert.Equal("LOAD STAND-IN,44M02:1.00", wrCommand.QueryData(DEV, "*IDN?\n"));
             }
             finally
@@ -242,8 +242,15 @@ namespace SelneTra.Tests
         private static void AssertSequenceResult(procCommands wrCommand)
         {
             Assert.Equal("00", wrCommand.WriteData(DEV, "RUN F1\n"));
-            Thread.Sleep(500);
-            Assert.Equal("PASS", wrCommand.ClearBuffer(DEV));
+            // The result comes when the load has run, and may arrive in pieces
+            string sResult = "";
+            Stopwatch swWait = Stopwatch.StartNew();
+            while (sResult.Length < 4 && swWait.ElapsedMilliseconds < 10000)
+            {
+                sResult += wrCommand.ClearBuffer(DEV);
+                Thread.Sleep(20);
+            }
+            Assert.Equal("PASS", sResult);
         }
 
         private static int FreePort()
