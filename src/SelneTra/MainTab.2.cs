@@ -264,6 +264,11 @@ namespace SelneTra
             rBtnState6, rBtnState7, rBtnState8, rBtnState9, rBtnState10;
         #endregion BOTTOM_PANE
 
+        public MainTab()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Builds the whole control tree in code. Order matters here. BottomPane is docked to the
         /// bottom and added before the tab control, so the tab control is the DockPanel's last
@@ -274,11 +279,6 @@ namespace SelneTra
         /// 1 to 4. SelectionChanged is subscribed only after every field has been assigned, so its
         /// handler never runs against a half-built window.
         /// </summary>
-        public MainTab()
-        {
-            InitializeComponent();
-        }
-
         public void InitializeComponent()
         {
             MouseLeftButtonDown += Window_MouseLeftButtonDown;

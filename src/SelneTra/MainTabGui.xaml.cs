@@ -590,8 +590,26 @@ namespace SelneTra
             }
         }
 
+        /// <summary>
+        /// Puts the picked file into the test-file box of the button's module, which
+        /// RunCommandMacro reads.
+        /// </summary>
         private void OpenTestFile_Click(object sender, RoutedEventArgs e)
         {
+            int channel;
+            string deviceName;
+            dmCmd = new DisplayClass.displayMethods();
+            dmCmd.QueryChannel((sender as Button).Name, out channel, out deviceName);
+
+            Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
+            dlg.Filter = "Text Files (*.txt)|*.txt|All Files (*.*)|*.*";
+            dlg.Title = "Select a Test File";
+            if (dlg.ShowDialog() == true)
+            {
+                TextBox testFile = (TextBox)FindName("txtTestFile" + channel);
+                testFile.Text = dlg.FileName;
+                testFile.CaretIndex = testFile.Text.Length;
+            }
         }
 
         #endregion Command Macro

@@ -538,6 +538,7 @@ namespace SelneTra
             finally
             {
                 if (globalVar.bSeqFileCreated) seqFileWriteObj.Close();
+                globalVar.bSeqFileCreated = false;
             }
         }
         /// <summary>

@@ -500,6 +500,10 @@ namespace SelneTra
             logToFile3B.Stop();
             logToFile4B.Stop();
 
+            loopCommandMacroTimer1.Stop();
+            loopCommandMacroTimer2.Stop();
+            loopCommandMacroTimer3.Stop();
+            loopCommandMacroTimer4.Stop();
 
             // "NULL" is a literal text marker, not a null reference. The chart timers are stopped
             // only while it differs from that marker.
