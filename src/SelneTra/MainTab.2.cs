@@ -298,6 +298,7 @@ namespace SelneTra
             BuildModuleTabs();
             BuildBottomPane();
             RegisterControlNames();
+            HideSlots();
 
             MainTabControl.SelectionChanged += MainTabControl_SelectionChanged;
         }
@@ -629,6 +630,23 @@ namespace SelneTra
                     element.Name = field.Name;
                     RegisterName(field.Name, element);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The slots' panels, charts and log rows start hidden and their tabs collapsed, so only
+        /// what LoadModules shows for an installed module is seen. The A/B rows stay hidden.
+        /// </summary>
+        private void HideSlots()
+        {
+            string[] sPanels = { "grdModule", "grdDisplayS", "SgrdDisplayS", "PsgrdDisplay", "PsModuleS", "PsgrdModule",
+                "chartDisplay", "ochartDisplay", "tchartDisplay", "dataLogGrid", "odataLogGrid", "tdataLogGrid" };
+            foreach (FieldInfo field in typeof(MainTab).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (field.Name.StartsWith("tabModule") || field.Name.StartsWith("wTabChassis"))
+                    ((UIElement)field.GetValue(this)).Visibility = Visibility.Collapsed;
+                else if (System.Array.Exists(sPanels, sName => field.Name.StartsWith(sName)))
+                    ((UIElement)field.GetValue(this)).Visibility = Visibility.Hidden;
             }
         }
 

@@ -97,6 +97,29 @@ namespace SelneTra
             Button load = (Button)FindName("btnLOAD" + num);
             load.Background = HexBrush(globalVar.bLdIsButtonPressed[num] ? "#ffff00" : "#727272");
             load.Foreground = HexBrush(globalVar.bLdIsButtonPressed[num] ? "#a2a2a2" : "#ffffff");
+            ShowOnEveryTab(num);
+        }
+
+        /// <summary>
+        /// The module tab's LOAD button and SENSE LED and the chassis tab's LOAD button show what
+        /// the Main Frame's show.
+        /// </summary>
+        private void ShowOnEveryTab(int num)
+        {
+            Button load = FindName("btnLOAD" + num) as Button;
+            Shape sense = FindName("ledSense" + num) as Shape;
+            if (load == null || sense == null)
+                return;
+            foreach (string sName in new[] { "SbtnLOAD", "wbtnLOAD" })
+            {
+                Button twin = FindName(sName + num) as Button;
+                if (twin != null)
+                {
+                    twin.Background = load.Background;
+                    twin.Foreground = load.Foreground;
+                }
+            }
+            SetFill("SledSense" + num, sense.Fill);
         }
 
         /// <summary>
@@ -130,8 +153,7 @@ namespace SelneTra
         /// </summary>
         private void ApplyToModules(int num, Action<int> moduleAction)
         {
-            if (globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && num != 4 ||
-                globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1)
+            if (IsCoupled(num))
             {
                 moduleAction(1);
                 moduleAction(2);
@@ -141,6 +163,13 @@ namespace SelneTra
             {
                 moduleAction(num);
             }
+        }
+
+        // True when a button of module num acts on modules 1 to 3 together
+        private bool IsCoupled(int num)
+        {
+            return globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && num != 4 ||
+                globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1;
         }
 
         /// <summary>

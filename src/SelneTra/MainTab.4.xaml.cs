@@ -673,6 +673,7 @@ namespace SelneTra
 					btnLOAD4.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
 				}
 			}
+			ShowOnEveryTab(num);
 		}
 
 		/// <summary>
@@ -734,6 +735,7 @@ namespace SelneTra
 				ledSense3.Fill = state ? new SolidColorBrush((Color)ColorConverter.ConvertFromString("#00b400")) : new SolidColorBrush((Color)ColorConverter.ConvertFromString("#c3c3c3"));
 			else if (module == 4)
 				ledSense4.Fill = state ? new SolidColorBrush((Color)ColorConverter.ConvertFromString("#00b400")) : new SolidColorBrush((Color)ColorConverter.ConvertFromString("#c3c3c3"));
+			ShowOnEveryTab(module);
 
 			// The flag is stored last, after the command has been written and the LED set.
 			globalVar.bSenseIsButtonPressed[module] = state;

@@ -764,6 +764,14 @@ namespace SelneTra
             {
                 acPowerSource.Visibility = Visibility.Collapsed;
             }
+            // A load that is on when the window opens is charted from the start
+            for (int chan = 1; chan < 5; chan++)
+            {
+                if (IsInstalled(chan) && globalVar.bLdIsButtonPressed[chan])
+                {
+                    SetChartingState(chan, true);
+                }
+            }
             // Started last, once all point collections and plot lines exist. The early return
             // above leaves it stopped.
             measurementTimer.Start();

@@ -92,11 +92,14 @@ namespace SelneTra
         private void btnMODE_Click(object sender, RoutedEventArgs e)
         {
             wrCommand = new CommClass.procCommands();
-            ApplyToModules(ModuleOfSender(sender), num =>
+            int iNum = ModuleOfSender(sender);
+            // Coupled modules take module 1's next state, as btnLOAD_Click lines them up
+            int iCode;
+            int.TryParse(globalVar.sMode[IsCoupled(iNum) ? 1 : iNum], out iCode);
+            string sNextMode = ((iCode + 1) % sModeNames.Length).ToString();
+            ApplyToModules(iNum, num =>
             {
-                int iCode;
-                int.TryParse(globalVar.sMode[num], out iCode);
-                globalVar.sMode[num] = ((iCode + 1) % sModeNames.Length).ToString();
+                globalVar.sMode[num] = sNextMode;
                 SetProperChan(num.ToString());
                 wrCommand.WriteData(globalVar.iDeviceComm, "MODE " + ModeName(num) + "\n");
                 UpdateMainFrame(num);
@@ -109,9 +112,11 @@ namespace SelneTra
         private void btnLEVEL_Click(object sender, RoutedEventArgs e)
         {
             wrCommand = new CommClass.procCommands();
-            ApplyToModules(ModuleOfSender(sender), num =>
+            int iNum = ModuleOfSender(sender);
+            bool bHigh = !globalVar.bLVLIsButtonPressed[IsCoupled(iNum) ? 1 : iNum];
+            ApplyToModules(iNum, num =>
             {
-                globalVar.bLVLIsButtonPressed[num] = !globalVar.bLVLIsButtonPressed[num];
+                globalVar.bLVLIsButtonPressed[num] = bHigh;
                 SetProperChan(num.ToString());
                 wrCommand.WriteData(globalVar.iDeviceComm, globalVar.bLVLIsButtonPressed[num] ? "LEV HIGH\n" : "LEV LOW\n");
                 UpdateMainFrame(num);
@@ -123,7 +128,9 @@ namespace SelneTra
         {
             if (globalVar.sModelSeries == "3B")
             {
-                ApplyToModules(ModuleOfSender(sender), num => setSenseState(num, !globalVar.bSenseIsButtonPressed[num]));
+                int iNum = ModuleOfSender(sender);
+                bool bSense = !globalVar.bSenseIsButtonPressed[IsCoupled(iNum) ? 1 : iNum];
+                ApplyToModules(iNum, num => setSenseState(num, bSense));
             }
         }
 
