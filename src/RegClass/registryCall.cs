@@ -60,7 +60,8 @@ namespace RegClass
         /// <summary>
         /// queryChan such as "2A" becomes array index 2. Module 2 with suffix A and with suffix B
         /// therefore share one slot, and the last call wins. The full "2A" is still used in the
-        /// section and key names. A non-numeric stored string makes double.Parse throw.
+        /// section and key names. A non-numeric stored string makes double.Parse throw. Defaults are
+        /// written in the current culture, as GenericWin saves the values.
         /// </summary>
         public void getRegResolution(string queryChan)
         {
@@ -70,7 +71,7 @@ namespace RegClass
 
             string regModSec = "ModuleResolution" + queryChan;
             string regModParCCKey = "dCCresolution" + queryChan;
-            string sdccres = GetSetting(regModSec, regModParCCKey, "0.100");
+            string sdccres = GetSetting(regModSec, regModParCCKey, (0.100).ToString());
             SelneTra.globalVar.dCCresolution[intChan] = double.Parse(sdccres);
             string regModParCRKey = "dCRresolution" + queryChan;
             string sdCRres = GetSetting(regModSec, regModParCRKey, "100");
@@ -79,7 +80,7 @@ namespace RegClass
 
             //Load Interrupter
             string regModParCRILKey = "dLINresolution" + queryChan;
-            string sdCRILres = GetSetting(regModSec, regModParCRILKey, "0.100");
+            string sdCRILres = GetSetting(regModSec, regModParCRILKey, (0.100).ToString());
             SelneTra.globalVar.dLINresolution[intChan] = double.Parse(sdCRILres);
         }
 

@@ -73,9 +73,18 @@ namespace SelneTra
 
 
             //Set global values
-            globalVar.dCCresolution[chanNum] = Double.Parse(ccControl.Text);
-            globalVar.dCRresolution[chanNum] = Double.Parse(crControl.Text);
-            globalVar.dLINresolution[chanNum] = Double.Parse(linControl.Text);
+            try
+            {
+                globalVar.dCCresolution[chanNum] = Double.Parse(ccControl.Text);
+                globalVar.dCRresolution[chanNum] = Double.Parse(crControl.Text);
+                globalVar.dLINresolution[chanNum] = Double.Parse(linControl.Text);
+            }
+            catch (FormatException ex)
+            {
+                // Nothing is saved and the dialog stays open with the text as typed.
+                MessageBox.Show(ex.Message, "Format Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
 
             //Write global values to registry
             string paraKeyA = "ModuleResolution" + slotStr;
@@ -280,8 +289,16 @@ namespace SelneTra
             // The channel number indexes the globalVar arrays and the slot string is the suffix
             // the text box names were built with. Both come from the button name "xLimitOk" +
             // module, so that name must stay parseable by QueryChannel.
-            UpdateLimitSettings(chanNum, slotStr);
-            Close();
+            try
+            {
+                UpdateLimitSettings(chanNum, slotStr);
+                Close();
+            }
+            catch (FormatException ex)
+            {
+                // A limit that does not parse keeps the dialog open with the text as typed.
+                MessageBox.Show(ex.Message, "Format Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
         }
 
 

@@ -123,27 +123,36 @@ namespace SelneTra
             // When coupling is on for the model series, the same selections are applied to windows
             // 1, 2 and 3 in turn. On 3A this applies only when the dialog is not for window 4;
             // window 4 is always set alone through the else branch.
-            if ((globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && globalVar.iLoadSettingWinNum != 4) ||
-                (globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1))
+            try
             {
-                // The global window number is set before each pass because UpdateLoadSettings and
-                // DisplayBanWaveImg read it for the registry key suffix and for the dPowerFactor
-                // index, not the string argument. After the third pass it stays at 3, also after
-                // the dialog closes.
-                globalVar.iLoadSettingWinNum = 1;
-                // The string argument only feeds the CHAN command on 3A, so it has to match the
-                // window number set on the line above.
-                UpdateLoadSettings("1");
-                globalVar.iLoadSettingWinNum = 2;
-                UpdateLoadSettings("2");
-                globalVar.iLoadSettingWinNum = 3;
-                UpdateLoadSettings("3");
+                if ((globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && globalVar.iLoadSettingWinNum != 4) ||
+                    (globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1))
+                {
+                    // The global window number is set before each pass because UpdateLoadSettings and
+                    // DisplayBanWaveImg read it for the registry key suffix and for the dPowerFactor
+                    // index, not the string argument. After the third pass it stays at 3, also after
+                    // the dialog closes.
+                    globalVar.iLoadSettingWinNum = 1;
+                    // The string argument only feeds the CHAN command on 3A, so it has to match the
+                    // window number set on the line above.
+                    UpdateLoadSettings("1");
+                    globalVar.iLoadSettingWinNum = 2;
+                    UpdateLoadSettings("2");
+                    globalVar.iLoadSettingWinNum = 3;
+                    UpdateLoadSettings("3");
+                }
+                else
+                    UpdateLoadSettings(globalVar.iLoadSettingWinNum.ToString());
             }
-            else
-                UpdateLoadSettings(globalVar.iLoadSettingWinNum.ToString());
-            
-            // The dialog closes only after every pass returns. An exception from parsing or
-            // writing skips the Close, and any passes already done have already been applied.
+            catch (FormatException ex)
+            {
+                // The frequency is parsed before anything is sent or saved, so the first pass stops
+                // with nothing applied and the dialog stays open.
+                MessageBox.Show(ex.Message, "Format Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
+
+            // The dialog closes only after every pass returns.
             this.Close();
         }
 
@@ -173,9 +182,17 @@ namespace SelneTra
                 // parents.
                 e.Handled = true;
                 String format;
-                // This parse has no guard, so an empty or non-numeric box throws FormatException
-                // when Enter is pressed.
-                Double double_value = Double.Parse(txtLdSettingsFreq.Text);
+                Double double_value;
+                try
+                {
+                    double_value = Double.Parse(txtLdSettingsFreq.Text);
+                }
+                catch (FormatException ex)
+                {
+                    // An empty or non-numeric box keeps its text and the enabled state as it was.
+                    MessageBox.Show(ex.Message, "Format Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                    return;
+                }
                 // QueryNumberFormat returns a format string, which is then applied with
                 // double.ToString to the same value.
                 dmCmd.QueryNumberFormat(double_value.ToString(), out format);
@@ -823,8 +840,9 @@ namespace SelneTra
 
             // The thumbnails stay enabled below 0.1 Hz, so this check repeats the gate from the
             // frequency box. It parses the text as it stands, so an empty or non-numeric box
-            // throws FormatException before any selection changes.
-            if (Double.Parse(txtLdSettingsFreq.Text) >= 0.1)
+            // counts as below 0.1 and no selection changes.
+            double dFreq;
+            if (Double.TryParse(txtLdSettingsFreq.Text, out dFreq) && dFreq >= 0.1)
             {
                 // Letter index i selects wave i%5 and bank first+i/5 of the checked group. For
                 // example, "K" (i=10) with Lagging checked gives bank 3+2=5, wave 0.
@@ -1039,7 +1057,7 @@ namespace SelneTra
                             imgLoadSetting16.Source = new BitmapImage(new Uri("/waveforms/B4/B4W0.png", UriKind.Relative));
                             txtLdSettingComboBan.SelectedIndex = 4;
                             txtLdSettingComboWave.SelectedIndex = 0;
-                            imgLoadSetting16.ToolTip = "Lagging PF = +0.70, CF = 2.0";
+                            imgLoadSetting16.ToolTip = "Lagging PF = -0.75, CF = 2.5";
                         }
                         else if (rbtnWaveform3.IsChecked == true)
                         {

@@ -6,6 +6,7 @@ using System.Windows.Threading;
 using System.IO;
 using System.IO.Ports;
 using Microsoft.Win32;
+using Microsoft.Research.DynamicDataDisplay;
 using SelneTra.DataViewModel;
 
 namespace SelneTra
@@ -39,6 +40,10 @@ namespace SelneTra
         public CurrentPointCollection currentPointCollection1, currentPointCollection2;
         public PowerPointCollection powerPointCollection1, powerPointCollection2;
         public VaPointCollection vaPointCollection1, vaPointCollection2;
+
+        // Each channel's traces as drawn, so a new colour replaces a trace instead of adding one
+        private LineGraph[] voltageGraph = new LineGraph[5], currentGraph = new LineGraph[5],
+            vaGraph = new LineGraph[5], powerGraph = new LineGraph[5];
         #endregion
 
         public VoltagePointCollection voltagePointCollection4;
@@ -83,7 +88,7 @@ namespace SelneTra
             {
                 // The catch covers both live and demo modes. Bad or missing text shows a warning
                 // box instead of stopping the timer handler.
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
 
@@ -108,7 +113,7 @@ namespace SelneTra
             }
             catch (Exception r)
             {
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
 
@@ -132,7 +137,7 @@ namespace SelneTra
             }
             catch (Exception r)
             {
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
 
@@ -155,7 +160,7 @@ namespace SelneTra
             }
             catch (Exception r)
             {
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
 
@@ -175,7 +180,7 @@ namespace SelneTra
             }
             catch (Exception r)
             {
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
 
@@ -198,7 +203,7 @@ namespace SelneTra
             }
             catch (Exception r)
             {
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
 
@@ -221,7 +226,7 @@ namespace SelneTra
             }
             catch (Exception r)
             {
-                MessageBox.Show(r.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(r);
             }
         }
     }

@@ -8,8 +8,9 @@ namespace SelneTra {
     public partial class MainTab : Window {
         /// <summary>
         /// Builds voltage, current and power sources for the instrument that QueryChannel resolves
-        /// from name, colours that instrument's chart, and adds three line graphs to its plotter on
-        /// the measurement tab that is open. If inst is not 1 to 4, nothing is changed.
+        /// from name, colours that instrument's chart, and draws its three line graphs again, in
+        /// place of the earlier ones, on the plotter of the measurement tab that is open. If inst
+        /// is not 1 to 4, nothing is changed.
         /// </summary>
         private void DefaultColor(string name) {
             // A new displayMethods instance replaces dmCmd on every call before the channel is
@@ -45,25 +46,28 @@ namespace SelneTra {
                 powerLegend1.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Yellow"));
                 headerTitile1.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
                 hAxisContent1.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
+                RemoveLineGraph(voltageGraph[1], oplotter1, tplotter1, plotter1);
+                RemoveLineGraph(currentGraph[1], oplotter1, tplotter1, plotter1);
+                RemoveLineGraph(powerGraph[1], oplotter1, tplotter1, plotter1);
 
                 // Tabs are checked in order 1, 2, 3, so only the first visible one gets the
                 // graphs. Tab 1 uses the oplotter set, tab 2 the tplotter set and tab 3 the
                 // plotter set. If none is visible, the sources are built but nothing is drawn.
                 if (tabMeasData1.Visibility == Visibility.Visible) {
                     // These line colours must match the legend foregrounds set above, so that each
-                    // legend entry names its own trace; change both together. Every call adds
-                    // three more graphs, and nothing here removes earlier ones.
-                    oplotter1.AddLineGraph(vds, Colors.Cyan, 2);
-                    oplotter1.AddLineGraph(cds, Colors.Magenta, 2);
-                    oplotter1.AddLineGraph(pds, Colors.Yellow, 2);
+                    // legend entry names its own trace; change both together. These three graphs
+                    // replace the ones taken off above.
+                    voltageGraph[1] = oplotter1.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[1] = oplotter1.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[1] = oplotter1.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData2.Visibility == Visibility.Visible) {
-                    tplotter1.AddLineGraph(vds, Colors.Cyan, 2);
-                    tplotter1.AddLineGraph(cds, Colors.Magenta, 2);
-                    tplotter1.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[1] = tplotter1.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[1] = tplotter1.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[1] = tplotter1.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if  (tabMeasData3.Visibility == Visibility.Visible) {
-                    plotter1.AddLineGraph(vds, Colors.Cyan, 2);
-                    plotter1.AddLineGraph(cds, Colors.Magenta, 2);
-                    plotter1.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[1] = plotter1.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[1] = plotter1.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[1] = plotter1.AddLineGraph(pds, Colors.Yellow, 2);
                 }
             } else if (inst == 2) {
                 // Same steps as instrument 1, using collection, axis, legend and plotter set 2
@@ -88,19 +92,22 @@ namespace SelneTra {
                 powerLegend2.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Yellow"));
                 headerTitile2.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
                 hAxisContent2.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
+                RemoveLineGraph(voltageGraph[2], oplotter2, tplotter2, plotter2);
+                RemoveLineGraph(currentGraph[2], oplotter2, tplotter2, plotter2);
+                RemoveLineGraph(powerGraph[2], oplotter2, tplotter2, plotter2);
 
                 if (tabMeasData1.Visibility == Visibility.Visible) {
-                    oplotter2.AddLineGraph(vds, Colors.Cyan, 2);
-                    oplotter2.AddLineGraph(cds, Colors.Magenta, 2);
-                    oplotter2.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[2] = oplotter2.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[2] = oplotter2.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[2] = oplotter2.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData2.Visibility == Visibility.Visible) {
-                    tplotter2.AddLineGraph(vds, Colors.Cyan, 2);
-                    tplotter2.AddLineGraph(cds, Colors.Magenta, 2);
-                    tplotter2.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[2] = tplotter2.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[2] = tplotter2.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[2] = tplotter2.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData3.Visibility == Visibility.Visible) {
-                    plotter2.AddLineGraph(vds, Colors.Cyan, 2);
-                    plotter2.AddLineGraph(cds, Colors.Magenta, 2);
-                    plotter2.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[2] = plotter2.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[2] = plotter2.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[2] = plotter2.AddLineGraph(pds, Colors.Yellow, 2);
                 }
             } else if (inst == 3) {
                 // Same steps as instrument 1, using set 3 throughout.
@@ -123,19 +130,22 @@ namespace SelneTra {
                 powerLegend3.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Yellow"));
                 headerTitile3.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
                 hAxisContent3.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
+                RemoveLineGraph(voltageGraph[3], oplotter3, tplotter3, plotter3);
+                RemoveLineGraph(currentGraph[3], oplotter3, tplotter3, plotter3);
+                RemoveLineGraph(powerGraph[3], oplotter3, tplotter3, plotter3);
 
                 if (tabMeasData1.Visibility == Visibility.Visible) {
-                    oplotter3.AddLineGraph(vds, Colors.Cyan, 2);
-                    oplotter3.AddLineGraph(cds, Colors.Magenta, 2);
-                    oplotter3.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[3] = oplotter3.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[3] = oplotter3.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[3] = oplotter3.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData2.Visibility == Visibility.Visible) {
-                    tplotter3.AddLineGraph(vds, Colors.Cyan, 2);
-                    tplotter3.AddLineGraph(cds, Colors.Magenta, 2);
-                    tplotter3.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[3] = tplotter3.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[3] = tplotter3.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[3] = tplotter3.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData3.Visibility == Visibility.Visible) {
-                   plotter3.AddLineGraph(vds, Colors.Cyan, 2);
-                   plotter3.AddLineGraph(cds, Colors.Magenta, 2);
-                   plotter3.AddLineGraph(pds, Colors.Yellow, 2);
+                   voltageGraph[3] = plotter3.AddLineGraph(vds, Colors.Cyan, 2);
+                   currentGraph[3] = plotter3.AddLineGraph(cds, Colors.Magenta, 2);
+                   powerGraph[3] = plotter3.AddLineGraph(pds, Colors.Yellow, 2);
                 }
             } else if (inst == 4) {
                 // Same steps as instrument 1, using set 4 throughout.
@@ -158,19 +168,22 @@ namespace SelneTra {
                 powerLegend4.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Yellow"));
                 headerTitile4.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
                 hAxisContent4.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("Black"));
+                RemoveLineGraph(voltageGraph[4], oplotter4, tplotter4, plotter4);
+                RemoveLineGraph(currentGraph[4], oplotter4, tplotter4, plotter4);
+                RemoveLineGraph(powerGraph[4], oplotter4, tplotter4, plotter4);
 
                 if (tabMeasData1.Visibility == Visibility.Visible) {
-                    oplotter4.AddLineGraph(vds, Colors.Cyan, 2);
-                    oplotter4.AddLineGraph(cds, Colors.Magenta, 2);
-                    oplotter4.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[4] = oplotter4.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[4] = oplotter4.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[4] = oplotter4.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData2.Visibility == Visibility.Visible) {
-                    tplotter4.AddLineGraph(vds, Colors.Cyan, 2);
-                    tplotter4.AddLineGraph(cds, Colors.Magenta, 2);
-                    tplotter4.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[4] = tplotter4.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[4] = tplotter4.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[4] = tplotter4.AddLineGraph(pds, Colors.Yellow, 2);
                 } else if (tabMeasData3.Visibility == Visibility.Visible) {
-                    plotter4.AddLineGraph(vds, Colors.Cyan, 2);
-                    plotter4.AddLineGraph(cds, Colors.Magenta, 2);
-                    plotter4.AddLineGraph(pds, Colors.Yellow, 2);
+                    voltageGraph[4] = plotter4.AddLineGraph(vds, Colors.Cyan, 2);
+                    currentGraph[4] = plotter4.AddLineGraph(cds, Colors.Magenta, 2);
+                    powerGraph[4] = plotter4.AddLineGraph(pds, Colors.Yellow, 2);
                 }
             }
         }

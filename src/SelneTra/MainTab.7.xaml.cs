@@ -125,21 +125,23 @@ namespace SelneTra
                         edsvoltage1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
                         edsvoltage1.SetYMapping(y => y.Voltage);
                         this.voltageLegend1.Foreground = brushVT;
+                        RemoveLineGraph(voltageGraph[1], oplotter1, tplotter1, plotter1);
                         // The tabs are tested in the order 1, 2, 3, and only the first visible one
                         // gets the graph: oplotter for tab 1, tplotter for tab 2, plotter for tab
                         // 3. If none is visible, only the legend changes.
                         if(this.tabMeasData1.Visibility == Visibility.Visible)
                         {
-                            // Adds a line graph in the chosen colour with a thickness of 2.
-                            this.oplotter1.AddLineGraph(edsvoltage1, myColor, 2);
+                            // Adds a line graph in the chosen colour with a thickness of 2, in
+                            // place of the one taken off above.
+                            voltageGraph[1] = this.oplotter1.AddLineGraph(edsvoltage1, myColor, 2);
                         }
                         else if(this.tabMeasData2.Visibility == Visibility.Visible)
                         {
-                            this.tplotter1.AddLineGraph(edsvoltage1, myColor, 2);
+                            voltageGraph[1] = this.tplotter1.AddLineGraph(edsvoltage1, myColor, 2);
                         }
                         else if (this.tabMeasData3.Visibility == Visibility.Visible)
                         {
-                            this.plotter1.AddLineGraph(edsvoltage1, myColor, 2);
+                            voltageGraph[1] = this.plotter1.AddLineGraph(edsvoltage1, myColor, 2);
                         }                    
                 }
 
@@ -151,17 +153,18 @@ namespace SelneTra
                     edsvoltage2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
                     edsvoltage2.SetYMapping(y => y.Voltage);
                     this.voltageLegend2.Foreground = brushVT;
+                    RemoveLineGraph(voltageGraph[2], oplotter2, tplotter2, plotter2);
                     if(this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter2.AddLineGraph(edsvoltage2, myColor, 2);
+                        voltageGraph[2] = this.oplotter2.AddLineGraph(edsvoltage2, myColor, 2);
                     }
                     else if(this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter2.AddLineGraph(edsvoltage2, myColor, 2);
+                        voltageGraph[2] = this.tplotter2.AddLineGraph(edsvoltage2, myColor, 2);
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter2.AddLineGraph(edsvoltage2, myColor, 2);
+                        voltageGraph[2] = this.plotter2.AddLineGraph(edsvoltage2, myColor, 2);
                     }
                 }
 
@@ -171,17 +174,18 @@ namespace SelneTra
                     edsvoltage3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
                     edsvoltage3.SetYMapping(y => y.Voltage);
                     this.voltageLegend3.Foreground = brushVT;
+                    RemoveLineGraph(voltageGraph[3], oplotter3, tplotter3, plotter3);
                     if(this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter3.AddLineGraph(edsvoltage3, myColor, 2);
+                        voltageGraph[3] = this.oplotter3.AddLineGraph(edsvoltage3, myColor, 2);
                     }
                     else if(this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter3.AddLineGraph(edsvoltage3, myColor, 2);
+                        voltageGraph[3] = this.tplotter3.AddLineGraph(edsvoltage3, myColor, 2);
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter3.AddLineGraph(edsvoltage3, myColor, 2);
+                        voltageGraph[3] = this.plotter3.AddLineGraph(edsvoltage3, myColor, 2);
                     }
                 }
 
@@ -191,17 +195,18 @@ namespace SelneTra
                     edsvoltage4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
                     edsvoltage4.SetYMapping(y => y.Voltage);
                     this.voltageLegend4.Foreground = brushVT;
+                    RemoveLineGraph(voltageGraph[4], oplotter4, tplotter4, plotter4);
                     if(this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter4.AddLineGraph(edsvoltage4, myColor, 2);
+                        voltageGraph[4] = this.oplotter4.AddLineGraph(edsvoltage4, myColor, 2);
                     }
                     else if (this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter4.AddLineGraph(edsvoltage4, myColor, 2);
+                        voltageGraph[4] = this.tplotter4.AddLineGraph(edsvoltage4, myColor, 2);
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter4.AddLineGraph(edsvoltage4, myColor, 2);
+                        voltageGraph[4] = this.plotter4.AddLineGraph(edsvoltage4, myColor, 2);
                     }
                 }
             }
@@ -236,19 +241,20 @@ namespace SelneTra
                     edscurrent1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
                     edscurrent1.SetYMapping(y => y.Current);
                     this.currentLegend1.Foreground = brushCT;
+                    RemoveLineGraph(currentGraph[1], oplotter1, tplotter1, plotter1);
                     // Uses the same tab order as the voltage trace, so both traces of a channel
                     // end up on the same plotter.
                     if (this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter1.AddLineGraph(edscurrent1, myColor, 2);
+                        currentGraph[1] = this.oplotter1.AddLineGraph(edscurrent1, myColor, 2);
                     }
                     else if (this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter1.AddLineGraph(edscurrent1, myColor, 2);
+                        currentGraph[1] = this.tplotter1.AddLineGraph(edscurrent1, myColor, 2);
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter1.AddLineGraph(edscurrent1, myColor, 2);
+                        currentGraph[1] = this.plotter1.AddLineGraph(edscurrent1, myColor, 2);
                     }
                 }
 
@@ -258,17 +264,18 @@ namespace SelneTra
                     edscurrent2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
                     edscurrent2.SetYMapping(y => y.Current);
                     this.currentLegend2.Foreground = brushCT;
+                    RemoveLineGraph(currentGraph[2], oplotter2, tplotter2, plotter2);
                     if (this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter2.AddLineGraph(edscurrent2, myColor, 2);
+                        currentGraph[2] = this.oplotter2.AddLineGraph(edscurrent2, myColor, 2);
                     }
                     else if (this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter2.AddLineGraph(edscurrent2, myColor, 2);
+                        currentGraph[2] = this.tplotter2.AddLineGraph(edscurrent2, myColor, 2);
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter2.AddLineGraph(edscurrent2, myColor, 2);
+                        currentGraph[2] = this.plotter2.AddLineGraph(edscurrent2, myColor, 2);
                     }
                 }
 
@@ -278,18 +285,19 @@ namespace SelneTra
                     edscurrent3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
                     edscurrent3.SetYMapping(y => y.Current);
                     this.currentLegend3.Foreground = brushCT;
+                    RemoveLineGraph(currentGraph[3], oplotter3, tplotter3, plotter3);
                     if (this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter3.AddLineGraph(edscurrent3, myColor, 2);
+                        currentGraph[3] = this.oplotter3.AddLineGraph(edscurrent3, myColor, 2);
                     }
                     else if (this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter3.AddLineGraph(edscurrent3, myColor, 2);
+                        currentGraph[3] = this.tplotter3.AddLineGraph(edscurrent3, myColor, 2);
 
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter3.AddLineGraph(edscurrent3, myColor, 2);
+                        currentGraph[3] = this.plotter3.AddLineGraph(edscurrent3, myColor, 2);
 
                     }
                 }
@@ -300,17 +308,18 @@ namespace SelneTra
                     edscurrent4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
                     edscurrent4.SetYMapping(y => y.Current);
                     this.currentLegend4.Foreground = brushCT;
+                    RemoveLineGraph(currentGraph[4], oplotter4, tplotter4, plotter4);
                     if (this.tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        this.oplotter4.AddLineGraph(edscurrent4, myColor, 2);
+                        currentGraph[4] = this.oplotter4.AddLineGraph(edscurrent4, myColor, 2);
                     }
                     else if (this.tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        this.tplotter4.AddLineGraph(edscurrent4, myColor, 2);
+                        currentGraph[4] = this.tplotter4.AddLineGraph(edscurrent4, myColor, 2);
                     }
                     else if (this.tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        this.plotter4.AddLineGraph(edscurrent4, myColor, 2);
+                        currentGraph[4] = this.plotter4.AddLineGraph(edscurrent4, myColor, 2);
                     }
                 }
 

@@ -153,6 +153,8 @@ namespace SelneTra
                 // and stays true for any later slot, marking the tab that gets the right-edge
                 // style.
                 moduleNum++;
+                // Each slot is matched on its own, so a slot no switch knows is reported
+                globalVar.sModuleDesc = "NULL";
                 if (moduleNum == globalVar.iModuleCount)
                 {
                     lastModule = true;
@@ -181,15 +183,15 @@ namespace SelneTra
                         case "3B036-36": globalVar.sModuleDesc = "300V/36A-3600VA"; break;
                         case "3B054-54": globalVar.sModuleDesc = "300V/54A-5400VA"; break;
                         case "3B072-72": globalVar.sModuleDesc = "300V/72A-7200VA"; break;
-                        case "3B090-90": globalVar.sModuleDesc = "300V/126A-9000VA"; break;
-                        case "3B108-108": globalVar.sModuleDesc = "300V/126A-10800VA"; break;
+                        case "3B090-90": globalVar.sModuleDesc = "300V/90A-9000VA"; break;
+                        case "3B108-108": globalVar.sModuleDesc = "300V/108A-10800VA"; break;
                         case "3B126-126": globalVar.sModuleDesc = "300V/126A-12600VA"; break;
                     }
                 }
 
-                // Stops the loop at the first slot while no model has matched, so later slots stay
-                // hidden. The check after the loop then returns before charts and the measurement
-                // timer.
+                // Stops the loop at the first slot whose model has not matched, so later slots
+                // stay hidden. The check after the loop then returns before charts and the
+                // measurement timer.
                 if (globalVar.sModuleDesc == "NULL")
                 {
                     MessageBox.Show("Model name is not supported, please verify model selection", "Querying Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
@@ -423,17 +425,19 @@ namespace SelneTra
                 QueryInitState(chan);
             }
 
-            //--- Lowest current rating among installed modules
-            globalVar.dCapCurrMaxLimt = globalVar.dCurrMaxLimit[1];
-            for (int i = 2; i < globalVar.dCurrMaxLimit.Length; i++)
+            //--- Lowest current rating among installed modules, whichever slots they are in
+            globalVar.dCapCurrMaxLimt = 0;
+            for (int i = 1; i < globalVar.dCurrMaxLimit.Length; i++)
             {
-                if (globalVar.dCurrMaxLimit[i] > 0 && globalVar.dCurrMaxLimit[i] < globalVar.dCapCurrMaxLimt)
+                if (IsInstalled(i) && globalVar.dCurrMaxLimit[i] > 0 &&
+                    (globalVar.dCapCurrMaxLimt == 0 || globalVar.dCurrMaxLimit[i] < globalVar.dCapCurrMaxLimt))
                 {
                     globalVar.dCapCurrMaxLimt = globalVar.dCurrMaxLimit[i];
                 }
             }
 
-            // Nothing matched: the tabs, charts, combos and measurement timer are all skipped.
+            // A slot no switch matched: the tabs, charts, combos and measurement timer are all
+            // skipped.
             if (globalVar.sModuleDesc == "NULL")
             {
                 return;
@@ -451,7 +455,7 @@ namespace SelneTra
                 UseMeasurementTab("o");
                 for (int i = 1; i < 5; i++)
                 {
-                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE") continue;
+                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE" || globalVar.sModelStr[i] == "") continue;
 
                     if (i == 1)
                     {
@@ -483,7 +487,7 @@ namespace SelneTra
                 UseMeasurementTab("t");
                 for (int i = 1; i < 5; i++)
                 {
-                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE") continue;
+                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE" || globalVar.sModelStr[i] == "") continue;
 
                     if (i == 1)
                     {
@@ -538,7 +542,7 @@ namespace SelneTra
                 tabMeasData1.Visibility = Visibility.Collapsed;
                 for (int i = 1; i < 5; i++)
                 {
-                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE") continue;
+                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE" || globalVar.sModelStr[i] == "") continue;
 
                     if (i == 1)
                     {
@@ -599,7 +603,7 @@ namespace SelneTra
             voltSource1.SetYMapping(y => y.Voltage);
             // The line goes only onto the plotter of the visible measurement tab; with none
             // visible it is not added.
-            AddMeasurementLine(voltSource1, oplotter1, tplotter1, plotter1, Colors.Cyan, "Voltage");
+            voltageGraph[1] = AddMeasurementLine(voltSource1, oplotter1, tplotter1, plotter1, Colors.Cyan, "Voltage");
 
             currentPointCollection1 = new DataViewModel.CurrentPointCollection();
             updateCurrCollectionTimer1 = new DispatcherTimer();
@@ -608,7 +612,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.CurrentPoint> currSource1 = new EnumerableDataSource<DataViewModel.CurrentPoint>(currentPointCollection1);
             currSource1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
             currSource1.SetYMapping(y => y.Current);
-            AddMeasurementLine(currSource1, oplotter1, tplotter1, plotter1, Colors.Magenta, "Current");
+            currentGraph[1] = AddMeasurementLine(currSource1, oplotter1, tplotter1, plotter1, Colors.Magenta, "Current");
 
             vaPointCollection1 = new DataViewModel.VaPointCollection();
             updateVaCollectionTimer1 = new DispatcherTimer();
@@ -617,7 +621,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.VaPoint> vaSource1 = new EnumerableDataSource<DataViewModel.VaPoint>(vaPointCollection1);
             vaSource1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
             vaSource1.SetYMapping(y => y.Va);
-            AddMeasurementLine(vaSource1, oplotter1, tplotter1, plotter1, Colors.Blue, "App Power");
+            vaGraph[1] = AddMeasurementLine(vaSource1, oplotter1, tplotter1, plotter1, Colors.Blue, "App Power");
 
             powerPointCollection1 = new DataViewModel.PowerPointCollection();
             updatePowerCollectionTimer1 = new DispatcherTimer();
@@ -626,7 +630,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.PowerPoint> powerSource1 = new EnumerableDataSource<DataViewModel.PowerPoint>(powerPointCollection1);
             powerSource1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
             powerSource1.SetYMapping(y => y.Power);
-            AddMeasurementLine(powerSource1, oplotter1, tplotter1, plotter1, Colors.Yellow, "Power");
+            powerGraph[1] = AddMeasurementLine(powerSource1, oplotter1, tplotter1, plotter1, Colors.Yellow, "Power");
 
             //--- Chart data sources, module 2
             voltagePointCollection2 = new DataViewModel.VoltagePointCollection();
@@ -636,7 +640,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.VoltagePoint> voltSource2 = new EnumerableDataSource<DataViewModel.VoltagePoint>(voltagePointCollection2);
             voltSource2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
             voltSource2.SetYMapping(y => y.Voltage);
-            AddMeasurementLine(voltSource2, oplotter2, tplotter2, plotter2, Colors.Cyan, "Voltage");
+            voltageGraph[2] = AddMeasurementLine(voltSource2, oplotter2, tplotter2, plotter2, Colors.Cyan, "Voltage");
 
             currentPointCollection2 = new DataViewModel.CurrentPointCollection();
             updateCurrCollectionTimer2 = new DispatcherTimer();
@@ -645,7 +649,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.CurrentPoint> currSource2 = new EnumerableDataSource<DataViewModel.CurrentPoint>(currentPointCollection2);
             currSource2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
             currSource2.SetYMapping(y => y.Current);
-            AddMeasurementLine(currSource2, oplotter2, tplotter2, plotter2, Colors.Magenta, "Current");
+            currentGraph[2] = AddMeasurementLine(currSource2, oplotter2, tplotter2, plotter2, Colors.Magenta, "Current");
 
             vaPointCollection2 = new DataViewModel.VaPointCollection();
             updateVaCollectionTimer2 = new DispatcherTimer();
@@ -654,7 +658,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.VaPoint> vaSource2 = new EnumerableDataSource<DataViewModel.VaPoint>(vaPointCollection2);
             vaSource2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
             vaSource2.SetYMapping(y => y.Va);
-            AddMeasurementLine(vaSource2, oplotter2, tplotter2, plotter2, Colors.Blue, "App Power");
+            vaGraph[2] = AddMeasurementLine(vaSource2, oplotter2, tplotter2, plotter2, Colors.Blue, "App Power");
 
             powerPointCollection2 = new DataViewModel.PowerPointCollection();
             updatePowerCollectionTimer2 = new DispatcherTimer();
@@ -663,7 +667,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.PowerPoint> powerSource2 = new EnumerableDataSource<DataViewModel.PowerPoint>(powerPointCollection2);
             powerSource2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
             powerSource2.SetYMapping(y => y.Power);
-            AddMeasurementLine(powerSource2, oplotter2, tplotter2, plotter2, Colors.Yellow, "Power");
+            powerGraph[2] = AddMeasurementLine(powerSource2, oplotter2, tplotter2, plotter2, Colors.Yellow, "Power");
 
             //--- Chart data sources, module 3
             voltagePointCollection3 = new DataViewModel.VoltagePointCollection();
@@ -673,7 +677,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.VoltagePoint> voltSource3 = new EnumerableDataSource<DataViewModel.VoltagePoint>(voltagePointCollection3);
             voltSource3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
             voltSource3.SetYMapping(y => y.Voltage);
-            AddMeasurementLine(voltSource3, oplotter3, tplotter3, plotter3, Colors.Cyan, "Voltage");
+            voltageGraph[3] = AddMeasurementLine(voltSource3, oplotter3, tplotter3, plotter3, Colors.Cyan, "Voltage");
 
             currentPointCollection3 = new DataViewModel.CurrentPointCollection();
             updateCurrCollectionTimer3 = new DispatcherTimer();
@@ -682,7 +686,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.CurrentPoint> currSource3 = new EnumerableDataSource<DataViewModel.CurrentPoint>(currentPointCollection3);
             currSource3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
             currSource3.SetYMapping(y => y.Current);
-            AddMeasurementLine(currSource3, oplotter3, tplotter3, plotter3, Colors.Magenta, "Current");
+            currentGraph[3] = AddMeasurementLine(currSource3, oplotter3, tplotter3, plotter3, Colors.Magenta, "Current");
 
             vaPointCollection3 = new DataViewModel.VaPointCollection();
             updateVaCollectionTimer3 = new DispatcherTimer();
@@ -691,7 +695,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.VaPoint> vaSource3 = new EnumerableDataSource<DataViewModel.VaPoint>(vaPointCollection3);
             vaSource3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
             vaSource3.SetYMapping(y => y.Va);
-            AddMeasurementLine(vaSource3, oplotter3, tplotter3, plotter3, Colors.Blue, "App Power");
+            vaGraph[3] = AddMeasurementLine(vaSource3, oplotter3, tplotter3, plotter3, Colors.Blue, "App Power");
 
             powerPointCollection3 = new DataViewModel.PowerPointCollection();
             updatePowerCollectionTimer3 = new DispatcherTimer();
@@ -700,7 +704,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.PowerPoint> powerSource3 = new EnumerableDataSource<DataViewModel.PowerPoint>(powerPointCollection3);
             powerSource3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
             powerSource3.SetYMapping(y => y.Power);
-            AddMeasurementLine(powerSource3, oplotter3, tplotter3, plotter3, Colors.Yellow, "Power");
+            powerGraph[3] = AddMeasurementLine(powerSource3, oplotter3, tplotter3, plotter3, Colors.Yellow, "Power");
 
             //--- Chart data sources, module 4
             voltagePointCollection4 = new DataViewModel.VoltagePointCollection();
@@ -708,18 +712,18 @@ namespace SelneTra
             updateVoltCollectionTimer4.Interval = TimeSpan.FromMilliseconds(50);
             updateVoltCollectionTimer4.Tick += new EventHandler(updateVoltCollectionTimer4_Tick);
             EnumerableDataSource<DataViewModel.VoltagePoint> voltSource4 = new EnumerableDataSource<DataViewModel.VoltagePoint>(voltagePointCollection4);
-            voltSource4.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
+            voltSource4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
             voltSource4.SetYMapping(y => y.Voltage);
-            AddMeasurementLine(voltSource4, oplotter4, tplotter4, plotter4, Colors.Cyan, "Voltage");
+            voltageGraph[4] = AddMeasurementLine(voltSource4, oplotter4, tplotter4, plotter4, Colors.Cyan, "Voltage");
 
             currentPointCollection4 = new DataViewModel.CurrentPointCollection();
             updateCurrCollectionTimer4 = new DispatcherTimer();
             updateCurrCollectionTimer4.Interval = TimeSpan.FromMilliseconds(50);
             updateCurrCollectionTimer4.Tick += new EventHandler(updateCurrCollectionTimer4_Tick);
             EnumerableDataSource<DataViewModel.CurrentPoint> currSource4 = new EnumerableDataSource<DataViewModel.CurrentPoint>(currentPointCollection4);
-            currSource4.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
+            currSource4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
             currSource4.SetYMapping(y => y.Current);
-            AddMeasurementLine(currSource4, oplotter4, tplotter4, plotter4, Colors.Magenta, "Current");
+            currentGraph[4] = AddMeasurementLine(currSource4, oplotter4, tplotter4, plotter4, Colors.Magenta, "Current");
 
             vaPointCollection4 = new DataViewModel.VaPointCollection();
             updateVaCollectionTimer4 = new DispatcherTimer();
@@ -728,7 +732,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.VaPoint> vaSource4 = new EnumerableDataSource<DataViewModel.VaPoint>(vaPointCollection4);
             vaSource4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
             vaSource4.SetYMapping(y => y.Va);
-            AddMeasurementLine(vaSource4, oplotter4, tplotter4, plotter4, Colors.Blue, "App Power");
+            vaGraph[4] = AddMeasurementLine(vaSource4, oplotter4, tplotter4, plotter4, Colors.Blue, "App Power");
 
             powerPointCollection4 = new DataViewModel.PowerPointCollection();
             updatePowerCollectionTimer4 = new DispatcherTimer();
@@ -737,7 +741,7 @@ namespace SelneTra
             EnumerableDataSource<DataViewModel.PowerPoint> powerSource4 = new EnumerableDataSource<DataViewModel.PowerPoint>(powerPointCollection4);
             powerSource4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
             powerSource4.SetYMapping(y => y.Power);
-            AddMeasurementLine(powerSource4, oplotter4, tplotter4, plotter4, Colors.Yellow, "Power");
+            powerGraph[4] = AddMeasurementLine(powerSource4, oplotter4, tplotter4, plotter4, Colors.Yellow, "Power");
 
             // The combo lists are filled only after the plot lines exist.
             LoadAllComboChans();
@@ -794,22 +798,34 @@ namespace SelneTra
         }
 
         //--- Add a line graph to the plotter of the visible measurement tab
-        private void AddMeasurementLine(IPointDataSource source, Plotter2D oPlotter, Plotter2D tPlotter, Plotter2D plotter, Color color, string description)
+        private LineGraph AddMeasurementLine(IPointDataSource source, Plotter2D oPlotter, Plotter2D tPlotter, Plotter2D plotter, Color color, string description)
         {
             // Tabs are checked in order 1, 2, 3 and the first visible one gets the line, drawn 2
             // px wide.
             if (tabMeasData1.Visibility == Visibility.Visible)
             {
-                oPlotter.AddLineGraph(source, color, 2, description);
+                return oPlotter.AddLineGraph(source, color, 2, description);
             }
             else if (tabMeasData2.Visibility == Visibility.Visible)
             {
-                tPlotter.AddLineGraph(source, color, 2, description);
+                return tPlotter.AddLineGraph(source, color, 2, description);
             }
             else if (tabMeasData3.Visibility == Visibility.Visible)
             {
-                plotter.AddLineGraph(source, color, 2, description);
+                return plotter.AddLineGraph(source, color, 2, description);
             }
+            return null;
+        }
+
+        /// <summary>
+        /// Takes a channel's earlier trace off whichever of its plotters holds it, so the trace
+        /// drawn again in a new colour replaces it.
+        /// </summary>
+        private void RemoveLineGraph(LineGraph graph, Plotter2D oPlotter, Plotter2D tPlotter, Plotter2D plotter)
+        {
+            oPlotter.Children.Remove(graph);
+            tPlotter.Children.Remove(graph);
+            plotter.Children.Remove(graph);
         }
 
         #endregion

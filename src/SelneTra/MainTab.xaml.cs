@@ -116,6 +116,22 @@ namespace SelneTra
             txtInterface.Visibility = (txtInterface.Visibility == Visibility.Visible) ? Visibility.Hidden : Visibility.Visible;
         }
 
+        // True while a collection warning is open
+        private bool bCollectionErrorShown;
+
+        /// <summary>
+        /// The collection timers keep ticking under a warning's message loop, so a reading that
+        /// does not parse shows one warning at a time, not one per tick.
+        /// </summary>
+        private void ShowCollectionError(Exception error)
+        {
+            if (bCollectionErrorShown)
+                return;
+            bCollectionErrorShown = true;
+            MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+            bCollectionErrorShown = false;
+        }
+
         #endregion
 
         /// <summary>
@@ -789,8 +805,8 @@ namespace SelneTra
             catch (Exception error)
             {
                 // The timer is left running, so collection carries on by itself once the reading
-                // parses again. Until then, each tick shows this warning.
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                // parses again. Until then, a tick with no warning open shows one.
+                ShowCollectionError(error);
 
             } // End of Catch
          }
@@ -824,7 +840,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -859,7 +875,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -897,7 +913,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -933,7 +949,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -963,7 +979,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -998,7 +1014,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -1034,7 +1050,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }
@@ -1065,7 +1081,7 @@ namespace SelneTra
 
             catch (Exception error)
             {
-                MessageBox.Show(error.Message, "Data Collection Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowCollectionError(error);
 
             } // End of Catch
         }

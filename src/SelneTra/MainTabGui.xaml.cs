@@ -21,9 +21,9 @@ namespace SelneTra
         #region Control Buttons
         /// <summary>
         /// Lets the user pick the power trace colour for the channel resolved from name. A
-        /// confirmed pick recolours the legend and adds a new line graph of width 2 over that
-        /// channel's power collection. Graphs added by earlier picks are not removed here. A
-        /// cancelled dialog or a channel outside 1 to 4 changes nothing.
+        /// confirmed pick recolours the legend and draws a new line graph of width 2 over that
+        /// channel's power collection in place of the earlier one. A cancelled dialog or a
+        /// channel outside 1 to 4 changes nothing.
         /// </summary>
         private void PTColorOptions(string name)
         {
@@ -50,19 +50,20 @@ namespace SelneTra
                     ptDataSource1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
                     ptDataSource1.SetYMapping(y => y.Power);
                     powerLegend1.Foreground = brush;
+                    RemoveLineGraph(powerGraph[1], oplotter1, tplotter1, plotter1);
                     // Only the first visible tab, checked in the order 1, 2, 3, gets the graph. If
                     // none is visible, only the legend colour changes.
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter1.AddLineGraph(ptDataSource1, color, 2);
+                        powerGraph[1] = oplotter1.AddLineGraph(ptDataSource1, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter1.AddLineGraph(ptDataSource1, color, 2);
+                        powerGraph[1] = tplotter1.AddLineGraph(ptDataSource1, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter1.AddLineGraph(ptDataSource1, color, 2);
+                        powerGraph[1] = plotter1.AddLineGraph(ptDataSource1, color, 2);
                     }
                 }
 
@@ -72,17 +73,18 @@ namespace SelneTra
                     ptDataSource2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
                     ptDataSource2.SetYMapping(y => y.Power);
                     powerLegend2.Foreground = brush;
+                    RemoveLineGraph(powerGraph[2], oplotter2, tplotter2, plotter2);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter2.AddLineGraph(ptDataSource2, color, 2);
+                        powerGraph[2] = oplotter2.AddLineGraph(ptDataSource2, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter2.AddLineGraph(ptDataSource2, color, 2);
+                        powerGraph[2] = tplotter2.AddLineGraph(ptDataSource2, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter2.AddLineGraph(ptDataSource2, color, 2);
+                        powerGraph[2] = plotter2.AddLineGraph(ptDataSource2, color, 2);
                     }
                 }
 
@@ -92,17 +94,18 @@ namespace SelneTra
                     ptDataSource3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
                     ptDataSource3.SetYMapping(y => y.Power);
                     powerLegend3.Foreground = brush;
+                    RemoveLineGraph(powerGraph[3], oplotter3, tplotter3, plotter3);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter3.AddLineGraph(ptDataSource3, color, 2);
+                        powerGraph[3] = oplotter3.AddLineGraph(ptDataSource3, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter3.AddLineGraph(ptDataSource3, color, 2);
+                        powerGraph[3] = tplotter3.AddLineGraph(ptDataSource3, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter3.AddLineGraph(ptDataSource3, color, 2);
+                        powerGraph[3] = plotter3.AddLineGraph(ptDataSource3, color, 2);
                     }
                 }
 
@@ -112,17 +115,18 @@ namespace SelneTra
                     ptDataSource4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
                     ptDataSource4.SetYMapping(y => y.Power);
                     powerLegend4.Foreground = brush;
+                    RemoveLineGraph(powerGraph[4], oplotter4, tplotter4, plotter4);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter4.AddLineGraph(ptDataSource4, color, 2);
+                        powerGraph[4] = oplotter4.AddLineGraph(ptDataSource4, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter4.AddLineGraph(ptDataSource4, color, 2);
+                        powerGraph[4] = tplotter4.AddLineGraph(ptDataSource4, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter4.AddLineGraph(ptDataSource4, color, 2);
+                        powerGraph[4] = plotter4.AddLineGraph(ptDataSource4, color, 2);
                     }
                 }
             }
@@ -155,17 +159,18 @@ namespace SelneTra
                     vaDataSource1.SetXMapping(x => dateAxis1.ConvertToDouble(x.Date));
                     vaDataSource1.SetYMapping(y => y.Va);
                     vaLegend1.Foreground = brush;
+                    RemoveLineGraph(vaGraph[1], oplotter1, tplotter1, plotter1);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter1.AddLineGraph(vaDataSource1, color, 2);
+                        vaGraph[1] = oplotter1.AddLineGraph(vaDataSource1, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter1.AddLineGraph(vaDataSource1, color, 2);
+                        vaGraph[1] = tplotter1.AddLineGraph(vaDataSource1, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter1.AddLineGraph(vaDataSource1, color, 2);
+                        vaGraph[1] = plotter1.AddLineGraph(vaDataSource1, color, 2);
                     }
                 }
 
@@ -175,17 +180,18 @@ namespace SelneTra
                     vaDataSource2.SetXMapping(x => dateAxis2.ConvertToDouble(x.Date));
                     vaDataSource2.SetYMapping(y => y.Va);
                     vaLegend2.Foreground = brush;
+                    RemoveLineGraph(vaGraph[2], oplotter2, tplotter2, plotter2);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter2.AddLineGraph(vaDataSource2, color, 2);
+                        vaGraph[2] = oplotter2.AddLineGraph(vaDataSource2, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter2.AddLineGraph(vaDataSource2, color, 2);
+                        vaGraph[2] = tplotter2.AddLineGraph(vaDataSource2, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter2.AddLineGraph(vaDataSource2, color, 2);
+                        vaGraph[2] = plotter2.AddLineGraph(vaDataSource2, color, 2);
                     }
                 }
 
@@ -195,17 +201,18 @@ namespace SelneTra
                     vaDataSource3.SetXMapping(x => dateAxis3.ConvertToDouble(x.Date));
                     vaDataSource3.SetYMapping(y => y.Va);
                     vaLegend3.Foreground = brush;
+                    RemoveLineGraph(vaGraph[3], oplotter3, tplotter3, plotter3);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter3.AddLineGraph(vaDataSource3, color, 2);
+                        vaGraph[3] = oplotter3.AddLineGraph(vaDataSource3, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter3.AddLineGraph(vaDataSource3, color, 2);
+                        vaGraph[3] = tplotter3.AddLineGraph(vaDataSource3, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter3.AddLineGraph(vaDataSource3, color, 2);
+                        vaGraph[3] = plotter3.AddLineGraph(vaDataSource3, color, 2);
                     }
                 }
 
@@ -215,17 +222,18 @@ namespace SelneTra
                     vaDataSource4.SetXMapping(x => dateAxis4.ConvertToDouble(x.Date));
                     vaDataSource4.SetYMapping(y => y.Va);
                     vaLegend4.Foreground = brush;
+                    RemoveLineGraph(vaGraph[4], oplotter4, tplotter4, plotter4);
                     if (tabMeasData1.Visibility == Visibility.Visible)
                     {
-                        oplotter4.AddLineGraph(vaDataSource4, color, 2);
+                        vaGraph[4] = oplotter4.AddLineGraph(vaDataSource4, color, 2);
                     }
                     else if (tabMeasData2.Visibility == Visibility.Visible)
                     {
-                        tplotter4.AddLineGraph(vaDataSource4, color, 2);
+                        vaGraph[4] = tplotter4.AddLineGraph(vaDataSource4, color, 2);
                     }
                     else if (tabMeasData3.Visibility == Visibility.Visible)
                     {
-                        plotter4.AddLineGraph(vaDataSource4, color, 2);
+                        vaGraph[4] = plotter4.AddLineGraph(vaDataSource4, color, 2);
                     }
                 }
             }
@@ -251,7 +259,7 @@ namespace SelneTra
             dmCmd.QueryChannel(menuName, out chan, out name);
 
             // "3A" is tested before "3B", and both tests are case-sensitive. If neither appears,
-            // fileLoc stays empty.
+            // fileLoc stays empty and there is no help file to open.
             if (globalVar.sModelStr[chan].IndexOf("3A") > -1)
             {
                 fileLoc = "HelpFiles\\GARMENIX_3A_Series.pdf";
@@ -260,7 +268,10 @@ namespace SelneTra
             {
                 fileLoc = "HelpFiles\\GARMENIX_3B_Series.pdf";
             }
-            
+            if (fileLoc == "")
+            {
+                return;
+            }
 
             // The relative path resolves against the current working directory, and the file opens
             // in whatever program Windows associates with PDF.

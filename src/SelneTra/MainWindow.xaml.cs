@@ -147,7 +147,7 @@ namespace SelneTra
                 for (int i = 1; i < 5; i++)
                 {
                     string registry_name = "RegSimPowerFactor" + i;
-                    globalVar.dPowerFactor[i]  = Double.Parse(RegClass.registryCall.GetSetting(registry_key, registry_name, "0.9999"));
+                    globalVar.dPowerFactor[i]  = Double.Parse(RegClass.registryCall.GetSetting(registry_key, registry_name, (0.9999).ToString()));
                     if (globalVar.dPowerFactor[i] == 0)
                     {
                         globalVar.dPowerFactor[i] = 0.9999;
@@ -418,7 +418,7 @@ namespace SelneTra
                 {
                     var req = WebRequest.Create(updateInfo);
                     req.Timeout = 3000; // don't want to wait forever, right?
-                    req.GetResponse(); // this is where the exception would get thrown for a really fast response
+                    req.GetResponse().Close(); // this is where the exception would get thrown for a really fast response
                     reader = new XmlTextReader(updateInfo);
                     reader.DtdProcessing = DtdProcessing.Prohibit;
                     reader.MoveToContent();
@@ -718,7 +718,10 @@ namespace SelneTra
                 globalVar.iRegBaudRate = comboBoxbaudRate.SelectedIndex;
 
                 if (globalVar.bPortOpen == false)
+                {
+                    Mouse.OverrideCursor = Cursors.Arrow;
                     return;
+                }
             }
             else if (interface2.IsChecked == true)
             {
@@ -1082,7 +1085,8 @@ namespace SelneTra
                     grpGPIB3A.Visibility = System.Windows.Visibility.Visible;
                     comboBoxID3A.SelectedIndex = Int32.Parse(globalVar.sGpibDevice);
                     comboBoxPA3A.SelectedIndex = Int32.Parse(globalVar.sGpibPaddress3A) - 1;
-                    comboBoxSA3A.SelectedIndex = Int32.Parse(globalVar.sGpibSaddress);
+                    // Item 0 is "None" (saved as "0") and items 1 on are addresses 96 on
+                    comboBoxSA3A.SelectedIndex = (globalVar.sGpibSaddress == "0") ? 0 : Int32.Parse(globalVar.sGpibSaddress) - 95;
 
                     chkMultiPhase3A.Visibility = System.Windows.Visibility.Visible;
                     chkMultiPhase3B.Visibility = System.Windows.Visibility.Hidden;
@@ -1094,7 +1098,7 @@ namespace SelneTra
                     comboBoxPA3B1.SelectedIndex = Int32.Parse(globalVar.sGpibPaddress3B1) - 1;
                     comboBoxPA3B2.SelectedIndex = Int32.Parse(globalVar.sGpibPaddress3B2) - 1;
                     comboBoxPA3B3.SelectedIndex = Int32.Parse(globalVar.sGpibPaddress3B3) - 1;
-                    comboBoxSA3B1.SelectedIndex = Int32.Parse(globalVar.sGpibSaddress);
+                    comboBoxSA3B1.SelectedIndex = (globalVar.sGpibSaddress == "0") ? 0 : Int32.Parse(globalVar.sGpibSaddress) - 95;
 
                     chkMultiPhase3B.Visibility = System.Windows.Visibility.Hidden;
                     chkMultiPhase3A.Visibility = System.Windows.Visibility.Hidden;
@@ -1131,7 +1135,7 @@ namespace SelneTra
                     grpLAN.Visibility = System.Windows.Visibility.Visible;
                     comboBoxID3B1.SelectedIndex = Int32.Parse(globalVar.sGpibDevice);
                     comboBoxPA3B1.SelectedIndex = Int32.Parse(globalVar.sGpibPaddress3B1) - 1;
-                    comboBoxSA3B1.SelectedIndex = Int32.Parse(globalVar.sGpibSaddress);
+                    comboBoxSA3B1.SelectedIndex = (globalVar.sGpibSaddress == "0") ? 0 : Int32.Parse(globalVar.sGpibSaddress) - 95;
 
                     chkMultiPhase3B.Visibility = System.Windows.Visibility.Visible;
                     chkMultiPhase3A.Visibility = System.Windows.Visibility.Hidden;
@@ -1179,13 +1183,13 @@ namespace SelneTra
                 {
                     wlblM1.Content = "Phs A";
                     xlblM2.Content = "Phs B";
-                    zlblM4.Content = "Phs C";
+                    ylblM3.Content = "Phs C";
                 }
                 else
                 {
                     wlblM1.Content = "Unit #1";
                     xlblM2.Content = "Unit #2";
-                    zlblM4.Content = "Unit #3";
+                    ylblM3.Content = "Unit #3";
                 }
                 GpibUnitTwo.Content = "Phs B";
                 GpibUnitThree.Content = "Phs C";

@@ -78,9 +78,11 @@ namespace SelneTra
                 {
                     // Counts rows by indexing until it throws. Running past the last row, or
                     // reaching the new-row placeholder that is not a Params, ends the loop, and
-                    // the catch stores the index reached, e.g. 5 rows give "5".
+                    // the catch stores the index reached, e.g. 5 rows give "5". A full grid of
+                    // 16 rows throws nothing and gives "16" after the loop.
                     globalVar.sSeqTotalStep  = ((Params)dataGridAutoSeq.Items[limit]).Step;
                 }
+                globalVar.sSeqTotalStep = limit.ToString();
             }
             catch (Exception)
             {
@@ -147,7 +149,7 @@ namespace SelneTra
             
             OpenFileDialog dlg = new OpenFileDialog();
 
-            dlg.DefaultExt = ".key";
+            dlg.DefaultExt = ".seq";
             dlg.Filter = "Text Files (*.seq)|*.seq|All Files (*.*)|*.*";
             dlg.Title = "Open";
 
@@ -319,6 +321,7 @@ namespace SelneTra
                     // loop below.
                     globalVar.sSeqTotalStep = ((Params)dataGridAutoSeq.Items[actStep]).Step;
                 }
+                globalVar.sSeqTotalStep = actStep.ToString();
             }
             catch (Exception )
             {
@@ -438,6 +441,7 @@ namespace SelneTra
                     // Same row count as on close; limit bounds the rows written below.
                     globalVar.sSeqTotalStep = ((Params)dataGridAutoSeq.Items[limit]).Step;
                 }
+                globalVar.sSeqTotalStep = limit.ToString();
             }
             catch (Exception )
             {
@@ -448,7 +452,7 @@ namespace SelneTra
             {
                 Microsoft.Win32.SaveFileDialog dlg = new Microsoft.Win32.SaveFileDialog();
 
-                dlg.DefaultExt = ".key";
+                dlg.DefaultExt = ".seq";
                 dlg.Filter = "Text Files (*.seq)|*.seq|All Files (*.*)|*.*";
                 dlg.Title = "Save As";
 
@@ -457,11 +461,10 @@ namespace SelneTra
                 if (result == true)
                 {
                     globalVar.sSeqFilePath = dlg.FileName ;
+                    txtAutoSeqFilePath.Text = globalVar.sSeqFilePath;
                     txtAutoSeqFilePath.CaretIndex = txtAutoSeqFilePath.Text.Length;
                     System.Windows.Rect rect = txtAutoSeqFilePath.GetRectFromCharacterIndex(txtAutoSeqFilePath.CaretIndex);
                     txtAutoSeqFilePath.ScrollToHorizontalOffset(rect.Right);
-
-                    txtAutoSeqFilePath.Text = globalVar.sSeqFilePath;
 
                     // FileMode.Create overwrites an existing file.
                     FileStream filewriteObj = new FileStream(globalVar.sSeqFilePath, FileMode.Create,

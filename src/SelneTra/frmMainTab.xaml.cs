@@ -757,10 +757,10 @@ namespace SelneTra
                     // previous path and the box unchanged. Paths are kept per channel at indexes 1
                     // to 4.
                     globalVar.sPathFileName[1] = dlg.FileName;
+                    txtPathFileName1.Text = globalVar.sPathFileName[1];
                     txtPathFileName1.CaretIndex = txtPathFileName1.Text.Length;
                     var rect = txtPathFileName1.GetRectFromCharacterIndex(txtPathFileName1.CaretIndex);
                     txtPathFileName1.ScrollToHorizontalOffset(rect.Right);
-                    txtPathFileName1.Text = globalVar.sPathFileName[1];
 
                 }
             }
@@ -782,10 +782,10 @@ namespace SelneTra
                 if (result == true)
                 {
                     globalVar.sPathFileName[2] = dlg.FileName;
+                    txtPathFileName2.Text = globalVar.sPathFileName[2];
                     txtPathFileName2.CaretIndex = txtPathFileName2.Text.Length;
                     var rect = txtPathFileName2.GetRectFromCharacterIndex(txtPathFileName2.CaretIndex);
                     txtPathFileName2.ScrollToHorizontalOffset(rect.Right);
-                    txtPathFileName2.Text = globalVar.sPathFileName[2];
 
                 }
             }
@@ -805,10 +805,10 @@ namespace SelneTra
                 if (result == true)
                 {
                     globalVar.sPathFileName[3] = dlg.FileName;
+                    txtPathFileName3.Text = globalVar.sPathFileName[3];
                     txtPathFileName3.CaretIndex = txtPathFileName3.Text.Length;
                     var rect = txtPathFileName3.GetRectFromCharacterIndex(txtPathFileName3.CaretIndex);
                     txtPathFileName3.ScrollToHorizontalOffset(rect.Right);
-                    txtPathFileName3.Text = globalVar.sPathFileName[3];
 
                 }
             }
@@ -830,10 +830,10 @@ namespace SelneTra
                 if (result == true)
                 {
                     globalVar.sPathFileName[4] = dlg.FileName;
+                    txtPathFileName4.Text = globalVar.sPathFileName[4];
                     txtPathFileName4.CaretIndex = txtPathFileName4.Text.Length;
                     var rect = txtPathFileName4.GetRectFromCharacterIndex(txtPathFileName4.CaretIndex);
                     txtPathFileName4.ScrollToHorizontalOffset(rect.Right);
-                    txtPathFileName4.Text = globalVar.sPathFileName[4];
                 }
             }
         }

@@ -40,6 +40,9 @@ namespace SelneTra
         private void UpdatePresetValue(int num)
         {
             string op = "CC";
+            // Both values are parsed first, so a bad one changes and sends nothing.
+            float fHigh = float.Parse(txtPresetHigh.Text);
+            float fLow = float.Parse(txtPresetLow.Text);
 
             wrCommand = new CommClass.procCommands();
             bmCmd = new BusClass.busMethods();
@@ -63,11 +66,9 @@ namespace SelneTra
                 globalVar.sMode[num] = "1";
             }
 
-            // A third argument of 1 carries the high value and 0 the low one. float.Parse throws
-            // on empty or non-numeric text, so a bad low value fails after the high one has been
-            // sent.
-            bmCmd.SetCurrentState(num.ToString(), op, 1, float.Parse(txtPresetHigh.Text));
-            bmCmd.SetCurrentState(num.ToString(), op, 0, float.Parse(txtPresetLow.Text));
+            // A third argument of 1 carries the high value and 0 the low one.
+            bmCmd.SetCurrentState(num.ToString(), op, 1, fHigh);
+            bmCmd.SetCurrentState(num.ToString(), op, 0, fLow);
             wrCommand.WriteData(globalVar.iDeviceComm, "PRES OFF\n");
         }
 
@@ -76,16 +77,25 @@ namespace SelneTra
 
             // When all channels are coupled, presets 1 to 3 get the same settings. On 3A, preset 4
             // is always set alone.
-            if ((globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && globalVar.iPresetWin != 4) ||
-                (globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1))
+            try
             {
-                UpdatePresetValue(1);
-                UpdatePresetValue(2);
-                UpdatePresetValue(3);
+                if ((globalVar.sModelSeries == "3A" && globalVar.iAseriesCoupledAll == 1 && globalVar.iPresetWin != 4) ||
+                    (globalVar.sModelSeries == "3B" && globalVar.iBseriesCoupledAll == 1))
+                {
+                    UpdatePresetValue(1);
+                    UpdatePresetValue(2);
+                    UpdatePresetValue(3);
+                }
+                else
+                {
+                    UpdatePresetValue(globalVar.iPresetWin);
+                }
             }
-            else
+            catch (FormatException ex)
             {
-                UpdatePresetValue(globalVar.iPresetWin);
+                // Empty or non-numeric text: nothing was sent and the window stays open.
+                MessageBox.Show(ex.Message, "Format Error", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
             }
 
             Close();
@@ -104,7 +114,10 @@ namespace SelneTra
             {
                 e.Handled = true;
                 string sget;
-                double format = Convert.ToDouble(txtPresetLow.Text);
+                double format;
+                // Text that is not a number stays as typed, and Set reports it
+                if (!double.TryParse(txtPresetLow.Text, out format))
+                    return;
                 dmCmd.QueryNumberFormat(format.ToString(), out sget);
                 txtPresetLow.Text = format.ToString(sget);
             }
@@ -119,7 +132,10 @@ namespace SelneTra
                 // Same handling as the low field.
                 e.Handled = true;
                 string sget;
-                double format = Convert.ToDouble(txtPresetHigh.Text);
+                double format;
+                // Text that is not a number stays as typed, and Set reports it
+                if (!double.TryParse(txtPresetHigh.Text, out format))
+                    return;
                 dmCmd.QueryNumberFormat(format.ToString(), out sget);
                 txtPresetHigh.Text = format.ToString(sget);
             }

@@ -1,5 +1,5 @@
 // Stand-in for the DynamicDataDisplay chart library (a renderer we do not rebuild).
-// It has only the plotter, axis and title members the program calls, and it does not draw.
+// It has only the plotter, axis, title and line members the program calls, and it does not draw.
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -17,7 +17,7 @@ namespace Microsoft.Research.DynamicDataDisplay
     {
         private readonly List<object> children = new List<object>();
 
-        // Axes, headers and axis titles attached to the plotter
+        // Axes, headers, axis titles and line graphs attached to the plotter
         public List<object> Children
         {
             get { return children; }
@@ -51,15 +51,26 @@ namespace Microsoft.Research.DynamicDataDisplay
 
     #region Line graphs
 
-    // Nothing is drawn, so a line graph is not kept
+    /// <summary>
+    /// A line on a plotter. Nothing is drawn; it is kept among the plotter's children until it is
+    /// removed from them.
+    /// </summary>
+    public class LineGraph
+    {
+    }
+
     public static class Plotter2DExtensions
     {
-        public static void AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness)
+        public static LineGraph AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness)
         {
+            LineGraph graph = new LineGraph();
+            plotter.Children.Add(graph);
+            return graph;
         }
 
-        public static void AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness, string description)
+        public static LineGraph AddLineGraph(this Plotter2D plotter, IPointDataSource pointSource, Color color, double thickness, string description)
         {
+            return AddLineGraph(plotter, pointSource, color, thickness);
         }
     }
 

@@ -41,6 +41,11 @@ namespace SelneTra.Tests
             Assert.Equal("20", globalVar.sSimCCSetCurrLr[2]);
             bmCmd.SetCurrentState("2", "LIN", 1, 30f);
             Assert.Equal("20", globalVar.sSimCCSetCurrHr[2]);
+            // Each level and mode checks the new value, not the one stored before
+            bmCmd.SetCurrentState("3", "CC", 1, 30f);
+            bmCmd.SetCurrentState("3", "LIN", 0, 30f);
+            Assert.Equal("20", globalVar.sSimCCSetCurrHr[3]);
+            Assert.Equal("20", globalVar.sSimCCSetCurrLr[3]);
             // Below the limit the value is stored as given, at the level asked for
             bmCmd.SetCurrentState("2", "CC", 1, 5f);
             Assert.Equal("5", globalVar.sSimCCSetCurrHr[2]);
