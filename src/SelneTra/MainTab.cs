@@ -455,7 +455,7 @@ namespace SelneTra
                 UseMeasurementTab("o");
                 for (int i = 1; i < 5; i++)
                 {
-                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE" || globalVar.sModelStr[i] == "") continue;
+                    if (!IsInstalled(i)) continue;
 
                     if (i == 1)
                     {
@@ -487,7 +487,7 @@ namespace SelneTra
                 UseMeasurementTab("t");
                 for (int i = 1; i < 5; i++)
                 {
-                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE" || globalVar.sModelStr[i] == "") continue;
+                    if (!IsInstalled(i)) continue;
 
                     if (i == 1)
                     {
@@ -542,7 +542,7 @@ namespace SelneTra
                 tabMeasData1.Visibility = Visibility.Collapsed;
                 for (int i = 1; i < 5; i++)
                 {
-                    if (globalVar.sModelStr[i] == "NULL" || globalVar.sModelStr[i] == "NONE" || globalVar.sModelStr[i] == "") continue;
+                    if (!IsInstalled(i)) continue;
 
                     if (i == 1)
                     {
