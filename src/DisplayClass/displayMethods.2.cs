@@ -89,13 +89,20 @@ namespace DisplayClass
                 else
                 {
                     // USB and LAN go through VISA; the shared semaphore is held for the whole
-                    // write so it cannot overlap another holder's access.
+                    // write so it cannot overlap another holder's access, and released when the
+                    // write fails too.
                     moduleRWSemaphore.WaitOne();
-                    // A new nVISA wrapper is built on every call around the handle stored for this
-                    // index.
-                    nVISA visa = new nVISA(globalVar.vhandle[indx]);
-                    visa.Write(cmdStr);
-                    moduleRWSemaphore.Release();
+                    try
+                    {
+                        // A new nVISA wrapper is built on every call around the handle stored for
+                        // this index.
+                        nVISA visa = new nVISA(globalVar.vhandle[indx]);
+                        visa.Write(cmdStr);
+                    }
+                    finally
+                    {
+                        moduleRWSemaphore.Release();
+                    }
                 }
             }
         }

@@ -226,14 +226,18 @@ namespace SelneTra
         }
 
         /// <summary>
-        /// Sends SYNC ON or SYNC OFF immediately on each click, separately from Set. Cancel does
-        /// not undo it.
+        /// On an instrument, sends SYNC ON or SYNC OFF immediately on each click, separately from
+        /// Set. Cancel does not undo it.
         /// </summary>
         private void rbtnSync_Click(object sender, RoutedEventArgs e)
         {
             // On 3A the channel for this window is selected first so that the SYNC command applies
             // to it. The window number comes from the global, not from a parameter.
             wrCommand = new CommClass.procCommands();
+
+            /* Simulation has no instrument to write to, as in UpdateLoadSettings */
+            if (globalVar.iInterfaceBus == 0)
+                return;
 
             /* Prepare for channel number for A models */
             if (globalVar.sModelSeries == "3A")

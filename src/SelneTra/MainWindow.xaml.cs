@@ -418,8 +418,8 @@ namespace SelneTra
                 {
                     var req = WebRequest.Create(updateInfo);
                     req.Timeout = 3000; // don't want to wait forever, right?
-                    req.GetResponse().Close(); // this is where the exception would get thrown for a really fast response
-                    reader = new XmlTextReader(updateInfo);
+                    // The file is read from this one response, which reader.Close releases
+                    reader = new XmlTextReader(req.GetResponse().GetResponseStream()); // this is where the exception would get thrown for a really fast response
                     reader.DtdProcessing = DtdProcessing.Prohibit;
                     reader.MoveToContent();
                     string elementName = "";

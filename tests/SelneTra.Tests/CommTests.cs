@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using CommClass;
 using LoadStandIn;
 using SelneTra;
@@ -212,6 +213,32 @@ namespace SelneTra.Tests
                     sStatus = wrCommand.WriteData(DEV, "REMOTE\n");
                 }
                 Assert.NotEqual("00", sStatus);
+            }
+            finally
+            {
+                wrCommand.CloseConnection(DEV);
+                loadServer.Stop();
+            }
+        }
+
+        // displayMethods.GPIBWrite holds one semaphore over every LAN and RS232 write: a write
+        // that fails must free it for the next
+        [Fact]
+        public void FailedWriteFreesTheNext()
+        {
+            LoadServer loadServer = new LoadServer(sModels);
+            int iPort = loadServer.StartTcp(0);
+            procCommands wrCommand = new procCommands();
+            globalVar.iInterfaceBus = 3;
+            globalVar.vhandle = new int[5];
+            try
+            {
+                wrCommand.OpenConnection(DEV, "127.0.0.1", iPort, 0);
+                DisplayClass.displayMethods dmCmd = new DisplayClass.displayMethods();
+                // Modules end at 4, so 5 has no handle
+                Assert.Throws<IndexOutOfRangeException>(() => dmCmd.GPIBWrite(5, "CURR:A 1\n"));
+                Assert.True(Task.Run(() => dmCmd.GPIBWrite(DEV, "CURR:A 2.5\n")).Wait(5000));
+                Assert.Equal("2.5", wrCommand.QueryData(DEV, "CURR:LOW?\n"));
             }
             finally
             {
