@@ -88,7 +88,7 @@ namespace DisplayClass
                 }
                 else
                 {
-                    // USB and LAN go through VISA; the shared semaphore is held for the whole
+                    // RS232 and LAN go through VISA; the shared semaphore is held for the whole
                     // write so it cannot overlap another holder's access, and released when the
                     // write fails too.
                     moduleRWSemaphore.WaitOne();
@@ -110,7 +110,7 @@ namespace DisplayClass
 		/*------------------------------------------------------------------
 		 * Subroutine : GPIBWriteMemo                                     
 		 * Description: Invoke GPIBWrite procedure to remote module for the 
-		 *              QayeryCommand and AsynQueryCommand control.      
+		 *              QueryCommand and AsynQueryCommand control.      
 		 *   arg[0] = Default Global adress                           
 		 *   arg[1] = String for command string or query string       
 		 -------------------------------------------------------------------*/
@@ -122,9 +122,9 @@ namespace DisplayClass
                 return;
             }
 
-            // Invoke is synchronous, so the caller blocks until WriteGPIBSync has run on the popup
+            // Invoke is synchronous, so the caller blocks until WriteGPIBSync has run on the main
             // window's dispatcher thread.
-            Dispatcher disp = my.MainWindow.MainPopup.Dispatcher;
+            Dispatcher disp = Application.Current.MainWindow.Dispatcher;
 
             if (globalVar.iInterfaceBus == 2)
             {
@@ -164,13 +164,10 @@ namespace DisplayClass
         /// </summary>
         public string CreateErrorString(string strCmd, string msg, int indx)
         {
-            string str;
             string fullCmd;
 
             fullCmd = strCmd + " [CHAN" + (indx).ToString() + "]";
-            str = "POSSIBLE ERROR - [" + fullCmd + "]" + "\r" + msg;
-
-            return str;
+            return "POSSIBLE ERROR - [" + fullCmd + "]" + "\r" + msg;
         }
 
         //------------------------------------------------------------------------------
@@ -290,21 +287,6 @@ namespace DisplayClass
         public void Write(string cmdStr)
         {
             new CommClass.procCommands().WriteData(viSession, cmdStr);
-        }
-    }
-
-    /// <summary>
-    /// The program's windows as GPIBWriteMemo names them.
-    /// </summary>
-    internal static class my
-    {
-        internal static class MainWindow
-        {
-            // The first window the program opened; its dispatcher runs the memo writes
-            internal static Window MainPopup
-            {
-                get { return Application.Current.MainWindow; }
-            }
         }
     }
 
