@@ -49,8 +49,7 @@ namespace BusClass
         public string ErrorQuery()
         {
             ioCmd = new CommClass.procCommands();
-            string strErr = ioCmd.QueryData(SelneTra.globalVar.iDeviceComm, "ERR?\n");
-            return strErr;
+            return ioCmd.QueryData(SelneTra.globalVar.iDeviceComm, "ERR?\n");
 
         }
 
@@ -76,7 +75,6 @@ namespace BusClass
         /// </summary>
         public void MeasureData(string module)
         {
-            Random rVolt = new Random();
             ioCmd = new CommClass.procCommands();
             dmCmd = new DisplayClass.displayMethods();
 
@@ -121,7 +119,7 @@ namespace BusClass
             {
                 SelneTra.globalVar.sIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "CHAN " + module + "\n");
             }
-            string strWriteCmd;
+            string strIoStatus;
 
             int index = int.Parse(module);
             // Negative values are clamped to 0 before they are sent or stored.
@@ -130,12 +128,12 @@ namespace BusClass
                 value = 0f;
             }
             
-            strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "MODE " + currMode + "\n");
+            strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "MODE " + currMode + "\n");
             if (currMode == "CC")
             {
                 if (level == 0)
                 {
-                    strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "CURR:A " + value + "\n");
+                    strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "CURR:A " + value + "\n");
 
                     if (SelneTra.globalVar.iInterfaceBus == 0)
                     {
@@ -143,9 +141,9 @@ namespace BusClass
                         // shared limit. For example, 30 with a limit of 25 stores "25".
                         if (SelneTra.globalVar.iAseriesCoupledAll == 1)
                         {
-                            if (value > SelneTra.globalVar.dCapCurrMaxLimt)
+                            if (value > SelneTra.globalVar.dCapCurrMaxLimit)
                             {
-                                SelneTra.globalVar.sSimCCSetCurrLr[index] = SelneTra.globalVar.dCapCurrMaxLimt.ToString();
+                                SelneTra.globalVar.sSimCCSetCurrLr[index] = SelneTra.globalVar.dCapCurrMaxLimit.ToString();
                             }
                             else
                             {
@@ -170,14 +168,14 @@ namespace BusClass
                 }
                 else
                 {
-                    strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "CURR:B " + value + "\n");
+                    strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "CURR:B " + value + "\n");
                     if (SelneTra.globalVar.iInterfaceBus == 0)
                     {
                         if (SelneTra.globalVar.iAseriesCoupledAll == 1)
                         {
-                            if (value > SelneTra.globalVar.dCapCurrMaxLimt)
+                            if (value > SelneTra.globalVar.dCapCurrMaxLimit)
                             {
-                                SelneTra.globalVar.sSimCCSetCurrHr[index] = SelneTra.globalVar.dCapCurrMaxLimt.ToString();
+                                SelneTra.globalVar.sSimCCSetCurrHr[index] = SelneTra.globalVar.dCapCurrMaxLimit.ToString();
                             }
                             else
                             {
@@ -207,7 +205,7 @@ namespace BusClass
             {
                 if (level == 0)
                 {
-                    strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "LIN:A " + value + "\n");
+                    strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "LIN:A " + value + "\n");
 
                     // LIN reuses the CC simulation arrays, so in simulation a LIN setting replaces
                     // the CC setting of the same module and level.
@@ -215,9 +213,9 @@ namespace BusClass
                     {
                         if (SelneTra.globalVar.iAseriesCoupledAll == 1)
                         {
-                            if (value > SelneTra.globalVar.dCapCurrMaxLimt)
+                            if (value > SelneTra.globalVar.dCapCurrMaxLimit)
                             {
-                                SelneTra.globalVar.sSimCCSetCurrLr[index] = SelneTra.globalVar.dCapCurrMaxLimt.ToString();
+                                SelneTra.globalVar.sSimCCSetCurrLr[index] = SelneTra.globalVar.dCapCurrMaxLimit.ToString();
                             }
                             else
                             {
@@ -242,14 +240,14 @@ namespace BusClass
                 }
                 else
                 {
-                    strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "LIN:B " + value + "\n");
+                    strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "LIN:B " + value + "\n");
                     if (SelneTra.globalVar.iInterfaceBus == 0)
                     {
                         if (SelneTra.globalVar.iAseriesCoupledAll == 1)
                         {
-                            if (value > SelneTra.globalVar.dCapCurrMaxLimt)
+                            if (value > SelneTra.globalVar.dCapCurrMaxLimit)
                             {
-                                SelneTra.globalVar.sSimCCSetCurrHr[index] = SelneTra.globalVar.dCapCurrMaxLimt.ToString();
+                                SelneTra.globalVar.sSimCCSetCurrHr[index] = SelneTra.globalVar.dCapCurrMaxLimit.ToString();
                             }
                             else
                             {
@@ -277,7 +275,7 @@ namespace BusClass
             {
                 if (level == 0)
                 {
-                    strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "RES:A " + value + "\n");
+                    strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "RES:A " + value + "\n");
                     // CR simulated values are stored without any limit check.
                     if (SelneTra.globalVar.iInterfaceBus == 0)
                     {
@@ -288,7 +286,7 @@ namespace BusClass
                 }
                 else
                 {
-                    strWriteCmd = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "RES:B " + value + "\n");
+                    strIoStatus = ioCmd.WriteData(SelneTra.globalVar.iDeviceComm, "RES:B " + value + "\n");
                     if (SelneTra.globalVar.iInterfaceBus == 0)
                     {
                         SelneTra.globalVar.sSimCRSetOhmsHr[index] = value.ToString();
@@ -300,7 +298,7 @@ namespace BusClass
 
             }
 
-            return int.Parse(strWriteCmd);
+            return int.Parse(strIoStatus);
 
         }
 
@@ -423,7 +421,7 @@ namespace BusClass
             // becomes "120.0".
             if (strReadCmd != "")
             {
-                dmCmd.QueryNumberWidthFormat(strReadCmd.ToString(), out strNumberFormat);
+                dmCmd.QueryNumberWidthFormat(strReadCmd, out strNumberFormat);
                 strReadCmd = double.Parse(strReadCmd).ToString(strNumberFormat);
 
             }

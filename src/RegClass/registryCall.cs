@@ -66,8 +66,7 @@ namespace RegClass
         public void getRegResolution(string queryChan)
         {
 
-            string str = queryChan.Replace("A", "").Replace("B", "");
-            int intChan = int.Parse(str);
+            int intChan = int.Parse(queryChan.Replace("A", "").Replace("B", ""));
 
             string regModSec = "ModuleResolution" + queryChan;
             string regModParCCKey = "dCCresolution" + queryChan;
@@ -79,9 +78,9 @@ namespace RegClass
 
 
             //Load Interrupter
-            string regModParCRILKey = "dLINresolution" + queryChan;
-            string sdCRILres = GetSetting(regModSec, regModParCRILKey, (0.100).ToString());
-            SelneTra.globalVar.dLINresolution[intChan] = double.Parse(sdCRILres);
+            string regModParLINKey = "dLINresolution" + queryChan;
+            string sdLINres = GetSetting(regModSec, regModParLINKey, (0.100).ToString());
+            SelneTra.globalVar.dLINresolution[intChan] = double.Parse(sdLINres);
         }
 
     }

@@ -426,13 +426,13 @@ namespace SelneTra
             }
 
             //--- Lowest current rating among installed modules, whichever slots they are in
-            globalVar.dCapCurrMaxLimt = 0;
+            globalVar.dCapCurrMaxLimit = 0;
             for (int i = 1; i < globalVar.dCurrMaxLimit.Length; i++)
             {
                 if (IsInstalled(i) && globalVar.dCurrMaxLimit[i] > 0 &&
-                    (globalVar.dCapCurrMaxLimt == 0 || globalVar.dCurrMaxLimit[i] < globalVar.dCapCurrMaxLimt))
+                    (globalVar.dCapCurrMaxLimit == 0 || globalVar.dCurrMaxLimit[i] < globalVar.dCapCurrMaxLimit))
                 {
-                    globalVar.dCapCurrMaxLimt = globalVar.dCurrMaxLimit[i];
+                    globalVar.dCapCurrMaxLimit = globalVar.dCurrMaxLimit[i];
                 }
             }
 

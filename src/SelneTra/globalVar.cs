@@ -42,7 +42,7 @@ namespace SelneTra
 
         #region Values
         public static double dAutoSeqExeTime;
-        public static double dCapCurrMaxLimt;
+        public static double dCapCurrMaxLimit;
         public static double[] dCCresolution;
         public static double[] dCCresolutionA;
         public static double[] dCCresolutionB;

@@ -21,7 +21,7 @@ namespace SelneTra.Tests
             globalVar.sModelSeries = "3A";
             globalVar.iAseriesCoupledAll = 0;
             globalVar.dCurrMaxLimit = new double[] { 0, 20, 20, 20, 20 };
-            globalVar.dCapCurrMaxLimt = 8;
+            globalVar.dCapCurrMaxLimit = 8;
             globalVar.sSimCCSetCurrLr = new string[] { null, "0", "0", "0", "0" };
             globalVar.sSimCCSetCurrHr = new string[] { null, "0", "0", "0", "0" };
             globalVar.sSimCRSetOhmsLr = new string[] { null, "60000", "60000", "60000", "60000" };
