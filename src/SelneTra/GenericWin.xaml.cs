@@ -45,7 +45,7 @@ namespace SelneTra
         /// </summary>
         public void UpdateResSettings_Click(object sender, RoutedEventArgs e)
         {
-            string btnName = (sender as Button).Name.ToString();
+            string btnName = (sender as Button).Name;
            
             int chanNum;
             string slotStr;
@@ -114,25 +114,24 @@ namespace SelneTra
         private void UpdateLimitSettings(int slot, string module)
         {
             // Each name must match a text box created in QueryLimitSettings: voltage, current,
-            // power and VA, each high and low. The local variable names do not follow the limit
-            // they hold, so go by the string.
-            string ccText = "xTxtVoltHi" + module;
-            string crText = "xTxtVoltLo" + module;
-            string linText = "xTxtCurrHi" + module;
-            string powText = "xTxtCurrLo" + module;
-            string appText = "xTxtPowerHi" + module;
-            string iText = "xTxtPowerLo" + module;
-            string vText = "xTxtVAHi" + module;
-            string viText = "xTxtVALo" + module;
+            // power and VA, each high and low.
+            string voltHiName = "xTxtVoltHi" + module;
+            string voltLoName = "xTxtVoltLo" + module;
+            string currHiName = "xTxtCurrHi" + module;
+            string currLoName = "xTxtCurrLo" + module;
+            string powerHiName = "xTxtPowerHi" + module;
+            string powerLoName = "xTxtPowerLo" + module;
+            string vaHiName = "xTxtVAHi" + module;
+            string vaLoName = "xTxtVALo" + module;
 
-            TextBox vHiControl = (TextBox)this.FindName(ccText);
-            TextBox vLoControl = (TextBox)this.FindName(crText);
-            TextBox iHiControl = (TextBox)this.FindName(linText);
-            TextBox iLoControl = (TextBox)this.FindName(powText);
-            TextBox pHiControl = (TextBox)this.FindName(appText);
-            TextBox pLoControl = (TextBox)this.FindName(iText);
-            TextBox pvHiControl = (TextBox)this.FindName(vText);
-            TextBox pvLoControl = (TextBox)this.FindName(viText);
+            TextBox vHiControl = (TextBox)this.FindName(voltHiName);
+            TextBox vLoControl = (TextBox)this.FindName(voltLoName);
+            TextBox iHiControl = (TextBox)this.FindName(currHiName);
+            TextBox iLoControl = (TextBox)this.FindName(currLoName);
+            TextBox pHiControl = (TextBox)this.FindName(powerHiName);
+            TextBox pLoControl = (TextBox)this.FindName(powerLoName);
+            TextBox pvHiControl = (TextBox)this.FindName(vaHiName);
+            TextBox pvLoControl = (TextBox)this.FindName(vaLoName);
            
 
             // A positive bus value means an instrument is connected, so the limits go to it.
@@ -272,7 +271,7 @@ namespace SelneTra
         public void UpdateLimitSettings_Click(object sender, RoutedEventArgs e)
         {
 
-            string btnName = (sender as Button).Name.ToString();
+            string btnName = (sender as Button).Name;
 
             int chanNum;
             string slotStr;
@@ -309,7 +308,7 @@ namespace SelneTra
             // number format for that text.
             string formatStr;
 
-            string textboxname = (sender as TextBox).Name.ToString();
+            string textboxname = (sender as TextBox).Name;
             dmCmd = new DisplayClass.displayMethods();
 
             //Identify the textbox object
@@ -324,7 +323,6 @@ namespace SelneTra
                     // Marking Enter handled stops it from reaching other handlers, such as a
                     // default button, after the text is reformatted.
                     e.Handled = true;
-                    textBoxControl.Text.ToString();
                     dmCmd.QueryNumberFormat(textBoxControl.Text,out formatStr);
                     // The value is re-rendered in the format QueryNumberFormat derives from the
                     // typed text. On a FormatException the text stays as typed and the message
@@ -430,7 +428,6 @@ namespace SelneTra
             //Define nested registry & communication methods
             dmCmd = new DisplayClass.displayMethods();
             wrCommand = new CommClass.procCommands();
-            dmCmd = new DisplayClass.displayMethods();
                 
             //Get slot number from button
             int chanNum;
@@ -504,25 +501,25 @@ namespace SelneTra
             childWin.MouseLeftButtonDown += new MouseButtonEventHandler(childWin.ConfigWinMove);
 
             // Create the elements and set their properties.
-            Label Title = new Label();
-            Title.Name = "GenericWinTitle";
+            Label lblTitle = new Label();
+            lblTitle.Name = "GenericWinTitle";
             if (globalVar.sModelSeries == "3A")
             {
-                Title.Content = "Limits - Module " + module;
+                lblTitle.Content = "Limits - Module " + module;
             }
             else
             {
-                Title.Content = "Limits";
+                lblTitle.Content = "Limits";
             }
-            Title.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
-            Title.VerticalAlignment = System.Windows.VerticalAlignment.Top;
-            Title.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Left;
-            Title.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-            Title.Width = 235;
-            Title.Height = 28;
-            Title.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#2f2f6d"));
-            Title.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
-            Title.FontWeight = FontWeights.Bold;
+            lblTitle.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+            lblTitle.VerticalAlignment = System.Windows.VerticalAlignment.Top;
+            lblTitle.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Left;
+            lblTitle.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+            lblTitle.Width = 235;
+            lblTitle.Height = 28;
+            lblTitle.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#2f2f6d"));
+            lblTitle.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
+            lblTitle.FontWeight = FontWeights.Bold;
 
 
             //window outside line
@@ -1005,7 +1002,7 @@ namespace SelneTra
             LayoutGrid.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
             // Later children draw on top. The title and rounded rectangle are added first so the
             // input grid lies over the rectangle.
-            LayoutGrid.Children.Add(Title);
+            LayoutGrid.Children.Add(lblTitle);
             LayoutGrid.Children.Add(outsideRect);
             LayoutGrid.Children.Add(WindowGrid);
           
@@ -1065,9 +1062,9 @@ namespace SelneTra
         //Show and update CC, CR and LIN resolution settings
         public void QueryResSettings(string module)
         {
-            // matchCnt keeps its initial 0 only until the parse below, which always runs before it
+            // chanNum keeps its initial 0 only until the parse below, which always runs before it
             // is used.
-            int chanNum, matchCnt = 0;
+            int chanNum = 0;
             string slotStr, lcKeyStr, formatStr;
 
             // Display helpers are needed before any formatting below, and this method runs on the
@@ -1094,7 +1091,7 @@ namespace SelneTra
             lcKeyStr = slotStr.Replace("A", "").Replace("B", "");
 
             // The result indexes the resolution arrays and picks the dialog position below.
-            matchCnt = Int32.Parse(lcKeyStr);
+            chanNum = Int32.Parse(lcKeyStr);
 
             //Window layout parameters
             childWin.AllowsTransparency = true;
@@ -1109,25 +1106,25 @@ namespace SelneTra
             childWin.MouseLeftButtonDown += new MouseButtonEventHandler(childWin.ConfigWinMove);
 
             // Create the elements and set their properties.
-            Label Title = new Label();
-            Title.Name = "GenericWinTitle";
+            Label lblTitle = new Label();
+            lblTitle.Name = "GenericWinTitle";
             if (globalVar.sModelSeries == "3A")
             {
-                Title.Content = "Inc/Dec Resolution - Module " + module;
+                lblTitle.Content = "Inc/Dec Resolution - Module " + module;
             }
             else
             {
-                Title.Content = "Inc/Dec Resolution";
+                lblTitle.Content = "Inc/Dec Resolution";
             }
-            Title.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
-            Title.VerticalAlignment = System.Windows.VerticalAlignment.Top;
-            Title.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Left;
-            Title.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-            Title.Width = 235;
-            Title.Height = 28;
-            Title.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#2f2f6d"));
-            Title.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
-            Title.FontWeight = FontWeights.Bold;
+            lblTitle.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
+            lblTitle.VerticalAlignment = System.Windows.VerticalAlignment.Top;
+            lblTitle.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Left;
+            lblTitle.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+            lblTitle.Width = 235;
+            lblTitle.Height = 28;
+            lblTitle.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#2f2f6d"));
+            lblTitle.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#ffffff"));
+            lblTitle.FontWeight = FontWeights.Bold;
 
             //window outside line
             Rectangle outsideRect = new Rectangle();
@@ -1170,8 +1167,8 @@ namespace SelneTra
             controlX.TextWrapping = System.Windows.TextWrapping.NoWrap;
             // The format is derived from the number's default string form and then applied to the
             // same number, so the shown precision follows the stored value.
-            dmCmd.QueryNumberFormat(globalVar.dCCresolution[matchCnt].ToString(), out formatStr);
-            controlX.Text = globalVar.dCCresolution[matchCnt].ToString(formatStr);
+            dmCmd.QueryNumberFormat(globalVar.dCCresolution[chanNum].ToString(), out formatStr);
+            controlX.Text = globalVar.dCCresolution[chanNum].ToString(formatStr);
             controlX.FontFamily = new System.Windows.Media.FontFamily("Arial");
             controlX.FontSize = 20;
             controlX.BorderThickness = new Thickness(0.0, 0.0, 0.0, 0.0);
@@ -1218,8 +1215,8 @@ namespace SelneTra
             controlY.Width = 95;
             controlY.Height = 30;
             controlY.TextWrapping = System.Windows.TextWrapping.NoWrap;
-            dmCmd.QueryNumberFormat(globalVar.dCRresolution[matchCnt].ToString(), out formatStr);
-            controlY.Text = globalVar.dCRresolution[matchCnt].ToString(formatStr);
+            dmCmd.QueryNumberFormat(globalVar.dCRresolution[chanNum].ToString(), out formatStr);
+            controlY.Text = globalVar.dCRresolution[chanNum].ToString(formatStr);
             controlY.FontFamily = new System.Windows.Media.FontFamily("Arial");
             controlY.FontSize = 20;
             controlY.BorderThickness = new Thickness(0.0, 0.0, 0.0, 0.0);
@@ -1267,8 +1264,8 @@ namespace SelneTra
             controlXA.Width = 95;
             controlXA.Height = 30;
             controlXA.TextWrapping = System.Windows.TextWrapping.NoWrap;
-            dmCmd.QueryNumberFormat(globalVar.dLINresolution[matchCnt].ToString(), out formatStr);
-            controlXA.Text = globalVar.dLINresolution[matchCnt].ToString(formatStr); 
+            dmCmd.QueryNumberFormat(globalVar.dLINresolution[chanNum].ToString(), out formatStr);
+            controlXA.Text = globalVar.dLINresolution[chanNum].ToString(formatStr); 
             controlXA.FontFamily = new System.Windows.Media.FontFamily("Arial");
             controlXA.FontSize = 20;
             controlXA.BorderThickness = new Thickness(0.0, 0.0, 0.0, 0.0);
@@ -1349,7 +1346,7 @@ namespace SelneTra
             Grid LayoutGrid = new Grid();
             LayoutGrid.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#cacac3"));
             LayoutGrid.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-            LayoutGrid.Children.Add(Title);
+            LayoutGrid.Children.Add(lblTitle);
             LayoutGrid.Children.Add(outsideRect);
             LayoutGrid.Children.Add(WindowGrid);
           
@@ -1358,22 +1355,22 @@ namespace SelneTra
             childWin.Content = LayoutGrid;
 
             //Place window on screen by equipment type and initiate screen location params
-            if (matchCnt == 1)
+            if (chanNum == 1)
             {
                 childWin.Top = 100;
                 childWin.Left = 200;
             }
-            else if (matchCnt == 2)
+            else if (chanNum == 2)
             {
                 childWin.Top = 100;
                 childWin.Left = 600;
             }
-            else if (matchCnt == 3)
+            else if (chanNum == 3)
             {
                 childWin.Top = 100;
                 childWin.Left = 1000;
             }
-            else if (matchCnt == 4)
+            else if (chanNum == 4)
             {
                 childWin.Top = 100;
                 childWin.Left = 1400;
