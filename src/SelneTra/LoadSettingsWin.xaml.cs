@@ -802,7 +802,7 @@ namespace SelneTra
             string strName;
             
             /* Check the radio button and display the current bank and current waveform in the preview image */
-            String name = ((RadioButton)sender).Name.ToString();
+            String name = ((RadioButton)sender).Name;
             // The display helper is recreated here and only used to translate the radio button
             // name into a group.
             dmCmd = new DisplayClass.displayMethods();
@@ -840,7 +840,7 @@ namespace SelneTra
         {
             string strImgNum;
 
-            string name = ((Image)sender).Name.ToString();
+            string name = ((Image)sender).Name;
 
             // The thumbnails stay enabled below 0.1 Hz, so this check repeats the gate from the
             // frequency box. It parses the text as it stands, so an empty or non-numeric box

@@ -47,7 +47,7 @@ namespace SelneTra
             Duration duration = new Duration(TimeSpan.FromSeconds(SecondsToComplete));
             // Animating to 200 on a bar left at the default maximum of 100 fills it at half the
             // duration, about when the background sleep ends.
-            DoubleAnimation doubleAnimatiion = new DoubleAnimation(200, duration);
+            DoubleAnimation doubleAnimation = new DoubleAnimation(200, duration);
 
             autoSeqStatusBar.Items.Add(progress);
             try
@@ -60,14 +60,14 @@ namespace SelneTra
                 //use a function to bundle the task and the result since it's going to be used in two tasks
                 //remember, only the task run by FromCurrentSynchronizationContext can interact with the UI
 
-                Action MainThreadDoWork = () => { Thread.Sleep((int)SecondsToComplete * 1000/2); };
+                Action BackgroundDoWork = () => { Thread.Sleep((int)SecondsToComplete * 1000/2); };
 
                 Action AnimationDoWork = () =>
                 {
-                    progress.BeginAnimation(ProgressBar.ValueProperty, doubleAnimatiion);
+                    progress.BeginAnimation(ProgressBar.ValueProperty, doubleAnimation);
                 };
 
-                Action FinalThreadDoWOrk = () =>
+                Action FinalThreadDoWork = () =>
                 {
                     btnAutoSeqOk.Visibility = Visibility.Visible;
                     lblAutoSeqResult.Visibility = Visibility.Visible;
@@ -98,12 +98,12 @@ namespace SelneTra
                 };
                 
                 //start both tasks
-                var task = Task.Factory.StartNew(() => { MainThreadDoWork(); });
+                var task = Task.Factory.StartNew(() => { BackgroundDoWork(); });
                 var ui_task = new Task(AnimationDoWork);
                 // Runs inline on the UI thread, since the animation must start on the dispatcher
                 // that owns the bar.
                 ui_task.RunSynchronously();
-                task.ContinueWith((t) => { FinalThreadDoWOrk(); }, ui);
+                task.ContinueWith((t) => { FinalThreadDoWork(); }, ui);
             }
             catch (Exception e)
             {

@@ -145,7 +145,6 @@ namespace SelneTra
         {
             string strResult = "";
             List<Params> DataItems = new List<Params>();
-            string commandName = (sender as Button).Name.ToString();
             
             OpenFileDialog dlg = new OpenFileDialog();
 
@@ -294,7 +293,6 @@ namespace SelneTra
 
         private void RunAutoSequence_Click(object sender, RoutedEventArgs e)
         {
-            string commandName = (sender as Button).Name.ToString();
             wrCommand = new procCommands();
 
             // The progress window opens only when every command was written, and its constructor
@@ -345,7 +343,6 @@ namespace SelneTra
 
                 for (int i = 0; i < actStep; i++)
                 {
-                    seqIndex = ((Params)dataGridAutoSeq.Items[i]).Step;
                     bank = ((Params)dataGridAutoSeq.Items[i]).Bank;
                     state = ((Params)dataGridAutoSeq.Items[i]).State;
                     t1 = ((Params)dataGridAutoSeq.Items[i]).T1;
@@ -549,8 +546,7 @@ namespace SelneTra
         /// </summary>        
         private void AutoSeqHelp_Click(object sender, RoutedEventArgs e)
         {
-            string helpFileDir = "";
-            helpFileDir = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
+            string helpFileDir = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
             System.Windows.Forms.Help.ShowHelp(null, helpFileDir, "Auto_Sequence_Step_Table.htm");
         }
 

@@ -113,13 +113,13 @@ namespace SelneTra
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                string sget;
-                double format;
+                string sFormat;
+                double dValue;
                 // Text that is not a number stays as typed, and Set reports it
-                if (!double.TryParse(txtPresetLow.Text, out format))
+                if (!double.TryParse(txtPresetLow.Text, out dValue))
                     return;
-                dmCmd.QueryNumberFormat(format.ToString(), out sget);
-                txtPresetLow.Text = format.ToString(sget);
+                dmCmd.QueryNumberFormat(dValue.ToString(), out sFormat);
+                txtPresetLow.Text = dValue.ToString(sFormat);
             }
         }
 
@@ -131,13 +131,13 @@ namespace SelneTra
             {
                 // Same handling as the low field.
                 e.Handled = true;
-                string sget;
-                double format;
+                string sFormat;
+                double dValue;
                 // Text that is not a number stays as typed, and Set reports it
-                if (!double.TryParse(txtPresetHigh.Text, out format))
+                if (!double.TryParse(txtPresetHigh.Text, out dValue))
                     return;
-                dmCmd.QueryNumberFormat(format.ToString(), out sget);
-                txtPresetHigh.Text = format.ToString(sget);
+                dmCmd.QueryNumberFormat(dValue.ToString(), out sFormat);
+                txtPresetHigh.Text = dValue.ToString(sFormat);
             }
         }
     }
