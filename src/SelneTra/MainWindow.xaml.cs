@@ -58,17 +58,17 @@ namespace SelneTra
                 string registry_nameLVLB = "bLVLIsButtonPressedB" + i;
                 globalVar.bLVLIsButtonPressedB[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_nameLVLB, "false"));
 
-                string registry_name1 = "bPsIsButtonPressed" + i;
-                globalVar.bPsIsButtonPressed[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_name1, "false"));
+                string registry_namePs = "bPsIsButtonPressed" + i;
+                globalVar.bPsIsButtonPressed[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_namePs, "false"));
 
-                string registry_name1A = "bPsIsButtonPressedA" + i;
-                globalVar.bPsIsButtonPressedA[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_name1A, "false"));
+                string registry_namePsA = "bPsIsButtonPressedA" + i;
+                globalVar.bPsIsButtonPressedA[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_namePsA, "false"));
 
-                string registry_name1B = "bPsIsButtonPressedB" + i;
-                globalVar.bPsIsButtonPressedB[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_name1B, "false"));
+                string registry_namePsB = "bPsIsButtonPressedB" + i;
+                globalVar.bPsIsButtonPressedB[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_namePsB, "false"));
 
-                string registry_name2 = "bSenseIsButtonPressed" + i;
-                globalVar.bSenseIsButtonPressed[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_name2, "false"));
+                string registry_nameSense = "bSenseIsButtonPressed" + i;
+                globalVar.bSenseIsButtonPressed[i] = Boolean.Parse(RegClass.registryCall.GetSetting(registry_key, registry_nameSense, "false"));
 
 
             }
@@ -319,10 +319,7 @@ namespace SelneTra
             globalVar.iRegChassisID = new int[5];
             globalVar.iRegSimModule = new int[5];
             globalVar.bToggleBlinking = new Boolean[5];
-            globalVar.bPsValueIsBeingSet = new Boolean[5];
             globalVar.bLimitIsButtonPressed = new Boolean[5];
-            globalVar.bSenseIsButtonPressed = new Boolean[5];
-            globalVar.bPsIsButtonPressed = new Boolean[5];
             globalVar.bLdIsButtonPressed = new Boolean[5];
             globalVar.bLdIsButtonPressedA = new Boolean[5];
             globalVar.bLdIsButtonPressedB = new Boolean[5];
@@ -451,9 +448,8 @@ namespace SelneTra
 
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string s = e.Message;
             }
             finally
             {
@@ -775,8 +771,8 @@ namespace SelneTra
                     this.Hide();
                     
                     string queryStr = wrCommand.QueryData(globalVar.iDeviceComm, "*IDN?" + "\n");
-                    String[] comboBoxID3B1Array = queryStr.Split(',');
-                    String[] strArray = comboBoxID3B1Array[1].Split(':');
+                    String[] idnFields = queryStr.Split(',');
+                    String[] strArray = idnFields[1].Split(':');
 
                     if (modelSeries3A.IsChecked == true)
                     {
@@ -808,8 +804,7 @@ namespace SelneTra
 
                     for (int iCHN = 1; iCHN < maxModule; iCHN++)
                     {
-                        String strCHN = iCHN.ToString();
-                        String str = "CHAN " + strCHN + "\n";                      
+                        String str = "CHAN " + iCHN + "\n";                      
                         
                         wrCommand.WriteData(globalVar.iDeviceComm, str);
                         globalVar.sModelStr[iCHN] = wrCommand.QueryData(globalVar.iDeviceComm, "Name?" + "\n");
@@ -1153,8 +1148,8 @@ namespace SelneTra
               
             }
 
-            chkMultiPhase3A.IsChecked = (globalVar.iAseriesCoupledAll == 1) ? true : false;
-            chkMultiPhase3B.IsChecked = (globalVar.iBseriesCoupledAll == 1) ? true : false;
+            chkMultiPhase3A.IsChecked = globalVar.iAseriesCoupledAll == 1;
+            chkMultiPhase3B.IsChecked = globalVar.iBseriesCoupledAll == 1;
 
             if (globalVar.sModelSeries == "3A")
             {
@@ -1203,7 +1198,7 @@ namespace SelneTra
             int iBus;
             string strID;
 
-            String radioButtonName = ((RadioButton)sender).Name.ToString();
+            String radioButtonName = ((RadioButton)sender).Name;
             dmCmd.QueryChannel(radioButtonName, out iBus, out strID);
 
             SelectInterface(iBus);
@@ -1552,12 +1547,10 @@ namespace SelneTra
 
         private void HelpContents_Click(object sender, RoutedEventArgs e)
         {
-            String app = "";
-
-            app = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
-            Process engrStudHelp = new Process();
-            engrStudHelp.StartInfo.FileName = app;
-            engrStudHelp.Start();
+            String app = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
+            Process helpProcess = new Process();
+            helpProcess.StartInfo.FileName = app;
+            helpProcess.Start();
         }
 
         #endregion
