@@ -663,26 +663,26 @@ namespace SelneTra
 
                         if (i == 1)
                         {
-                            String[] strArrayC1 = wcomboBoxC1.SelectedValue.ToString().Split('(');
+                            String[] strArrayC1 = comboBoxC1.SelectedValue.ToString().Split('(');
                             strArrayC1[0] = strArrayC1[0].Replace(" ", "");
                             globalVar.sModelStr[i] = strArrayC1[0];
-                            globalVar.iRegChassisID[i] = wcomboBoxC1.SelectedIndex;
+                            globalVar.iRegChassisID[i] = comboBoxC1.SelectedIndex;
 
                         }
                         if (i == 2)
                         {
-                            String[] strArrayC2 = xcomboBoxC2.SelectedValue.ToString().Split('(');
+                            String[] strArrayC2 = comboBoxC2.SelectedValue.ToString().Split('(');
                             strArrayC2[0] = strArrayC2[0].Replace(" ", "");
                             globalVar.sModelStr[i] = strArrayC2[0];
-                            globalVar.iRegChassisID[i] = xcomboBoxC2.SelectedIndex;
+                            globalVar.iRegChassisID[i] = comboBoxC2.SelectedIndex;
 
                         }
                         if (i == 3)
                         {
-                            String[] strArrayC3 = ycomboBoxC3.SelectedValue.ToString().Split('(');
+                            String[] strArrayC3 = comboBoxC3.SelectedValue.ToString().Split('(');
                             strArrayC3[0] = strArrayC3[0].Replace(" ", "");
                             globalVar.sModelStr[i] = strArrayC3[0];
-                            globalVar.iRegChassisID[i] = ycomboBoxC3.SelectedIndex;
+                            globalVar.iRegChassisID[i] = comboBoxC3.SelectedIndex;
 
                         }
 
@@ -860,42 +860,42 @@ namespace SelneTra
                 comboBoxM3.SelectedIndex = 3;
                 comboBoxM4.SelectedIndex = 4;
 
-                wcomboBoxC1.Items.Add("          NONE                                                   ");
-                wcomboBoxC1.Items.Add("          3B012-12          (300V/12A-1200VA)                    ");
-                wcomboBoxC1.Items.Add("          3B018-18          (300V/18A-1800VA)                    ");
-                wcomboBoxC1.Items.Add("          3B024-24          (300V/24A-2400VA)                    ");
-                wcomboBoxC1.Items.Add("          3B036-36          (300V/36A-3600VA)                    ");
-                wcomboBoxC1.Items.Add("          3B054-54          (300V/54A-5400VA)                    ");
-                wcomboBoxC1.Items.Add("          3B072-72          (300V/72A-7200VA)                    ");
-                wcomboBoxC1.Items.Add("          3B090-90          (300V/126A-9000VA)                   ");
-                wcomboBoxC1.Items.Add("          3B108-108        (300V/126A-10800VA)                  ");
-                wcomboBoxC1.Items.Add("          3B126-126        (300V/126A-12600VA)                  ");
+                comboBoxC1.Items.Add("          NONE                                                   ");
+                comboBoxC1.Items.Add("          3B012-12          (300V/12A-1200VA)                    ");
+                comboBoxC1.Items.Add("          3B018-18          (300V/18A-1800VA)                    ");
+                comboBoxC1.Items.Add("          3B024-24          (300V/24A-2400VA)                    ");
+                comboBoxC1.Items.Add("          3B036-36          (300V/36A-3600VA)                    ");
+                comboBoxC1.Items.Add("          3B054-54          (300V/54A-5400VA)                    ");
+                comboBoxC1.Items.Add("          3B072-72          (300V/72A-7200VA)                    ");
+                comboBoxC1.Items.Add("          3B090-90          (300V/126A-9000VA)                   ");
+                comboBoxC1.Items.Add("          3B108-108        (300V/126A-10800VA)                  ");
+                comboBoxC1.Items.Add("          3B126-126        (300V/126A-12600VA)                  ");
 
-                xcomboBoxC2.Items.Add("          NONE                                                   ");
-                xcomboBoxC2.Items.Add("          3B012-12          (300V/12A-1200VA)                    ");
-                xcomboBoxC2.Items.Add("          3B018-18          (300V/18A-1800VA)                    ");
-                xcomboBoxC2.Items.Add("          3B024-24          (300V/24A-2400VA)                    ");
-                xcomboBoxC2.Items.Add("          3B036-36          (300V/36A-3600VA)                    ");
-                xcomboBoxC2.Items.Add("          3B054-54          (300V/54A-5400VA)                    ");
-                xcomboBoxC2.Items.Add("          3B072-72          (300V/72A-7200VA)                    ");
-                xcomboBoxC2.Items.Add("          3B090-90          (300V/126A-9000VA)                   ");
-                xcomboBoxC2.Items.Add("          3B108-108        (300V/126A-10800VA)                  ");
-                xcomboBoxC2.Items.Add("          3B126-126        (300V/126A-12600VA)                  ");
+                comboBoxC2.Items.Add("          NONE                                                   ");
+                comboBoxC2.Items.Add("          3B012-12          (300V/12A-1200VA)                    ");
+                comboBoxC2.Items.Add("          3B018-18          (300V/18A-1800VA)                    ");
+                comboBoxC2.Items.Add("          3B024-24          (300V/24A-2400VA)                    ");
+                comboBoxC2.Items.Add("          3B036-36          (300V/36A-3600VA)                    ");
+                comboBoxC2.Items.Add("          3B054-54          (300V/54A-5400VA)                    ");
+                comboBoxC2.Items.Add("          3B072-72          (300V/72A-7200VA)                    ");
+                comboBoxC2.Items.Add("          3B090-90          (300V/126A-9000VA)                   ");
+                comboBoxC2.Items.Add("          3B108-108        (300V/126A-10800VA)                  ");
+                comboBoxC2.Items.Add("          3B126-126        (300V/126A-12600VA)                  ");
 
-                ycomboBoxC3.Items.Add("          NONE                                                   ");
-                ycomboBoxC3.Items.Add("          3B012-12          (300V/12A-1200VA)                    ");
-                ycomboBoxC3.Items.Add("          3B018-18          (300V/18A-1800VA)                    ");
-                ycomboBoxC3.Items.Add("          3B024-24          (300V/24A-2400VA)                    ");
-                ycomboBoxC3.Items.Add("          3B036-36          (300V/36A-3600VA)                    ");
-                ycomboBoxC3.Items.Add("          3B054-54          (300V/54A-5400VA)                    ");
-                ycomboBoxC3.Items.Add("          3B072-72          (300V/72A-7200VA)                    ");
-                ycomboBoxC3.Items.Add("          3B090-90          (300V/126A-9000VA)                   ");
-                ycomboBoxC3.Items.Add("          3B108-108        (300V/126A-10800VA)                  ");
-                ycomboBoxC3.Items.Add("          3B126-126        (300V/126A-12600VA)                  ");
+                comboBoxC3.Items.Add("          NONE                                                   ");
+                comboBoxC3.Items.Add("          3B012-12          (300V/12A-1200VA)                    ");
+                comboBoxC3.Items.Add("          3B018-18          (300V/18A-1800VA)                    ");
+                comboBoxC3.Items.Add("          3B024-24          (300V/24A-2400VA)                    ");
+                comboBoxC3.Items.Add("          3B036-36          (300V/36A-3600VA)                    ");
+                comboBoxC3.Items.Add("          3B054-54          (300V/54A-5400VA)                    ");
+                comboBoxC3.Items.Add("          3B072-72          (300V/72A-7200VA)                    ");
+                comboBoxC3.Items.Add("          3B090-90          (300V/126A-9000VA)                   ");
+                comboBoxC3.Items.Add("          3B108-108        (300V/126A-10800VA)                  ");
+                comboBoxC3.Items.Add("          3B126-126        (300V/126A-12600VA)                  ");
 
-                wcomboBoxC1.SelectedIndex = 1;
-                xcomboBoxC2.SelectedIndex = 2;
-                ycomboBoxC3.SelectedIndex = 3;
+                comboBoxC1.SelectedIndex = 1;
+                comboBoxC2.SelectedIndex = 2;
+                comboBoxC3.SelectedIndex = 3;
             }
 
             catch (ManagementException e)
@@ -1038,7 +1038,7 @@ namespace SelneTra
                     ConnectInterface.Content = "Start...";
                     globalVar.iRegInterfaceBus = 0;
 
-                    wcomboBoxC1.SelectedIndex = globalVar.iRegChassisID[1];
+                    comboBoxC1.SelectedIndex = globalVar.iRegChassisID[1];
 
                     chkMultiPhase3B.Visibility = System.Windows.Visibility.Visible;
                     chkMultiPhase3A.Visibility = System.Windows.Visibility.Hidden;
@@ -1176,15 +1176,15 @@ namespace SelneTra
                 modelSeries3B.IsChecked = true;
                 if (chkMultiPhase3B.IsChecked == true)
                 {
-                    wlblM1.Content = "Phs A";
-                    xlblM2.Content = "Phs B";
-                    ylblM3.Content = "Phs C";
+                    lblC1.Content = "Phs A";
+                    lblC2.Content = "Phs B";
+                    lblC3.Content = "Phs C";
                 }
                 else
                 {
-                    wlblM1.Content = "Unit #1";
-                    xlblM2.Content = "Unit #2";
-                    ylblM3.Content = "Unit #3";
+                    lblC1.Content = "Unit #1";
+                    lblC2.Content = "Unit #2";
+                    lblC3.Content = "Unit #3";
                 }
                 GpibUnitTwo.Content = "Phs B";
                 GpibUnitThree.Content = "Phs C";
@@ -1343,9 +1343,9 @@ namespace SelneTra
 
             if (chkMultiPhase3B.IsChecked == true)
             {
-                wlblM1.Content = "Phs A";
-                xlblM2.Content = "Phs B";
-                ylblM3.Content = "Phs C";
+                lblC1.Content = "Phs A";
+                lblC2.Content = "Phs B";
+                lblC3.Content = "Phs C";
 
                 chkLanUnitOne.Content = "Phs A";
                 chkLanUnitTwo.Content = "Phs B";
@@ -1357,9 +1357,9 @@ namespace SelneTra
             {
                 GpibUnitTwo.Content = "#2";
                 GpibUnitThree.Content = "#3";
-                wlblM1.Content = "Unit #1";
-                xlblM2.Content = "Unit #2";
-                ylblM3.Content = "Unit #3";
+                lblC1.Content = "Unit #1";
+                lblC2.Content = "Unit #2";
+                lblC3.Content = "Unit #3";
 
                 chkLanUnitOne.Content = "Unit #1";
                 chkLanUnitTwo.Content = "Unit #2";
@@ -1454,20 +1454,20 @@ namespace SelneTra
 
         private void MultiPhase3B_Click(object sender, RoutedEventArgs e)
         {
-            if (wcomboBoxC1.SelectedIndex != 0 && xcomboBoxC2.SelectedIndex != 0 && ycomboBoxC3.SelectedIndex != 0)               
+            if (comboBoxC1.SelectedIndex != 0 && comboBoxC2.SelectedIndex != 0 && comboBoxC3.SelectedIndex != 0)               
             {
                 if (chkMultiPhase3B.IsChecked == true)
                 {
-                    xlblM2.Visibility = System.Windows.Visibility.Visible;
-                    xcomboBoxC2.Visibility = System.Windows.Visibility.Visible;
-                    ylblM3.Visibility = System.Windows.Visibility.Visible;
-                    ycomboBoxC3.Visibility = System.Windows.Visibility.Visible;
+                    lblC2.Visibility = System.Windows.Visibility.Visible;
+                    comboBoxC2.Visibility = System.Windows.Visibility.Visible;
+                    lblC3.Visibility = System.Windows.Visibility.Visible;
+                    comboBoxC3.Visibility = System.Windows.Visibility.Visible;
 
                     GpibUnitTwo.Content = "Phs B";
                     GpibUnitThree.Content = "Phs C";
-                    wlblM1.Content = "Phs A";
-                    xlblM2.Content = "Phs B";
-                    ylblM3.Content = "Phs C";
+                    lblC1.Content = "Phs A";
+                    lblC2.Content = "Phs B";
+                    lblC3.Content = "Phs C";
 
                     chkLanUnitOne.Content = "Phs A";
                     chkLanUnitTwo.Content = "Phs B";
@@ -1479,9 +1479,9 @@ namespace SelneTra
                 {
                     GpibUnitTwo.Content = "#2";
                     GpibUnitThree.Content = "#3";
-                    wlblM1.Content = "Unit #1";
-                    xlblM2.Content = "Unit #2";
-                    ylblM3.Content = "Unit #3";
+                    lblC1.Content = "Unit #1";
+                    lblC2.Content = "Unit #2";
+                    lblC3.Content = "Unit #3";
 
                     chkLanUnitOne.Content = "Unit #1";
                     chkLanUnitTwo.Content = "Unit #2";
@@ -1496,9 +1496,9 @@ namespace SelneTra
 
                 GpibUnitTwo.Content = "#2";
                 GpibUnitThree.Content = "#3";
-                wlblM1.Content = "Unit #1";
-                xlblM2.Content = "Unit #2";
-                ylblM3.Content = "Unit #3";
+                lblC1.Content = "Unit #1";
+                lblC2.Content = "Unit #2";
+                lblC3.Content = "Unit #3";
                 chkLanUnitOne.Content = "Unit #1";
                 chkLanUnitTwo.Content = "Unit #2";
                 chkLanUnitThree.Content = "Unit #3";
