@@ -16,7 +16,7 @@ namespace SelneTra
     /// </summary>
     public partial class MainTab : Window
     {
-        private int i = 0;
+        private int iSimPointCount = 0;
 
         #region Timers, log writers and chart data
         private DispatcherTimer measurementTimer, blinkSimLabel,
@@ -80,15 +80,15 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     currentPointCollection3.Add(new CurrentPoint(double.Parse(globalVar.sSimMeasCurr[3]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
                 // The catch covers both live and demo modes. Bad or missing text shows a warning
                 // box instead of stopping the timer handler.
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
 
@@ -107,13 +107,13 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     vaPointCollection3.Add(new VaPoint(double.Parse(globalVar.sSimMeasVA[3]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
 
@@ -131,13 +131,13 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     powerPointCollection3.Add(new PowerPoint(double.Parse(globalVar.sSimMeasPower[3]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
 
@@ -154,13 +154,13 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     voltagePointCollection4.Add(new VoltagePoint(double.Parse(globalVar.sSimMeasVolt[4]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
 
@@ -174,13 +174,13 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     currentPointCollection4.Add(new CurrentPoint(double.Parse(globalVar.sSimMeasCurr[4]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
 
@@ -197,13 +197,13 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     vaPointCollection4.Add(new VaPoint(double.Parse(globalVar.sSimMeasVA[4]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
 
@@ -220,13 +220,13 @@ namespace SelneTra
                 }
                 else  // ran from demo program
                 {
-                    i++;
+                    iSimPointCount++;
                     powerPointCollection4.Add(new PowerPoint(double.Parse(globalVar.sSimMeasPower[4]), DateTime.Now));
                 }
             }
-            catch (Exception r)
+            catch (Exception error)
             {
-                ShowCollectionError(r);
+                ShowCollectionError(error);
             }
         }
     }

@@ -64,8 +64,7 @@ namespace SelneTra
 				{
 					// Only 3A models are addressed by module before PRES ON, so the queries that
 					// follow read that module.
-					sChar = "CHAN " + channel.ToString() + "\n";
-					wrCommand.WriteData(globalVar.iDeviceComm, sChar);
+					wrCommand.WriteData(globalVar.iDeviceComm, "CHAN " + channel.ToString() + "\n");
 				}
 
 
@@ -220,8 +219,8 @@ namespace SelneTra
 					// pass through untouched.
 					e.Handled = true;
 					string formatForLen, boxForAB;
-					int indexOfAChar, indexOfBChar, tmpVal;
-					string strBox = (sender as TextBox).Name.ToString();
+					int indexOfAChar, indexOfBChar, num;
+					string strBox = (sender as TextBox).Name;
 					// IndexOf > 0 only counts an A or B after the first character; single
 					// set-point box names must contain neither letter, or they would be taken as
 					// A/B boxes.
@@ -233,37 +232,37 @@ namespace SelneTra
 						// "1A", so stripping the letter leaves the module number; only a
 						// single-digit module fits in these two characters.
 						string strTmp = strBox.Substring(strBox.Length - 2);
-						tmpVal = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
+						num = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
 						if (indexOfAChar > 0)
 						{
 							// The box edited is looked up by the module number, not taken from
 							// sender, so the sender's name only has to carry the digit and letter.
-							boxForAB = "pStxtVoltD" + tmpVal.ToString() + "A";
+							boxForAB = "pStxtVoltD" + num.ToString() + "A";
 							TextBox AtmpTextBox = (TextBox)FindName(boxForAB);
 							// Voltage accepts up to 10% above the module limit; e.g. a limit of 60
 							// allows 66, and a larger entry is replaced by 66 before it is stored.
 							// Only the upper bound is tested.
-							if (double.Parse(AtmpTextBox.Text) > (globalVar.dVoltMaxLimitA[tmpVal] * 1.1))
+							if (double.Parse(AtmpTextBox.Text) > (globalVar.dVoltMaxLimitA[num] * 1.1))
 							{
-								AtmpTextBox.Text = (globalVar.dVoltMaxLimitA[tmpVal] * 1.1).ToString();
+								AtmpTextBox.Text = (globalVar.dVoltMaxLimitA[num] * 1.1).ToString();
 								MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 							}
 							// The stored value is the clamped text as typed; only the box receives
 							// the string formatted by QueryNumberFormat.
-							globalVar.sSimSetPsVoltA[tmpVal] = AtmpTextBox.Text;
+							globalVar.sSimSetPsVoltA[num] = AtmpTextBox.Text;
 							dmCmd.QueryNumberFormat(AtmpTextBox.Text, out formatForLen);
 							AtmpTextBox.Text = double.Parse(AtmpTextBox.Text).ToString(formatForLen);
 						}
 						if (indexOfBChar > 0)
 						{
-							boxForAB = "pStxtVoltD" + tmpVal.ToString() + "B";
+							boxForAB = "pStxtVoltD" + num.ToString() + "B";
 							TextBox BtmpTextBox = (TextBox)FindName(boxForAB);
-							if (double.Parse(BtmpTextBox.Text) > (globalVar.dVoltMaxLimitB[tmpVal] * 1.1))
+							if (double.Parse(BtmpTextBox.Text) > (globalVar.dVoltMaxLimitB[num] * 1.1))
 							{
-								BtmpTextBox.Text = (globalVar.dVoltMaxLimitB[tmpVal] * 1.1).ToString();
+								BtmpTextBox.Text = (globalVar.dVoltMaxLimitB[num] * 1.1).ToString();
 								MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 							}
-							globalVar.sSimSetPsVoltB[tmpVal] = BtmpTextBox.Text;
+							globalVar.sSimSetPsVoltB[num] = BtmpTextBox.Text;
 							dmCmd.QueryNumberFormat(BtmpTextBox.Text, out formatForLen);
 							BtmpTextBox.Text = double.Parse(BtmpTextBox.Text).ToString(formatForLen);
 						}
@@ -273,15 +272,15 @@ namespace SelneTra
 						// A name without A or B ends in one module digit, which selects the single
 						// set-point box pStxtVoltS<n>.
 						string strTmp = strBox.Substring(strBox.Length - 1);
-						tmpVal = int.Parse(strTmp);
-						boxForAB = "pStxtVoltS" + strTmp.ToString();
+						num = int.Parse(strTmp);
+						boxForAB = "pStxtVoltS" + strTmp;
 						TextBox XtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(XtmpTextBox.Text) > globalVar.dVoltMaxLimit[tmpVal])
+						if (double.Parse(XtmpTextBox.Text) > globalVar.dVoltMaxLimit[num])
 						{
-							XtmpTextBox.Text = globalVar.dVoltMaxLimit[tmpVal].ToString();
+							XtmpTextBox.Text = globalVar.dVoltMaxLimit[num].ToString();
 							MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
-						globalVar.sSimSetPsVolt[tmpVal] = XtmpTextBox.Text;
+						globalVar.sSimSetPsVolt[num] = XtmpTextBox.Text;
 						dmCmd.QueryNumberFormat(XtmpTextBox.Text, out formatForLen);
 						XtmpTextBox.Text = double.Parse(XtmpTextBox.Text).ToString(formatForLen);
 					}
@@ -305,39 +304,39 @@ namespace SelneTra
 				{
 					e.Handled = true;
 					string formatForLen, boxForAB;
-					int indexOfAChar, indexOfBChar, tmpVal;
-					string strBox = (sender as TextBox).Name.ToString();
+					int indexOfAChar, indexOfBChar, num;
+					string strBox = (sender as TextBox).Name;
 					indexOfAChar = strBox.IndexOf("A");
 					indexOfBChar = strBox.IndexOf("B");
 					if (indexOfAChar > 0 || indexOfBChar > 0)
                     {
 						string strTmp = strBox.Substring(strBox.Length - 2);
-						tmpVal = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
+						num = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
 						if (indexOfAChar > 0)
 						{
-							boxForAB = "pStxtCurrD" + tmpVal.ToString() + "A";
+							boxForAB = "pStxtCurrD" + num.ToString() + "A";
 							TextBox AtmpTextBox = (TextBox)FindName(boxForAB);
 							// Current is clamped at the limit itself, with none of the 10% margin
 							// given to voltage.
-							if (double.Parse(AtmpTextBox.Text) > globalVar.dCurrMaxLimitA[tmpVal])
+							if (double.Parse(AtmpTextBox.Text) > globalVar.dCurrMaxLimitA[num])
 							{
-                                AtmpTextBox.Text = globalVar.dCurrMaxLimitA[tmpVal].ToString();
+                                AtmpTextBox.Text = globalVar.dCurrMaxLimitA[num].ToString();
 								MessageBox.Show("Entered current value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 							}
-							globalVar.sSimSetPsCurrA[tmpVal] = AtmpTextBox.Text;
+							globalVar.sSimSetPsCurrA[num] = AtmpTextBox.Text;
 							dmCmd.QueryNumberFormat(AtmpTextBox.Text, out formatForLen);
 							AtmpTextBox.Text = double.Parse(AtmpTextBox.Text).ToString(formatForLen);
 						}
 						if (indexOfBChar > 0)
 						{
-							boxForAB = "pStxtCurrD" + tmpVal.ToString() + "B";
+							boxForAB = "pStxtCurrD" + num.ToString() + "B";
 							TextBox BtmpTextBox = (TextBox)FindName(boxForAB);
-							if (double.Parse(BtmpTextBox.Text) > globalVar.dCurrMaxLimitB[tmpVal])
+							if (double.Parse(BtmpTextBox.Text) > globalVar.dCurrMaxLimitB[num])
 							{
-								BtmpTextBox.Text = globalVar.dCurrMaxLimitB[tmpVal].ToString();
+								BtmpTextBox.Text = globalVar.dCurrMaxLimitB[num].ToString();
 								MessageBox.Show("Entered current value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 							}
-							globalVar.sSimSetPsCurrB[tmpVal] = BtmpTextBox.Text;
+							globalVar.sSimSetPsCurrB[num] = BtmpTextBox.Text;
 							dmCmd.QueryNumberFormat(BtmpTextBox.Text, out formatForLen);
 							BtmpTextBox.Text = double.Parse(BtmpTextBox.Text).ToString(formatForLen);
 						}
@@ -345,15 +344,15 @@ namespace SelneTra
                     else
                     {
 						string strTmp = strBox.Substring(strBox.Length - 1);
-						tmpVal = int.Parse(strTmp);
-						boxForAB = "pStxtCurrS" + strTmp.ToString();
+						num = int.Parse(strTmp);
+						boxForAB = "pStxtCurrS" + strTmp;
 						TextBox XtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(XtmpTextBox.Text) > (globalVar.dCurrMaxLimit[tmpVal]))
+						if (double.Parse(XtmpTextBox.Text) > (globalVar.dCurrMaxLimit[num]))
 						{
-							XtmpTextBox.Text = globalVar.dCurrMaxLimit[tmpVal].ToString();
+							XtmpTextBox.Text = globalVar.dCurrMaxLimit[num].ToString();
 							MessageBox.Show("Entered current value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
-						globalVar.sSimSetPsCurr[tmpVal] = XtmpTextBox.Text;
+						globalVar.sSimSetPsCurr[num] = XtmpTextBox.Text;
 						dmCmd.QueryNumberFormat(XtmpTextBox.Text, out formatForLen);
 						XtmpTextBox.Text = double.Parse(XtmpTextBox.Text).ToString(formatForLen);
 					}
@@ -373,9 +372,9 @@ namespace SelneTra
 		private void pSbtnVoltSet_Click(object sender, RoutedEventArgs e)
 		{
 			dmCmd = new DisplayClass.displayMethods();
-			int indexOfAChar, indexOfBChar, tmpVal;
+			int indexOfAChar, indexOfBChar, num;
 			string formatForLen;
-			string strBtn = (sender as Button).Name.ToString();
+			string strBtn = (sender as Button).Name;
 			indexOfAChar = strBtn.IndexOf("A");
 			indexOfBChar = strBtn.IndexOf("B");
 
@@ -384,30 +383,30 @@ namespace SelneTra
 				if (indexOfAChar > 0 || indexOfBChar > 0)
 				{
 					string strTmp = strBtn.Substring(strBtn.Length - 2);
-					tmpVal = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
+					num = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
 					if (indexOfAChar > 0)
 					{
-						string boxForAB = "pStxtVoltD" + tmpVal.ToString() + "A";
+						string boxForAB = "pStxtVoltD" + num.ToString() + "A";
 						TextBox AtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(AtmpTextBox.Text) > (globalVar.dVoltMaxLimitA[tmpVal] * 1.1))
+						if (double.Parse(AtmpTextBox.Text) > (globalVar.dVoltMaxLimitA[num] * 1.1))
 						{
-							AtmpTextBox.Text = (globalVar.dVoltMaxLimitA[tmpVal] * 1.1).ToString();
+							AtmpTextBox.Text = (globalVar.dVoltMaxLimitA[num] * 1.1).ToString();
 							MessageBox.Show("Entered voltage value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
-						globalVar.sSimSetPsVoltA[tmpVal] = AtmpTextBox.Text;
+						globalVar.sSimSetPsVoltA[num] = AtmpTextBox.Text;
 						dmCmd.QueryNumberFormat(AtmpTextBox.Text, out formatForLen);
 						AtmpTextBox.Text = double.Parse(AtmpTextBox.Text).ToString(formatForLen);
 					}
 					if (indexOfBChar > 0)
 					{
-						string boxForAB = "pStxtVoltD" + tmpVal.ToString() + "B";
+						string boxForAB = "pStxtVoltD" + num.ToString() + "B";
 						TextBox BtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(BtmpTextBox.Text) > (globalVar.dVoltMaxLimitB[tmpVal] * 1.1))
+						if (double.Parse(BtmpTextBox.Text) > (globalVar.dVoltMaxLimitB[num] * 1.1))
 						{
-							BtmpTextBox.Text = (globalVar.dVoltMaxLimitB[tmpVal] * 1.1).ToString();
+							BtmpTextBox.Text = (globalVar.dVoltMaxLimitB[num] * 1.1).ToString();
 							MessageBox.Show("Entered voltage value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
-						globalVar.sSimSetPsVoltB[tmpVal] = BtmpTextBox.Text;
+						globalVar.sSimSetPsVoltB[num] = BtmpTextBox.Text;
 						dmCmd.QueryNumberFormat(BtmpTextBox.Text, out formatForLen);
 						BtmpTextBox.Text = double.Parse(BtmpTextBox.Text).ToString(formatForLen);
 					}
@@ -415,15 +414,15 @@ namespace SelneTra
                 else
                 {
 					string strTmp = strBtn.Substring(strBtn.Length - 1);
-					tmpVal = int.Parse(strTmp);
+					num = int.Parse(strTmp);
 					string boxForAB = "pStxtVoltS" + strTmp;
 					TextBox XtmpTextBox = (TextBox)FindName(boxForAB);
-					if (double.Parse(XtmpTextBox.Text) > globalVar.dVoltMaxLimit[tmpVal])
+					if (double.Parse(XtmpTextBox.Text) > globalVar.dVoltMaxLimit[num])
 					{
-						XtmpTextBox.Text = globalVar.dVoltMaxLimit[tmpVal].ToString();
+						XtmpTextBox.Text = globalVar.dVoltMaxLimit[num].ToString();
 						MessageBox.Show("Entered voltage value out of range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 					}
-					globalVar.sSimSetPsVolt[tmpVal] = XtmpTextBox.Text;
+					globalVar.sSimSetPsVolt[num] = XtmpTextBox.Text;
 					dmCmd.QueryNumberFormat(XtmpTextBox.Text, out formatForLen);
 					XtmpTextBox.Text = double.Parse(XtmpTextBox.Text).ToString(formatForLen);
 				}
@@ -440,9 +439,9 @@ namespace SelneTra
 		private void pSbtnCurrSet_Click(object sender, RoutedEventArgs e)
 		{
 			dmCmd = new DisplayClass.displayMethods();
-			int indexOfAChar, indexOfBChar, tmpVal;
+			int indexOfAChar, indexOfBChar, num;
 			string formatForLen;
-			string strBtn = (sender as Button).Name.ToString();
+			string strBtn = (sender as Button).Name;
 
 			indexOfAChar = strBtn.IndexOf("A");
 			indexOfBChar = strBtn.IndexOf("B");
@@ -452,30 +451,30 @@ namespace SelneTra
 				if (indexOfAChar > 0 || indexOfBChar > 0)
 				{
 					string strTmp = strBtn.Substring(strBtn.Length - 2);
-					tmpVal = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
+					num = int.Parse(strTmp.Replace("A", "").Replace("B", ""));
 					if (indexOfAChar > 0)
 					{
-						string boxForAB = "pStxtCurrD" + tmpVal.ToString() + "A";
+						string boxForAB = "pStxtCurrD" + num.ToString() + "A";
 						TextBox AtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(AtmpTextBox.Text) > (globalVar.dCurrMaxLimitA[tmpVal]))
+						if (double.Parse(AtmpTextBox.Text) > (globalVar.dCurrMaxLimitA[num]))
 						{
-							AtmpTextBox.Text = globalVar.dCurrMaxLimitA[tmpVal].ToString();
+							AtmpTextBox.Text = globalVar.dCurrMaxLimitA[num].ToString();
 							MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
-						globalVar.sSimSetPsCurrA[tmpVal] = AtmpTextBox.Text;
+						globalVar.sSimSetPsCurrA[num] = AtmpTextBox.Text;
 						dmCmd.QueryNumberFormat(AtmpTextBox.Text, out formatForLen);
 						AtmpTextBox.Text = double.Parse(AtmpTextBox.Text).ToString(formatForLen);
 					}
 					if (indexOfBChar > 0)
 					{
-						string boxForAB = "pStxtCurrD" + tmpVal.ToString() + "B";
+						string boxForAB = "pStxtCurrD" + num.ToString() + "B";
 						TextBox BtmpTextBox = (TextBox)FindName(boxForAB);
-						if (double.Parse(BtmpTextBox.Text) > (globalVar.dCurrMaxLimitB[tmpVal]))
+						if (double.Parse(BtmpTextBox.Text) > (globalVar.dCurrMaxLimitB[num]))
 						{
-							BtmpTextBox.Text = globalVar.dCurrMaxLimitB[tmpVal].ToString();
+							BtmpTextBox.Text = globalVar.dCurrMaxLimitB[num].ToString();
 							MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 						}
-						globalVar.sSimSetPsCurrB[tmpVal] = BtmpTextBox.Text;
+						globalVar.sSimSetPsCurrB[num] = BtmpTextBox.Text;
 						dmCmd.QueryNumberFormat(BtmpTextBox.Text, out formatForLen);
 						BtmpTextBox.Text = double.Parse(BtmpTextBox.Text).ToString(formatForLen);
 					}
@@ -483,15 +482,15 @@ namespace SelneTra
                 else
                 {
 					string strTmp = strBtn.Substring(strBtn.Length - 1);
-					tmpVal = int.Parse(strTmp);
+					num = int.Parse(strTmp);
 					string boxForAB = "pStxtCurrS" + strTmp;
 					TextBox XtmpTextBox = (TextBox)FindName(boxForAB);
-					if (double.Parse(XtmpTextBox.Text) > (globalVar.dCurrMaxLimit[tmpVal]))
+					if (double.Parse(XtmpTextBox.Text) > (globalVar.dCurrMaxLimit[num]))
 					{
-						XtmpTextBox.Text = globalVar.dCurrMaxLimit[tmpVal].ToString();
+						XtmpTextBox.Text = globalVar.dCurrMaxLimit[num].ToString();
 						MessageBox.Show("Data out range...", "Entry Error", MessageBoxButton.OK, MessageBoxImage.Warning);
 					}
-					globalVar.sSimSetPsCurr[tmpVal] = XtmpTextBox.Text;
+					globalVar.sSimSetPsCurr[num] = XtmpTextBox.Text;
 					dmCmd.QueryNumberFormat(XtmpTextBox.Text, out formatForLen);
 					XtmpTextBox.Text = double.Parse(XtmpTextBox.Text).ToString(formatForLen);
 				}
@@ -583,7 +582,7 @@ namespace SelneTra
 		/// </summary>
 		private void btnPreset_Click(object sender, RoutedEventArgs e)
 		{
-			string btnName = (sender as Button).Name.ToString();
+			string btnName = (sender as Button).Name;
 
 			pressPresetBtn(btnName);
 		}
@@ -683,9 +682,8 @@ namespace SelneTra
 		private void btnLOAD_Click(object sender, RoutedEventArgs e)
 		{
 			wrCommand = new procCommands();
-			string strChannel = (sender as Button).Name.ToString();
-			string charSecond = strChannel.Substring(strChannel.Length - 1);
-			int channel = int.Parse(charSecond);
+			string strChannel = (sender as Button).Name;
+			int channel = int.Parse(strChannel.Substring(strChannel.Length - 1));
 
 			bmCmd = new BusClass.busMethods();
 			bmCmd.SetRemote();

@@ -100,16 +100,14 @@
               // query the channel of the sender combo box
 
               int chan;
-              string tState;
+              string module;
 
-              // The sender has to be a ComboBox registered by name in this window, or the lookup
-              // below returns null.
-              string comboName = (sender as ComboBox).Name.ToString();
-              ComboBox combo = (ComboBox)this.FindName(comboName);   // find name of sender control
+              // The sender has to be a ComboBox.
+              string comboName = (sender as ComboBox).Name;
 
               dmCmd = new DisplayClass.displayMethods();
               // The channel is looked up from the control's name alone.
-              dmCmd.QueryChannel(comboName, out chan, out tState);
+              dmCmd.QueryChannel(comboName, out chan, out module);
           }  // ComboToggleChan_DropDownClosed
           /******************************************************************** */
           private void ComboSelectColor_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -118,13 +116,13 @@
               // changes trace colors
 
               int chan;
-              string tState;
+              string module;
 
-              string comboName = (sender as ComboBox).Name.ToString();
+              string comboName = (sender as ComboBox).Name;
               ComboBox combo = (ComboBox)this.FindName(comboName);   // find name of sender control
 
               dmCmd = new DisplayClass.displayMethods();
-              dmCmd.QueryChannel(comboName, out chan, out tState);
+              dmCmd.QueryChannel(comboName, out chan, out module);
 
               // Items are plain strings, so the selected value and the selected item are both the
               // text added in tLoadAllComboColors.

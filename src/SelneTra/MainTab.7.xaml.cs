@@ -19,9 +19,9 @@ namespace SelneTra
         {
             dmCmd = new DisplayClass.displayMethods();
             int id;
-            string gpib;
+            string module;
 
-            dmCmd.QueryChannel(name, out id, out gpib);
+            dmCmd.QueryChannel(name, out id, out module);
             ColorDialog MyDialog = new ColorDialog();
             
             // Cancelling the dialog leaves every colour as it was.
@@ -66,9 +66,9 @@ namespace SelneTra
         {
             dmCmd = new DisplayClass.displayMethods();
             int id;
-            string gpib;
+            string module;
 
-            dmCmd.QueryChannel(name, out id, out gpib);
+            dmCmd.QueryChannel(name, out id, out module);
             ColorDialog MyDialog = new ColorDialog();
 
             if (MyDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -104,9 +104,9 @@ namespace SelneTra
         private void VTColorOptions(string name)
         {
             int id;
-            string gpib;
+            string module;
             dmCmd = new DisplayClass.displayMethods();
-            dmCmd.QueryChannel(name, out id, out gpib);
+            dmCmd.QueryChannel(name, out id, out module);
             ColorDialog MyDialog = new ColorDialog();
 
             if (MyDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -220,9 +220,9 @@ namespace SelneTra
         private void CTColorOptions(string name)
         {
             int id;
-            string gpib;
+            string module;
             dmCmd = new DisplayClass.displayMethods();
-            dmCmd.QueryChannel(name, out id, out gpib);
+            dmCmd.QueryChannel(name, out id, out module);
             ColorDialog MyDialog = new ColorDialog();
 
             if (MyDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)

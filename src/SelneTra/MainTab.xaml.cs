@@ -791,9 +791,9 @@ namespace SelneTra
 
                     else
                     {
-                        // i is shared by every collection timer, so it counts simulated points
+                        // iSimPointCount is shared by every collection timer, so it counts simulated points
                         // across all channels and quantities, not per collection.
-                        i++;
+                        iSimPointCount++;
                         voltagePointCollection1.Add(new VoltagePoint(double.Parse(globalVar.sSimMeasVolt[1]), DateTime.Now));
                     }
 
@@ -829,7 +829,7 @@ namespace SelneTra
                 }
                 else
                 {
-                    i++;
+                    iSimPointCount++;
                     currentPointCollection1.Add(new CurrentPoint(double.Parse(globalVar.sSimMeasCurr[1]), DateTime.Now));
                 }
 
@@ -866,7 +866,7 @@ namespace SelneTra
                     }
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         vaPointCollection1.Add(new VaPoint(double.Parse(globalVar.sSimMeasVA[1]), DateTime.Now));
                     }
 
@@ -901,7 +901,7 @@ namespace SelneTra
                     }
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         powerPointCollection1.Add(new PowerPoint(double.Parse(globalVar.sSimMeasPower[1]), DateTime.Now));
                     }
                 
@@ -938,7 +938,7 @@ namespace SelneTra
                 
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         voltagePointCollection2.Add(new VoltagePoint(double.Parse(globalVar.sSimMeasVolt[2]), DateTime.Now));
                     }
 
@@ -970,7 +970,7 @@ namespace SelneTra
                     }
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         currentPointCollection2.Add(new CurrentPoint(double.Parse(globalVar.sSimMeasCurr[2]), DateTime.Now));
                     }
                 
@@ -1005,7 +1005,7 @@ namespace SelneTra
                     }
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         vaPointCollection2.Add(new VaPoint(double.Parse(globalVar.sSimMeasVA[2]), DateTime.Now));
                     }
 
@@ -1038,7 +1038,7 @@ namespace SelneTra
                     }
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         powerPointCollection2.Add(new PowerPoint(double.Parse(globalVar.sSimMeasPower[2]), DateTime.Now));
                     }
                 
@@ -1071,7 +1071,7 @@ namespace SelneTra
                     }
                     else
                     {
-                        i++;
+                        iSimPointCount++;
                         voltagePointCollection3.Add(new VoltagePoint(double.Parse(globalVar.sSimMeasVolt[3]), DateTime.Now));
                     }
 
