@@ -27,7 +27,7 @@ namespace SelneTra {
         private void WriteReadCommands_Click ( object a_oSender, RoutedEventArgs a_eE ) {
             #region LocalVariables
             Button btnWriteRead = a_oSender as Button;
-            string sButtonName = btnWriteRead.Name.ToString ( );
+            string sButtonName = btnWriteRead.Name;
             int _chan;
             string sName;
             #endregion LocalVariables
@@ -50,17 +50,17 @@ namespace SelneTra {
         private void comboCmdLine_PreviewKeyDown ( object sender, KeyEventArgs e ) {
             #region LocalVariables
             ComboBox combo = sender as ComboBox;
-            string sName = combo.Name.ToString ( );
+            string sName = combo.Name;
             int _chan;
-            string sComboName;
+            string sModule;
             #endregion LocalVariables
 
             wrCommand = new procCommands ( );
             dmCmd = new displayMethods ( );
-            dmCmd.QueryChannel ( sName, out _chan, out sComboName );
+            dmCmd.QueryChannel ( sName, out _chan, out sModule );
             try {
                 if ( e.Key == Key.Return ) {
-                    WriteReadCommands ( _chan, sComboName, sName.StartsWith ( "s" ) ? "s" : "" );
+                    WriteReadCommands ( _chan, sModule, sName.StartsWith ( "s" ) ? "s" : "" );
                 }
             } catch ( Exception ex ) {
                 MessageBox.Show ( ex.Message, "Command Error", MessageBoxButton.OK, MessageBoxImage.Exclamation );
@@ -74,9 +74,7 @@ namespace SelneTra {
         private void btnAbortLoop_Click ( object sender, RoutedEventArgs e ) {
             int _chan;
             string sButtonName;
-            Button btnWriteRead = sender as Button;
-
-            sButtonName = btnWriteRead.Name.ToString ( );
+            sButtonName = ( sender as Button ).Name;
 
             #region CreateObject
             dmCmd = new displayMethods ( );
@@ -124,8 +122,7 @@ namespace SelneTra {
             int _chan;
             #endregion LocalVariables
 
-            Button btnWriteRead = sender as Button;
-            sButtonName = btnWriteRead.Name.ToString ( );
+            sButtonName = ( sender as Button ).Name;
 
             #region CreateObject
             dmCmd = new displayMethods ( );
@@ -248,8 +245,7 @@ namespace SelneTra {
         /// against the current working directory.
         /// </summary>
         private void AutoSeqHelp_Click ( object sender, RoutedEventArgs e ) {
-            string sHelpFile = "";
-            sHelpFile = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
+            string sHelpFile = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
             System.Windows.Forms.Help.ShowHelp ( null, sHelpFile, @"Auto_Sequence_Step_Table.htm" );
         } // End of AutoSeqHelp_Click
 
@@ -298,8 +294,7 @@ namespace SelneTra {
 
         private void HelpContents_Click ( object sender, RoutedEventArgs e ) {
 
-            string sHelpFile = "";
-            sHelpFile = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
+            string sHelpFile = "HelpFiles\\GARMENIX ACDC Load Gui Help.chm";
             // Opens the help file through its shell association at the default page.
             System.Diagnostics.Process.Start ( sHelpFile );
         } // End of HelpContents_Click

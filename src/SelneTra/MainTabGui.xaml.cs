@@ -254,7 +254,7 @@ namespace SelneTra
             string name;
             string fileLoc = "";
 
-            string menuName = (sender as MenuItem).Name.ToString();
+            string menuName = (sender as MenuItem).Name;
             dmCmd = new DisplayClass.displayMethods();
             dmCmd.QueryChannel(menuName, out chan, out name);
 
@@ -320,11 +320,11 @@ namespace SelneTra
             string queryData;
             System.IO.FileStream fs = null;
             System.IO.StreamReader sr = null;
-            int currentPos;
-            int currentPos2;
-            int currentPos3;
-            int currentPos4;
-            int currentPos5;
+            int commentPos;
+            int queryPos;
+            int delayPos;
+            int runPos;
+            int loopPos;
 
             // Reset so the T1/T2 totals of this file are not added to those of an earlier run.
             globalVar.dAutoSeqExeTime = 0.0;
@@ -365,9 +365,9 @@ namespace SelneTra
                         break;
                     }
 
-                    currentPos5 = dataLine.ToUpper().IndexOf("LOOP");
+                    loopPos = dataLine.ToUpper().IndexOf("LOOP");
 
-                    if (currentPos5 > -1)
+                    if (loopPos > -1)
                     {
                         // The interval is the second word in milliseconds, so "LOOP 500" starts
                         // this channel's loop timer at 500 ms. The LOOP line itself is never sent.
@@ -399,16 +399,16 @@ namespace SelneTra
                     // A line holding an apostrophe anywhere is skipped whole and never sent. The
                     // LOOP check above runs first, so an apostrophe does not keep a LOOP line from
                     // starting its timer.
-                    currentPos = dataLine.IndexOf("'");
+                    commentPos = dataLine.IndexOf("'");
 
-                    if (currentPos == -1)
+                    if (commentPos == -1)
                     {
-                        if (currentPos5 == -1)
+                        if (loopPos == -1)
                         {
                             // For TEST time
-                            int currentPost1 = dataLine.IndexOf("T1");
-                            int currentPost2 = dataLine.IndexOf("T2");
-                            if (currentPost1 > -1 || currentPost2 > -1)
+                            int t1Pos = dataLine.IndexOf("T1");
+                            int t2Pos = dataLine.IndexOf("T2");
+                            if (t1Pos > -1 || t2Pos > -1)
                             {
                                 string[] pre1Time = dataLine.Split(' ');
                                 globalVar.dAutoSeqExeTime += Convert.ToDouble(pre1Time[1]);
@@ -416,8 +416,8 @@ namespace SelneTra
 
                             // RUN is matched case-insensitively anywhere, so any line containing
                             // those letters sets the flag. The line is still sent below.
-                            currentPos4 = dataLine.ToUpper().IndexOf("RUN");
-                            if (currentPos4 > -1)
+                            runPos = dataLine.ToUpper().IndexOf("RUN");
+                            if (runPos > -1)
                             {
                                 globalVar.bAutoSequenceRun = true;
                             }
@@ -426,8 +426,8 @@ namespace SelneTra
                             // is echoed but not sent. The second word is the pause in
                             // milliseconds, so "DELAY 200" waits 200 ms. The sleep runs on the UI
                             // thread, so echoed text only shows once the whole script returns.
-                            currentPos3 = dataLine.ToUpper().IndexOf("DELAY");
-                            if (currentPos3 > -1)
+                            delayPos = dataLine.ToUpper().IndexOf("DELAY");
+                            if (delayPos > -1)
                             {
                                 string[] strDelayVal = dataLine.Split(' ');
 
@@ -453,11 +453,11 @@ namespace SelneTra
 
                             else
                             {
-                                currentPos2 = dataLine.IndexOf("?");
+                                queryPos = dataLine.IndexOf("?");
 
                                 // Only a '?' after the first character marks a query. A line
                                 // starting with '?' is written as a plain command.
-                                if (currentPos2 > 0)
+                                if (queryPos > 0)
                                 {
                                     // Query lines go out without an appended newline, while plain
                                     // writes below get one.
@@ -544,12 +544,12 @@ namespace SelneTra
             int stat;
             string deviceName;
 
-            string menuName = (sender as Button).Name.ToString();
+            string buttonName = (sender as Button).Name;
 
             // RunCommandMacro sends through wrCommand, so it has to be assigned before that call.
             wrCommand = new CommClass.procCommands();         // Instantiate communication protocol functions
             dmCmd = new DisplayClass.displayMethods();
-            dmCmd.QueryChannel(menuName, out channel, out deviceName);
+            dmCmd.QueryChannel(buttonName, out channel, out deviceName);
 
             stat = RunCommandMacro(channel);
 

@@ -28,7 +28,7 @@ namespace SelneTra
             // The channel is the last character of the button's name, so a name ending in 2 gives
             // channel 2. A name that does not end in a digit makes Int32.Parse throw, and only
             // channels 0 to 9 can be expressed.
-            string tempName = (sender as Button).Name.ToString();
+            string tempName = (sender as Button).Name;
             string sNum = tempName.Substring(tempName.Length - 1);
             int iNum = Int32.Parse(sNum);
 
@@ -211,7 +211,7 @@ namespace SelneTra
         private void btnLimit_Click(object sender, RoutedEventArgs e) //QUERY LIMIT
         {
             agCmd = new GenericWin();
-            string tempName = (sender as Button).Name.ToString();
+            string tempName = (sender as Button).Name;
             string sNum = tempName.Substring(tempName.Length - 1);  
             // Only 1 to 4 send a query. UpdateMainFrame then runs for any parsed digit, after the
             // query call.
@@ -238,7 +238,7 @@ namespace SelneTra
         private void btnIncDec_MouseRightButtonDown(object sender, MouseButtonEventArgs e) //QUERY RES
         {
             agCmd = new GenericWin();
-            string tempName = (sender as Button).Name.ToString();
+            string tempName = (sender as Button).Name;
             string sNum = tempName.Substring(tempName.Length - 1);
             // This uses the same name-to-channel rule as the limit query, but no frame refresh
             // follows.
@@ -268,10 +268,9 @@ namespace SelneTra
 
         private void btnBankInc_Click(object sender, RoutedEventArgs e)
         {
-            string tempVal = txtBank.Text.ToString();
             // UInt32.Parse throws on empty or non-numeric bank text. The bank is kept in the range
             // 1 to 30.
-            uint iVal = UInt32.Parse(tempVal);
+            uint iVal = UInt32.Parse(txtBank.Text);
 
             iVal = iVal + 1;
             // Only the top is clamped here. For example, 30 + 1 gives 31, which is stored back as
@@ -286,8 +285,7 @@ namespace SelneTra
         }
         private void btnBankDec_Click(object sender, RoutedEventArgs e)
         {
-            string tempVal = txtBank.Text.ToString();
-            uint iVal = UInt32.Parse(tempVal);
+            uint iVal = UInt32.Parse(txtBank.Text);
 
             iVal = iVal - 1;
             // From 01 the step gives 0, which is reset to 1.
@@ -299,8 +297,7 @@ namespace SelneTra
         }
         private void btnStateInc_Click(object sender, RoutedEventArgs e)
         {
-            string tempVal = txtState.Text.ToString();
-            uint iVal = UInt32.Parse(tempVal);
+            uint iVal = UInt32.Parse(txtState.Text);
 
             // States run from 1 to 5, matching the five state radio buttons.
             iVal = iVal + 1;
@@ -311,11 +308,6 @@ namespace SelneTra
             //parse to radio button
             //turn all radio buttons off then turn on the correct one 
 
-            RadioButton rBtnState1 = (RadioButton)this.FindName("rBtnState1");
-            RadioButton rBtnState2 = (RadioButton)this.FindName("rBtnState2");
-            RadioButton rBtnState3 = (RadioButton)this.FindName("rBtnState3");
-            RadioButton rBtnState4 = (RadioButton)this.FindName("rBtnState4");
-            RadioButton rBtnState5 = (RadioButton)this.FindName("rBtnState5");
             rBtnState1.IsChecked = (iVal == 1);
             rBtnState2.IsChecked = (iVal == 2);
             rBtnState3.IsChecked = (iVal == 3);
@@ -326,8 +318,7 @@ namespace SelneTra
         }
         private void btnStateDec_Click(object sender, RoutedEventArgs e)
         {
-            string tempVal = txtState.Text.ToString();
-            uint iVal = UInt32.Parse(tempVal);
+            uint iVal = UInt32.Parse(txtState.Text);
 
             iVal = iVal - 1;
             if (iVal < 1)
@@ -338,11 +329,6 @@ namespace SelneTra
             //parse to radio button
             //turn all radio buttons off then turn on the correct one 
 
-            RadioButton rBtnState1 = (RadioButton)this.FindName("rBtnState1");
-            RadioButton rBtnState2 = (RadioButton)this.FindName("rBtnState2");
-            RadioButton rBtnState3 = (RadioButton)this.FindName("rBtnState3");
-            RadioButton rBtnState4 = (RadioButton)this.FindName("rBtnState4");
-            RadioButton rBtnState5 = (RadioButton)this.FindName("rBtnState5");
             rBtnState1.IsChecked = (iVal == 1);
             rBtnState2.IsChecked = (iVal == 2);
             rBtnState3.IsChecked = (iVal == 3);
@@ -356,14 +342,9 @@ namespace SelneTra
             // A new command object is created on each click and kept in wrCommand.
             wrCommand = new CommClass.procCommands();
             string tcmd, tempName, sNum;
-            int k;
+            int iState;
             //reset radio buttons
-            tempName = (sender as RadioButton).Name.ToString();
-            RadioButton rBtnState1 = (RadioButton)this.FindName("rBtnState1");
-            RadioButton rBtnState2 = (RadioButton)this.FindName("rBtnState2");
-            RadioButton rBtnState3 = (RadioButton)this.FindName("rBtnState3");
-            RadioButton rBtnState4 = (RadioButton)this.FindName("rBtnState4");
-            RadioButton rBtnState5 = (RadioButton)this.FindName("rBtnState5");
+            tempName = (sender as RadioButton).Name;
             // Every button is set explicitly, so only the clicked one stays checked.
             rBtnState1.IsChecked = (tempName == "rBtnState1");
             rBtnState2.IsChecked = (tempName == "rBtnState2");
@@ -373,13 +354,13 @@ namespace SelneTra
 
             // The last character of the button's name is the state, 1 to 5.
             sNum = tempName.Substring(tempName.Length - 1);
-            k = Int32.Parse(sNum);
-            txtState.Text = k.ToString("00");
+            iState = Int32.Parse(sNum);
+            txtState.Text = iState.ToString("00");
 
             // The state comes before the bank. For example, state 3 in bank 07 sends "RECALL 3,
             // 07\n", and the newline ends the command. The state goes out without padding, while
             // the bank goes out as displayed, with its leading zero.
-            tcmd = "RECALL " + k.ToString() + ", " + txtBank.Text + "\n";
+            tcmd = "RECALL " + iState.ToString() + ", " + txtBank.Text + "\n";
             wrCommand.WriteData(globalVar.iDeviceComm, tcmd);
         }
 
@@ -636,7 +617,7 @@ namespace SelneTra
         /// </summary>
         private void logDataToFile_Click(object sender, RoutedEventArgs e)
         {
-            string tempName = (sender as CheckBox).Name.ToString();
+            string tempName = (sender as CheckBox).Name;
             dmCmd = new DisplayClass.displayMethods();
             int ch;
             String model;
@@ -730,7 +711,7 @@ namespace SelneTra
 
         private void dataFileBrowse_Click(object sender, RoutedEventArgs e)
         {
-            string tempName = (sender as Button).Name.ToString();
+            string tempName = (sender as Button).Name;
             dmCmd = new DisplayClass.displayMethods();
             int ch;
             String model;
@@ -883,7 +864,7 @@ namespace SelneTra
                 comboToggleChan4A.SelectedIndex = 0;
                 comboToggleChan4B.SelectedIndex = 1;
 
-                //fault messages
+                // Measurement 1
                 ocomboToggleChan1A.Items.Add("CH. A");
                 ocomboToggleChan1A.Items.Add("CH. B");
 
@@ -920,7 +901,7 @@ namespace SelneTra
                 ocomboToggleChan4A.SelectedIndex = 0;
                 ocomboToggleChan4B.SelectedIndex = 1;
 
-                //transients
+                // Measurement 2
                 tcomboToggleChan1A.Items.Add("CH. A");
                 tcomboToggleChan1A.Items.Add("CH. B");
 
