@@ -7,7 +7,7 @@ using System.Windows.Shapes;
 namespace SelneTra
 {
     /// <summary>
-    /// Interaction logic for MainTab.xaml
+    /// Interaction logic for the main window, which MainTab.Layout.cs builds in code
     /// </summary>
     public partial class MainTab : Window
     {

@@ -12,7 +12,7 @@ using SelneTra.DataViewModel;
 namespace SelneTra
 {
     /// <summary>
-    /// Interaction logic for MainTab.xaml
+    /// Interaction logic for the main window, which MainTab.Layout.cs builds in code
     /// </summary>
     public partial class MainTab : Window
     {

@@ -17,7 +17,7 @@
   namespace SelneTra
   {
       /// <summary>
-      /// Interaction logic for MainTab.xaml
+      /// Interaction logic for the main window, which MainTab.Layout.cs builds in code
       /// </summary>
       public partial class MainTab : Window
       {
